@@ -416,7 +416,7 @@ public static bool ArcConnection_Lines(PointF ptA, PointF ptB, PointF ptM, Point
     if (isSuccess == false)
     { return false; }
 
-    double angleB = Angle_ByThreePoints(ptA, ptO, ptN);
+    double angleB = Angle_AOB(ptA, ptO, ptN);
     double biAngle = Bisector(ptA, ptO, ptN);
 
     // Radii below 10 are raised to 10, and a negative radius is used as positive.

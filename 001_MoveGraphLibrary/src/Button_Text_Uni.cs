@@ -323,7 +323,7 @@ namespace MoveGraphLibrary
 					ButtonState style = Pressed ? ButtonState.Checked : ButtonState.Normal;
 					// Flat buttons get the system frame with the back brush filled inside it. Any
 					// other type is drawn by the helper with the Background colour.
-					if ( typeBack == ButtonBackType.Flat )
+					if ( typeBack == ButtonBackType.Unicolor )
 					{
 						ControlPaint.DrawButton( grfx, rc, style );
 						grfx.FillRectangle( brushBack, rcText );

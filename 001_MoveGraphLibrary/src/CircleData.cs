@@ -102,7 +102,7 @@ namespace MoveGraphLibrary
             : this(ptC, rad, 0.0, fVals)
         {
             // Применяется радуга полученных цветов
-            this.SetColors(Auxi_Colours.SmoothColorsList(fVals.Length, clr_0, clr_1));
+            this.SetColors(Auxi_Colours.SmoothChangedColors(fVals.Length, clr_0, clr_1));
         }
 
         /// <summary>
@@ -180,7 +180,7 @@ namespace MoveGraphLibrary
                 m_angleSector[i] = 2 * Math.PI * m_vals[i] / dAllSum;
 
             // -----------------------------------------
-            if (m_dirDrawing == Rotation.CounterClockwise)
+            if (m_dirDrawing == Rotation.Counterclock)
                 for (int i = 0; i < m_vals.Length; i++)
                     m_angleSector[i] *= -1.0;
             // -----------------------------------------
@@ -549,7 +549,7 @@ namespace MoveGraphLibrary
         public void ChangeCircularDirection()
         {
             // Toggles between the two directions and recomputes the signed angles.
-            m_dirDrawing = (m_dirDrawing == Rotation.Clockwise) ? Rotation.CounterClockwise : Rotation.Clockwise;
+            m_dirDrawing = (m_dirDrawing == Rotation.Clockwise) ? Rotation.Counterclock : Rotation.Clockwise;
             CalculateSectorAngles();
         }
 

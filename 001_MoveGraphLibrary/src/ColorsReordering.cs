@@ -565,7 +565,7 @@ namespace MoveGraphLibrary
                         {
                             // Outside the allowed area the corner is clamped to the nearest point
                             // on its border, and the cursor follows it.
-                            ptsCorner[k] = Auxi_Geometry.NearestPointOnPolyline(ptMouse, ptsBorderAllowed);
+                            ptsCorner[k] = Auxi_Geometry.Polyline_NearestPoint(ptMouse, ptsBorderAllowed);
                             if (k == 0)
                             {
                                 ptsCorner[3].X = ptsCorner[0].X;

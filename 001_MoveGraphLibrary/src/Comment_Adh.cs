@@ -452,7 +452,7 @@ namespace MoveGraphLibrary
 		/// </summary>
 		public RectangleF RectAround
 		{
-			get { return Auxi_Geometry.RectAroundPoints ( m_pts ) ; }
+			get { return Auxi_Geometry.RectangleAroundPoints ( m_pts ) ; }
 		}
 
 		/// <summary>

@@ -185,7 +185,7 @@ namespace MoveGraphLibrary
             // Combo index and Side value differ. Side.C and Side.N keep their own number as index,
             // and every other side drops by one; e.g. Side value 3 gives index 2. This must mirror
             // the reverse map in OnMouseUp and the map in DefaultView_groupSlider.
-            comboSide_Slider.SelectedIndex = (sd == Side.C || sd == Side.N) ? (int)sd : (int)sd - 1;
+            comboSide_Slider.SelectedIndex = (sd == Side.W || sd == Side.N) ? (int)sd : (int)sd - 1;
 
             comboShape_Slider.SelectedIndex = (int)numericSrc.SliderShape;
 
@@ -300,7 +300,7 @@ namespace MoveGraphLibrary
             {
                 // Same index map as in UpdateFormView. With the slider hidden, the combo starts
                 // with no selection (-1).
-                nSel = (sd == Side.C || sd == Side.N) ? (int)sd : (int)sd - 1;
+                nSel = (sd == Side.W || sd == Side.N) ? (int)sd : (int)sd - 1;
             }
             else
             {

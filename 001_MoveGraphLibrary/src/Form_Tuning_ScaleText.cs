@@ -109,7 +109,7 @@ namespace MoveGraphLibrary
 
             // Chosen here, before OnLoad, because both DefaultView and the restore pass this
             // delegate to btnFlipTicks.
-            if(scaleSrc.LineDirection == Direction.Vertical)
+            if(scaleSrc.LineDirection == LineDir.Ver)
                 DrawMethod_btnFlipTicks = new Delegate_DrawInRect(DrawFlipTicks_Ver_onBtn);
             else
                 DrawMethod_btnFlipTicks = new Delegate_DrawInRect(DrawFlipTicks_Hor_onBtn);

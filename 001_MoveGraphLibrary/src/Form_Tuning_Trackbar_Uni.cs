@@ -676,7 +676,7 @@ namespace MoveGraphLibrary
                                 // raised either way.
                                 if ( iSelected != (Int32)trackbarSrc.SliderShape )
                                 {
-                                    trackbarSrc.SliderShape = (SharpSlider)iSelected;
+                                    trackbarSrc.SliderShape = (SliderShape)iSelected;
                                 }
                             }
                             else

@@ -343,7 +343,7 @@ namespace MoveGraphLibrary
 
                 grfx.FillRectangle(m_brush, rcDraw);
 
-                if (dirLines == LineDir.Horizontal)
+                if (dirLines == LineDir.Hor)
                 {
                     // Integer division: with cy = 100 and six strips, step = 16 and the last 4
                     // pixels stay empty.
@@ -528,7 +528,7 @@ namespace MoveGraphLibrary
                         ptsCorner[iCorner] = (PointF)ptMouse;
                     else
                     {
-                        PointF[] arPolygon = Auxi_Geometry.Rectangle_Border(rcForPressedMouse);
+                        System.Collections.Generic.List<PointF> arPolygon = Auxi_Geometry.Rectangle_Border(rcForPressedMouse);
 
                         ptsCorner[iCorner] = Auxi_Geometry.Polyline_NearestPoint((PointF)ptMouse, arPolygon);
                     }

@@ -53,7 +53,7 @@ namespace MoveGraphLibrary
 			m_form = frm;
 			m_supervisor = mvr;
 			ptRotCenter = pt;
-			if (dirLine == LineDir.Horizontal)
+			if (dirLine == LineDir.Hor)
 			{
 				ptA = new PointF(ptRotCenter.X - lenHalf, ptRotCenter.Y);
 				ptB = new PointF(ptRotCenter.X + lenHalf, ptRotCenter.Y);
@@ -325,7 +325,7 @@ namespace MoveGraphLibrary
 			}
 			grfx.DrawLine(m_pen, ptA, ptB);
 			if (this.Rotatable && bShowCenter) {
-				Auxi_Drawing.FillEllipse(grfx, ptRotCenter, 4f, this.Color);
+				Auxi_Drawing.FillCircle(grfx, ptRotCenter, 4f, this.Color);
 			}
 			// This drops any clip the Graphics had before, not only the limit set above.
 			grfx.ResetClip();
@@ -363,7 +363,7 @@ namespace MoveGraphLibrary
 		{
 			// The press point is moved onto the segment, and the cursor is put there, so later
 			// moves are measured from a point on the line.
-			ptPressed = Auxi_Geometry.NearestPointOnSegment(ptMouse, ptA, ptB);
+			ptPressed = Auxi_Geometry.Segment_NearestPoint(ptMouse, ptA, ptB);
 			AdjustCursorPosition(ptPressed);
 			if (catcher == MouseButtons.Right)
 			{

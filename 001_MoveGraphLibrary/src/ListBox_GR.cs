@@ -183,7 +183,7 @@ namespace MoveGraphLibrary {
         private ListMaxHeight maxheightType = ListMaxHeight.Unlimited;
         public ListMaxHeight MaximumHeightLimit { get { return maxheightType; }
                                                   set { maxheightType = value;
-                                                        if (maxheightType == ListMaxHeight.OptimalByList) {
+                                                        if (maxheightType == ListMaxHeight.Optimal) {
                                                             float h = Height;
                                                             // This only shrinks the box. A box shorter than its
                                                             // text keeps its height.
@@ -314,7 +314,7 @@ namespace MoveGraphLibrary {
                                             // position. With a taller one, the text top keeps its
                                             // value.
                                             if (m_hString < hPrev) {
-                                                if (maxheightType == ListMaxHeight.OptimalByList) {
+                                                if (maxheightType == ListMaxHeight.Optimal) {
                                                     float h = Height;
                                                     if (h > m_hText) OptimalHeight();
                                                 }
@@ -453,7 +453,7 @@ namespace MoveGraphLibrary {
                 PointF ptAdjusted;
                 // With OptimalByList the box cannot be stretched taller than its text. Otherwise
                 // the limit is maxSize.
-                float hTextReference = (maxheightType == ListMaxHeight.OptimalByList) ? 
+                float hTextReference = (maxheightType == ListMaxHeight.Optimal) ? 
                                        m_hText : maxSize;
                 if (iNode == Node_Slider) {
                     PointF pt = Auxi_Geometry.Middle(m_rcSlider);

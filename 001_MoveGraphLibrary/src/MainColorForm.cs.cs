@@ -1188,7 +1188,7 @@ namespace MoveGraphLibrary {
 			// 10 on that side becomes -10. With neither end nor inner ticks shown, the sketch gets
 			// 0.
 			int nTicksLen = scale.TicksLen;
-			if(scale.TicksSide == TicksSide.LeftHandle)
+			if(scale.TicksSide == Side.W)
 				nTicksLen *= (-1);
 			if(!scale.ShowEndTicks && !scale.ShowInnerTicks)
 				nTicksLen = 0;

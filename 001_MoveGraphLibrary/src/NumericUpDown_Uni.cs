@@ -1337,7 +1337,7 @@ namespace MoveGraphLibrary
          bMove = true;
         }
       else                                                                // MoveOnBorges
-        {ptsCorner[ind] = Auxi_Geometry.NearestPointOnPolyline(ptMouse,ptsBorderAllowed);
+        {ptsCorner[ind] = Auxi_Geometry.Polyline_NearestPoint(ptMouse,ptsBorderAllowed);
          // change of opposite points - need to rectangle saving
          if (iNode == Node_Corner_LT)     // left-top corner
            {ptsCorner[3].X = ptsCorner[0].X; ptsCorner[1].Y = ptsCorner[0].Y;

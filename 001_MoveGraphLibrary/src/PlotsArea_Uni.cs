@@ -260,7 +260,7 @@ public class PlotsArea_Uni: GraphicalObject
         m_bShow_Frame = m_bShow_HorGrid = m_bShow_VerGrid = true;
         m_penFrame = new Pen(Color.Black);
         m_penFrame.DashStyle = DashStyle.Solid;
-        Color clrGrid = Auxi_Colours.IntermediateClr(0.6, 
+        Color clrGrid = Auxi_Colours.IntermediateColor(0.6, 
             clrBack, ControlPaint.Dark(clrBack));
 
         m_penHorGrid = new Pen(clrGrid);
@@ -1157,7 +1157,7 @@ public class PlotsArea_Uni: GraphicalObject
 		{
 			Auxi_Common.Nodes_RectangleSides(
 				arrNodes, Node_Border_Left, 
-				Auxi_Geometry.RectAroundPoints(this.ptsCorner), 3/*allowance*/);
+				Auxi_Geometry.RectangleAroundPoints(this.ptsCorner), 3/*allowance*/);
 		}
 		else
 		{

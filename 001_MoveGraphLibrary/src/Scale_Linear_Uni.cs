@@ -805,7 +805,7 @@ namespace MoveGraphLibrary
 									// The ends are sorted so that m_ptLT is always the top end, or
 									// the left end for a horizontal line. TicksRect, LineDirection
 									// and Move assume this.
-									Auxi_Geometry.Swap( ref pt1, ref pt2 ); // В этом случае Y-координата не остаётся на месте
+									Auxi_Common.Swap( ref pt1, ref pt2 ); // В этом случае Y-координата не остаётся на месте
 								}
 
 								// The test uses the previous ends, which are still stored at this
@@ -827,7 +827,7 @@ namespace MoveGraphLibrary
 								//
 								if ( pt1.X > pt2.X )
 								{
-									Auxi_Geometry.Swap( ref pt1, ref pt2 ); // В этом случае Y-координата остаётся на месте
+									Auxi_Common.Swap( ref pt1, ref pt2 ); // В этом случае Y-координата остаётся на месте
 								}
 
 								if ( m_ptLT.Y == m_ptRB.Y ) // Предыдущий отрезок был горизонтальным

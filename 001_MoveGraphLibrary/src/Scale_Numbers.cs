@@ -1107,7 +1107,7 @@ namespace MoveGraphLibrary
             // ends.
             if (m_ptLT.X > m_ptRB.X || m_ptLT.Y > m_ptRB.Y)
             {
-                Auxi_Geometry.Swap(ref m_ptLT, ref m_ptRB);
+                Auxi_Common.Swap(ref m_ptLT, ref m_ptRB);
             }
 
             CommentsNotification();
@@ -1138,7 +1138,7 @@ namespace MoveGraphLibrary
                             {
                                 if (ptLT.Y > ptRB.Y)
                                 {
-                                    Auxi_Geometry.Swap(ref ptLT, ref ptRB);
+                                    Auxi_Common.Swap(ref ptLT, ref ptRB);
                                 }
                                 // The old points tell whether the orientation changed. Kept
                                 // orientation keeps the tick side; a change resets it to E for a
@@ -1156,7 +1156,7 @@ namespace MoveGraphLibrary
                             {
                                 if (ptLT.X > ptRB.X)
                                 {
-                                    Auxi_Geometry.Swap(ref ptLT, ref ptRB);
+                                    Auxi_Common.Swap(ref ptLT, ref ptRB);
                                 }
                                 if (m_ptLT.Y == m_ptRB.Y) //Осталась горизонтальной, возможно, смещалась вдоль оси координат
                                 {

@@ -339,7 +339,7 @@ namespace MoveGraphLibrary
 			get
 			{
 				PointF[] ptAll = Auxi_Geometry.StringsRectangle_SpecialPoints(fW, fH, m_angle, m_ptCenter, TextBasis.M);
-				return Auxi_Geometry.RectAroundPoints(ptAll);
+				return Auxi_Geometry.RectangleAroundPoints(ptAll);
 			}
 		}
 		#endregion

@@ -1,0 +1,68 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using MoveGraphLibrary;
+using UserDrivenApplications;
+using Xunit;
+
+namespace UserDrivenApplications.Tests
+{
+	public class StartAndHelpersTests
+	{
+		[Fact]
+		public void MainFormShowsAndUsesTheLibrarysRegistryKey ()
+		{
+			Assert.Equal (Auxi_DLL_Internal.PathDefinedByExecutable (), Form_Main.strRegKey);
+			Assert.EndsWith ("\\", Form_Main.strRegKey);
+			using (Form_Main form = new Form_Main ())
+			{
+				form.Show ();
+				Application.DoEvents ();
+				Assert.True (form.Visible);
+				Assert.NotEmpty (form.Controls);
+			}
+		}
+
+		[Fact]
+		public void ColourFontAndPenWrittenAsTheFormsWriteThemReadBackEqual ()
+		{
+			Color clr = Color.FromArgb (120, 10, 200, 30);
+			Font fnt = new Font ("Arial", 10.5f, FontStyle.Bold | FontStyle.Italic);
+			Pen pen = new Pen (Color.FromArgb (255, 1, 2, 3), 3);
+			pen.DashStyle = DashStyle.Dot;
+			string [] strs = { clr.A.ToString (), clr.R.ToString (), clr.G.ToString (), clr.B.ToString (),
+							   fnt.Name, fnt.SizeInPoints.ToString (), ((int) fnt.Style).ToString (),
+							   pen.Color.A.ToString (), pen.Color.R.ToString (), pen.Color.G.ToString (), pen.Color.B.ToString (),
+							   pen.Width.ToString (), ((int) pen.DashStyle).ToString () };
+			Assert.Equal (clr, Auxi_Convert.ToColor (strs, 0));
+			Font fntRead = Auxi_Convert.ToFont (strs, 4);
+			Assert.Equal (fnt.SizeInPoints, fntRead.SizeInPoints);
+			Assert.Equal (fnt.Style, fntRead.Style);
+			Pen penRead = Auxi_Convert.ToPen (strs, 7);
+			Assert.Equal (pen.Color.ToArgb (), penRead.Color.ToArgb ());
+			Assert.Equal (pen.Width, penRead.Width);
+			Assert.Equal (DashStyle.Dot, penRead.DashStyle);
+		}
+
+		[Fact]
+		public void BadStringsGiveNullFontAndPen ()
+		{
+			string [] strs = { "Arial", "big", "x", "1", "2", "3", "4", "wide", "0" };
+			Assert.Null (Auxi_Convert.ToFont (strs, 0));
+			Assert.Null (Auxi_Convert.ToPen (strs, 3));
+			Assert.Null (Auxi_Convert.ToFont (strs, 8));	// too short
+		}
+
+		[Fact]
+		public void ValueInRangeIncludesBothEndsOrExcludesTheSecond ()
+		{
+			Assert.True (Auxi_Common.ValueInRange (2.0, 2.0, 5.0, ValueInRangeMask.INCLUDE_BOTH));
+			Assert.True (Auxi_Common.ValueInRange (5.0, 2.0, 5.0, ValueInRangeMask.INCLUDE_BOTH));
+			Assert.True (Auxi_Common.ValueInRange (5.0, 5.0, 2.0, ValueInRangeMask.INCLUDE_BOTH));	// ends in either order
+			Assert.False (Auxi_Common.ValueInRange (5.0001, 2.0, 5.0, ValueInRangeMask.INCLUDE_BOTH));
+			Assert.True (Auxi_Common.ValueInRange (2.0, 2.0, 5.0, ValueInRangeMask.EXCLUDE_SECOND));
+			Assert.False (Auxi_Common.ValueInRange (5.0, 2.0, 5.0, ValueInRangeMask.EXCLUDE_SECOND));
+		}
+	}
+}
