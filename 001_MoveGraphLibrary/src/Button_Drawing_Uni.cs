@@ -296,9 +296,20 @@ namespace MoveGraphLibrary
 		/// </summary>
 		static public Button_Drawing_Uni FromRegistry (Form frm, Mover mvr, Microsoft.Win32.RegistryKey regkey, string strAdd, Delegate_DrawInRect drawmethod)
 		{
+			return FromRegistry_By (frm, mvr, regkey, strAdd,
+				(rc, rc_limit) => new Button_Drawing_Uni (frm, mvr, rc, drawmethod, rc_limit));
+		}
+
+		/// <summary>
+		/// Load Drawing-button from Current User-Registry; create makes the button (of this class or a derived one)
+		/// from its area and limit area.
+		/// </summary>
+		static protected T FromRegistry_By<T> (Form frm, Mover mvr, Microsoft.Win32.RegistryKey regkey, string strAdd,
+			Func<RectangleF, RectangleF, T> create) where T : Button_Drawing_Uni
+		{
 			try
 			{
-				Button_Drawing_Uni butn = null;
+				T butn = null;
 				string[] st_cntr = (string[]) regkey.GetValue (nameMain + strAdd);
 				// A null form or mover, a missing value, a wrong length or another version all
 				// give null rather than an exception.
@@ -309,7 +320,7 @@ namespace MoveGraphLibrary
 
 					// The constructor raises any width or height below MinimumSide to that
 					// minimum, so smaller stored sizes come back enlarged.
-					butn = new Button_Drawing_Uni (frm, mvr, rc, drawmethod, rc_limit);
+					butn = create (rc, rc_limit);
 
 					if (butn != null)
 					{

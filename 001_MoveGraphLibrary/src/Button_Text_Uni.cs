@@ -435,6 +435,18 @@ namespace MoveGraphLibrary
 		/// <returns>A new object with the registry parameters or null otherwise.</returns>
 		public static Button_Text_Uni FromRegistry( Form frm, Mover mvr, RegistryKey regkey, String strAdd )
 		{
+			return FromRegistry_By( frm, mvr, regkey, strAdd,
+				( rc, txt, fnt, clr, rc_limit ) => new Button_Text_Uni( frm, mvr, rc, txt, fnt, clr, rc_limit ) );
+		}
+
+
+		/// <summary>
+		/// Calls the given constructor (of this class or a derived one) by parameters of the Windows registry to build a new object.
+		/// </summary>
+		/// <param name="create">Builds the object from its area, text, font, text color and boundary rectangle.</param>
+		protected static T FromRegistry_By<T>( Form frm, Mover mvr, RegistryKey regkey, String strAdd,
+			Func<RectangleF, String, Font, Color, RectangleF, T> create ) where T : Button_Text_Uni
+		{
 			try
 			{
 				string[] strProps = (string[])regkey.GetValue( nameMain + strAdd );
@@ -443,8 +455,8 @@ namespace MoveGraphLibrary
 				if ( frm != null && mvr != null && strProps != null && strProps.Length == 29
 					&& Convert.ToInt32( strProps[0] ) == 823 )
 				{
-					Button_Text_Uni btn = null;
-					btn = new Button_Text_Uni( frm, mvr,
+					T btn = null;
+					btn = create(
 						Auxi_Convert.ToRectangleF( strProps, 1 ), strProps[5],
 						Auxi_Convert.ToFont( strProps, 6 ), Auxi_Convert.ToColor( strProps,9 ),
 						Auxi_Convert.ToRectangleF( strProps, 13 )

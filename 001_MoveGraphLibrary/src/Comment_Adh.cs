@@ -32,6 +32,7 @@ namespace MoveGraphLibrary
 		private StringAlignment m_align ; //Near=0,Center=1,Far=2
 
 		private bool m_bRotatable;	// false 表示初始重定位之后禁止旋转，true 任意旋转
+		private RectangleF m_rcLimit = RectangleF.Empty ;	// 显示和捕获的限制区域；Empty 表示不限制
 
 		/// <summary>
 		/// 标签被鼠标按下时，自其目标移位或变化之时的记录
@@ -312,6 +313,19 @@ namespace MoveGraphLibrary
 			m_angle = Auxi_Common.LimitedRadian ( Auxi_Convert.DegreeToRadian(angleDeg) ) ;
 			m_pts = Auxi_Geometry.StringsRectangle_SpecialPoints ( m_size, m_angle, ptAnch, m_basis ) ;	// m_size不变 ;
 			DefineCover();
+		}
+
+		/// <summary>
+		/// 限制区域：绘制被裁剪于其内，其外的部分不被捕获。Empty（或零宽、零高）表示不限制。
+		/// </summary>
+		public RectangleF AreaOfLimit
+		{
+			get { return m_rcLimit ; }
+			set
+			{
+				Auxi_Geometry.LimitationByRectangle ( value, out m_rcLimit ) ;
+				DefineCover();
+			}
 		}
 
 		/// <summary>
@@ -608,7 +622,13 @@ namespace MoveGraphLibrary
 			// Drawn from AnchorPoint with m_basis and m_angle, the same inputs that define m_pts
 			// and the cover.
 			if ( Visible )
+			{
+				if ( m_rcLimit != RectangleF.Empty )
+					grfx.SetClip ( m_rcLimit ) ;
 				Auxi_Drawing.Text ( grfx, m_text, m_font, m_angle, m_color, AnchorPoint, m_basis, m_align ) ;
+				if ( m_rcLimit != RectangleF.Empty )
+					grfx.ResetClip();
+			}
 		}
 
 		/// <summary>
@@ -635,13 +655,20 @@ namespace MoveGraphLibrary
 		/// </summary>
 		public override void DefineCover()
 		{
-			// 本体的0号位
-			cover = new Cover ( new CoverNode ( 0, Corners, Cursors.Hand ) ) ;
-			
-			// The cover is a single node over the four text corners. A label that cannot move
-			// shows the NoMove2D cursor instead of Hand.
-			if ( ! Movable )
-				cover.SetCursor ( Cursors.NoMove2D ) ;
+			// The cover is a single node over the four text corners (number 0). With an area of
+			// limit, four transparent nodes around that area come first (0 to 3) and the text
+			// node is number 4, so the parts outside the area are not caught.
+			// A label that cannot move shows the NoMove2D cursor instead of Hand.
+			Cursor cursor = Movable ? Cursors.Hand : Cursors.NoMove2D ;
+			if ( m_rcLimit == RectangleF.Empty )
+				cover = new Cover ( new CoverNode ( 0, Corners, cursor ) ) ;	// 本体的0号位
+			else
+			{
+				CoverNode [] nodes = new CoverNode [5] ;
+				Auxi_Common.Nodes_Rectangle_TransparentAround ( nodes, m_rcLimit ) ;
+				nodes [4] = new CoverNode ( 4, Corners, cursor ) ;
+				cover = new Cover ( nodes ) ;
+			}
 
 			if ( TransparentForMover )	// 透明于光标
 				cover.SetBehaviour ( Behaviour.Transparent ) ;

@@ -424,7 +424,11 @@ namespace MoveGraphLibrary
             // Goes through Move so the frame and comments follow the control.
             set { Move(value.X - m_control.Left, value.Y - m_control.Top); }
         }
-        public int NodeSize { get { return nodesOut; } }
+        public int NodeSize
+        {
+            get { return nodesOut; }
+            protected set { nodesOut = value; DefineCover(); }
+        }
 
         public int FrameWidth
         {
@@ -920,6 +924,15 @@ namespace MoveGraphLibrary
         public static CommentedControl_General FromRegistry
             (Form form, RegistryKey regkey, string name, Control ctrl)
         {
+            return FromRegistry_By(form, regkey, name, ctrl, resize => new CommentedControl_General(form, ctrl, resize));
+        }
+        /// <summary>
+        /// FromRegistry for this class and the derived ones: create makes the object without comments
+        /// from the stored resizing, after the stored bounds and sizes are put on ctrl.
+        /// </summary>
+        protected static T FromRegistry_By<T>(Form form, RegistryKey regkey, string name, Control ctrl,
+            Func<Resizing, T> create) where T : CommentedControl_General
+        {
             try
             {
                 string[] values = (string[])regkey.GetValue(name);
@@ -934,7 +947,7 @@ namespace MoveGraphLibrary
                     ctrl.MinimumSize = Auxi_Convert.ToSize(values, 9);
                     ctrl.MaximumSize = Auxi_Convert.ToSize(values, 11);
 
-                    CommentedControl_General c = new CommentedControl_General(form, ctrl, (Resizing)Convert.ToInt32(values[13]));
+                    T c = create((Resizing)Convert.ToInt32(values[13]));
                     if (c != null)
                     {
                         // ID is assigned before comments are read. A stored comment is accepted

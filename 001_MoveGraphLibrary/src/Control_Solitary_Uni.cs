@@ -907,6 +907,15 @@ namespace MoveGraphLibrary
         }
 
 
+        /// <summary>
+        /// A visible object goes into the mover at iPos (clamped to 0..Count).
+        /// </summary>
+        public void IntoMover(Mover mv, int iPos)
+        {
+            if (Visible)
+                mv.Insert(Math.Min(Math.Max(0, iPos), mv.Count), this);
+        }
+
         public void IntoRegistry(RegistryKey regkey, string strAdd)
         {
             try
@@ -942,10 +951,21 @@ namespace MoveGraphLibrary
         /// </summary>
         public static Control_Solitary_Uni FromRegistry(Form frm, Mover mvr, RegistryKey regkey, string strAdd, Control ctrl)
         {
+            return FromRegistry_By(frm, mvr, regkey, strAdd, ctrl,
+                (resize, rc_limit) => new Control_Solitary_Uni(frm, mvr, ctrl, resize, rc_limit));
+        }
+
+        /// <summary>
+        /// FromRegistry for this class and the derived ones: create makes the object from the stored
+        /// resizing and limit area, after the stored font, bounds and size limits are put on ctrl.
+        /// </summary>
+        protected static T FromRegistry_By<T>(Form frm, Mover mvr, RegistryKey regkey, string strAdd, Control ctrl,
+            Func<Resizing, RectangleF, T> create) where T : Control_Solitary_Uni
+        {
             try
             {
                 string[] strs = (string[])regkey.GetValue(nameMain + strAdd);
-                Control_Solitary_Uni figure = null;
+                T figure = null;
                 if (frm != null && mvr != null && strs != null && strs.Length == 32 && Convert.ToInt32(strs[0]) == 823 && ctrl != null)
                 {
                     {
@@ -956,8 +976,7 @@ namespace MoveGraphLibrary
                         ctrl.Bounds = Auxi_Convert.ToRectangle(strs, 4);
                         ctrl.MinimumSize = Auxi_Convert.ToSize(strs, 8);
                         ctrl.MaximumSize = Auxi_Convert.ToSize(strs, 10);
-                        figure = new Control_Solitary_Uni(frm, mvr, ctrl, (Resizing)Convert.ToInt32(strs[12]),
-                            Auxi_Convert.ToRectangleF(strs, 13));
+                        figure = create((Resizing)Convert.ToInt32(strs[12]), Auxi_Convert.ToRectangleF(strs, 13));
                     }
                     if (figure != null)
                     {
@@ -1033,7 +1052,7 @@ namespace MoveGraphLibrary
                         ctrl.Bounds = Auxi_IO.Read_Rectangle(br);
                         ctrl.MinimumSize = Auxi_IO.Read_Size(br);
                         ctrl.MaximumSize = Auxi_IO.Read_Size(br);
-                        figure = new Control_Solitary_Uni(frm, mvr, ctrl, (Resizing)br.ReadInt32(), (RectangleF)Auxi_IO.Read_Rectangle(br));
+                        figure = new Control_Solitary_Uni(frm, mvr, ctrl, (Resizing)br.ReadInt32(), Auxi_IO.Read_RectangleF(br));
                     }
                     if (figure != null)
                     {

@@ -148,12 +148,12 @@ namespace MoveGraphLibrary{
 			// The mover is rebuilt from scratch. It must be renewed after any part is replaced, or
 			// it keeps the old objects.
 			mover.Clear();
-			btnLogo.IntoMover(mover);
+			btnLogo.IntoMover(mover, 0);
 			mover.Insert(0, info);
-			btnOK.IntoMover(mover);
-			btnFont.IntoMover(mover);
-			btnClr.IntoMover(mover);
-			scText.IntoMover(mover);
+			btnOK.IntoMover(mover, 0);
+			btnFont.IntoMover(mover, 0);
+			btnClr.IntoMover(mover, 0);
+			scText.IntoMover(mover, 0);
 
 			if(bAfterInit)
 				Invalidate();

@@ -148,7 +148,7 @@ namespace MoveGraphLibrary {
             // Set after the first RenewMover so that call does not invalidate before the form is
             // shown. The location is computed last, once ClientSize is final.
             bAfterInit = true;
-            Location = Auxi_Common.FormPosition(this, ptMouseInit, 2);
+            Location = Auxi_Common.FormPosition(this, ptMouseInit, SystemInformation.PrimaryMonitorSize.Width * 3 / 4, SystemInformation.PrimaryMonitorSize.Height * 3 / 4, 2);
         }
 
         private void OnFormClosing(object sender, FormClosingEventArgs e) {

@@ -68,7 +68,7 @@ namespace MoveGraphLibrary
     private Button_Drawing btnClr_Frame;
     private LineStyleSelector selectorFrameStyle;
     private ComboBox_DDList comboFrameWidth;
-    private FrameSpacesSetter frameSetter;
+    private FrameSpaces_Uni frameSetter;
 
     private Group_ArbitraryElements groupTitle;
     private Button_Drawing btnClr_Title;
@@ -205,7 +205,7 @@ namespace MoveGraphLibrary
 
       // The spaces setter goes to the right of whichever group is wider, and its top is aligned
       // with groupBack's frame.
-      frameSetter = new FrameSpacesSetter(this, mover, new PointF(Math.Max(groupBack.Right, groupFrame.Right) + spcs.Hor_betweenFrames, groupBack.FrameArea.Top), paramsGroup.FrameSpaces);
+      frameSetter = new FrameSpaces_Uni(this, mover, new PointF(Math.Max(groupBack.Right, groupFrame.Right) + spcs.Hor_betweenFrames, groupBack.FrameArea.Top), paramsGroup.FrameSpaces);
       frameSetter.Font = fntSelected;
 
       DefaultView_groupTitle(new PointF(frameSetter.RectAround.Left, frameSetter.RectAround.Bottom + prm));
@@ -441,7 +441,7 @@ namespace MoveGraphLibrary
         }
         else if (elem is LineStyleSelector)
           selectorFrameStyle.Press(e.Location, e.Button, iNode);
-        else if (elem is FrameSpacesSetter)
+        else if (elem is FrameSpaces_Uni)
           frameSetter.Press(e.Location, e.Button, iNode);
         else if (elem is Info_Resizable)
           info.Press(e.Location, e.Button, iNode);
@@ -602,7 +602,7 @@ namespace MoveGraphLibrary
           paramsGroup.BackColor = clrTransparent;
           UpdateSourceForm();
         }
-        else if (source is FrameSpacesSetter && iNode < 8)
+        else if (source is FrameSpaces_Uni && iNode < 8)
         {
           paramsGroup.FrameSpaces = frameSetter.FrameSpaces;
           // Changed spaces alter the source group's geometry, so it is recalculated before the
@@ -1059,7 +1059,7 @@ namespace MoveGraphLibrary
           if (groupTitle == null)
             return;
 
-          frameSetter = FrameSpacesSetter.FromRegistry(this, mover, hklmAutomobile, "frameSetter");
+          frameSetter = FrameSpaces_Uni.FromRegistry(this, mover, hklmAutomobile, "frameSetter");
           if (frameSetter == null)
             return;
 

@@ -241,7 +241,7 @@ namespace MoveGraphLibrary {
                     GraphicalObject drw = mover.CaughtSource;
                     int iNode = mover.CaughtNode;
                     if (drw is Info_Resizable) {
-                        info.Press(e.Location, iNode);
+                        info.Press(e.Location, e.Button, iNode);
                     } else if (drw is Button_GR) {
                         //
                         (drw as Button_GR).Press(e.Location, iNode);

@@ -35,6 +35,9 @@ namespace MoveGraphLibrary
         /// <summary>Moves one node; returns true when the object changed.</summary>
         public abstract bool MoveNode(int iNode, int dx, int dy, Point ptMouse, MouseButtons catcher);
 
+        /// <summary>Number of nodes of the cover; the last one is usually the body.</summary>
+        public int NodesCount { get { return CurrentCover.NodesCount; } }
+
         /// <summary>Whether DrawCover shows the cover.</summary>
         public virtual bool ShowCover { get { return true; } }
 

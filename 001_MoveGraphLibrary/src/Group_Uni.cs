@@ -253,6 +253,17 @@ namespace MoveGraphLibrary
 			FrameChanged(FrameArea);
 		}
 
+		/// <summary>
+		/// Puts the frame at rc (no minimum check), re-fits the title and reports the new frame.
+		/// </summary>
+		protected void SetFrame(RectangleF rc)
+		{
+			m_ptsCorner = Auxi_Geometry.Rectangle_Corners(rc);
+			TitleAreaAdjust();
+			DefineCover();
+			FrameChanged(FrameArea);
+		}
+
 		public PointF Location
 		{
 			get
@@ -639,7 +650,10 @@ namespace MoveGraphLibrary
 			}
 		}
 
-		public void Modify(EventHandler onChanged, Point ptScreen)
+		/// <summary>
+		/// Virtual, so a Group_UniAdv caught as a Group_Uni still opens its own tuning form.
+		/// </summary>
+		public virtual void Modify(EventHandler onChanged, Point ptScreen)
 		{
 			// Only one tuning form is opened. Later calls do nothing while TuningForm is set.
 			if (TuningForm == null)
@@ -668,7 +682,7 @@ namespace MoveGraphLibrary
 			}
 		}
 
-		public void CloseTuningForm()
+		public virtual void CloseTuningForm()
 		{
 			if (formTuning != null)
 				formTuning.Close();
@@ -964,6 +978,16 @@ namespace MoveGraphLibrary
 		/// </summary>
 		public static Group_Uni FromRegistry(Form frm, Mover mvr, RegistryKey regkey, string strAdd, Delegate_Bounds onCalcElemsArea, Delegate_Draw onDrawElems, Delegate_Move onSynchroMoveElems, Delegate_Rect onFrameChange, Delegate_IntoMover onIntoMoverGroup)
 		{
+			return FromRegistry(frm, regkey, strAdd, (rcFrame, prams, title, rcLimit) =>
+				new Group_Uni(frm, mvr, rcFrame, prams, title, rcLimit, onCalcElemsArea, onDrawElems, onSynchroMoveElems, onFrameChange, onIntoMoverGroup));
+		}
+
+		/// <summary>
+		/// Reads the record and lets create build the group (this class or a derived one) from the
+		/// frame, parameters, title and limit; the flags are then set on it.
+		/// </summary>
+		protected static Group_Uni FromRegistry(Form frm, RegistryKey regkey, string strAdd, Func<RectangleF, GroupGeneralParams, string, RectangleF, Group_Uni> create)
+		{
 			try
 			{
 				string[] st = (string[])regkey.GetValue(Group_Uni.nameMain + strAdd);
@@ -972,8 +996,7 @@ namespace MoveGraphLibrary
 					GroupGeneralParams prams = GroupGeneralParams.FromRegistry(frm, regkey, Group_Uni.nameMain + strAdd + "_params");
 					if (prams == null)
 						return null;
-					Group_Uni grp = null;
-					grp = new Group_Uni(frm, mvr, Auxi_Convert.ToRectangleF(st, 1), prams, st[5], Auxi_Convert.ToRectangleF(st, 6), onCalcElemsArea, onDrawElems, onSynchroMoveElems, onFrameChange, onIntoMoverGroup);
+					Group_Uni grp = create(Auxi_Convert.ToRectangleF(st, 1), prams, st[5], Auxi_Convert.ToRectangleF(st, 6));
 					if (grp != null)
 					{
 						// Set after construction, so the title area and frame already exist. Each

@@ -639,6 +639,15 @@ namespace MoveGraphLibrary
 		/// </summary>
 		public static LineStyleSelector_Uni FromRegistry(Form frm, Mover mvr, RegistryKey regkey, string strAdd)
 		{
+			return FromRegistry(frm, mvr, regkey, strAdd,
+				(rc, range, dir, nStrips, iSel, rcLimit) => new LineStyleSelector_Uni(frm, mvr, rc, range, dir, nStrips, iSel, rcLimit));
+		}
+		/// <summary>
+		/// The restore itself; create builds the selector, so that a derived class gets its own type.
+		/// </summary>
+		protected static T FromRegistry<T>(Form frm, Mover mvr, RegistryKey regkey, string strAdd,
+			Func<RectangleF, RectRange, LineDir, int, int, RectangleF, T> create) where T : LineStyleSelector_Uni
+		{
 			try
 			{
 				string[] arParams = (string[])regkey.GetValue(nameMain + strAdd);
@@ -647,10 +656,9 @@ namespace MoveGraphLibrary
 				// gives null. Parse errors also give null through the catch.
 				if (frm != null && mvr != null && arParams != null && arParams.Length == 27 && Convert.ToInt32(arParams[0]) == 823)
 				{
-					LineStyleSelector_Uni lss = null;
+					T lss = null;
 
-					lss = new LineStyleSelector_Uni(frm, mvr,
-						Auxi_Convert.ToRectangleF(arParams, 1),
+					lss = create(Auxi_Convert.ToRectangleF(arParams, 1),
 						new RectRange(Convert.ToSingle(arParams[5]), Convert.ToSingle(arParams[6]), Convert.ToSingle(arParams[7]), Convert.ToSingle(arParams[8])),
 						(LineDir)Convert.ToInt32(arParams[9]), Convert.ToInt32(arParams[10]), Convert.ToInt32(arParams[11]),
 						Auxi_Convert.ToRectangleF(arParams, 12));

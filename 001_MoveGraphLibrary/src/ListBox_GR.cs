@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using System.IO;
+using System.Drawing.Drawing2D;
 
 namespace MoveGraphLibrary {
     public class ListBox_GR : GraphicalObject {
@@ -362,7 +363,10 @@ namespace MoveGraphLibrary {
             if (Visible && VisibleAsMember) {
                 grfx.FillRectangle(brushBack, MainElementArea);
                 if (m_strs.Count > 0) {
-                    grfx.SetClip(MainElementArea);
+                    // The clip is narrowed to the box and restored afterwards, so an outer clip
+                    // (the limit area of ListBox_Uni) still holds.
+                    Region rgnOuter = grfx.Clip;
+                    grfx.SetClip(MainElementArea, CombineMode.Intersect);
                     // With m_iSel of -1 the band lies one line above the text top, which the
                     // placing code keeps at or above Top, so the clip hides it.
                     RectangleF rcSel = new RectangleF(Left, m_rcText.Top + m_iSel * m_hString,
@@ -377,7 +381,7 @@ namespace MoveGraphLibrary {
                                           new PointF(m_rcText.Left + 2, m_rcText.Top + i * m_hString), 
                                           TextBasis.NW);
                     }
-                    grfx.ResetClip();
+                    grfx.Clip = rgnOuter;
                 }
                 if (!Enabled) grfx.FillRectangle(m_brushVeil, MainElementArea);
                 grfx.DrawRectangle(Pens.DarkGray, Left, Top, Width, Height);
@@ -642,21 +646,26 @@ namespace MoveGraphLibrary {
         }
         public static ListBox_GR FromRegistry(Form frm, Mover mvr,
                                               RegistryKey regkey, string name) {
+            return FromRegistry(regkey, name, (rc, txt, fnt, iSel) => new ListBox_GR(frm, mvr, rc, txt, fnt, iSel));
+        }
+        /// <summary>
+        /// The restore itself; create builds the box, so that a derived class gets its own type.
+        /// </summary>
+        protected static T FromRegistry<T>(RegistryKey regkey, string name,
+                                           Func<RectangleF, string[], Font, int, T> create) where T : ListBox_GR {
             try {
                 string[] strs = (string[])regkey.GetValue(name);
-                if ((frm != null) && (mvr != null) &&
-                    (strs != null) && (strs.Length == 19) &&
+                if ((strs != null) && (strs.Length == 19) &&
                     (Convert.ToInt32(strs[0]) == 806)) {
-                    ListBox_GR lbox = null;
+                    T lbox = null;
                     int nItems = Convert.ToInt32(strs[5]);
                     string[] txtItems;
                     if (nItems > 0) txtItems = (string[])regkey.GetValue(name + "_text");
                     else txtItems = null;
-                    lbox = new ListBox_GR(frm, mvr,
-                                          Auxi_Convert.ToRectangleF(strs, 1), // Left, Top, Width, Height
-                                          txtItems,
-                                          Auxi_Convert.ToFont(strs, 6), // fontName, fontSize, fontStyle
-                                          Convert.ToInt32(strs[9])); // iSel
+                    lbox = create(Auxi_Convert.ToRectangleF(strs, 1), // Left, Top, Width, Height
+                                  txtItems,
+                                  Auxi_Convert.ToFont(strs, 6), // fontName, fontSize, fontStyle
+                                  Convert.ToInt32(strs[9])); // iSel
                     if (lbox != null) {
                         // TextTop is set after construction, which places the text at Top, and it
                         // is clamped against the restored height.
@@ -664,7 +673,7 @@ namespace MoveGraphLibrary {
                         lbox.Resizing = (Resizing)Convert.ToInt32(strs[11]);
                         lbox.MaximumHeightLimit = (ListMaxHeight)Convert.ToInt32(strs[12]);
                         if (Convert.ToBoolean(strs[13])) {
-                            Comment_ToRectangle cmnt = Comment_ToRectangle.FromRegistry(frm, mvr,
+                            Comment_ToRectangle cmnt = Comment_ToRectangle.FromRegistry(lbox.m_form, lbox.m_supervisor,
                                                                                         lbox.MainElementArea,
                                                                                         regkey,
                                                                                         name + "_cmntToListBox");
@@ -702,19 +711,21 @@ namespace MoveGraphLibrary {
             } catch {}
         }
         public static ListBox_GR FromFile(Form frm, Mover mvr, BinaryReader br) {
+            return FromFile(br, (rc, txt, fnt, iSel) => new ListBox_GR(frm, mvr, rc, txt, fnt, iSel));
+        }
+        protected static T FromFile<T>(BinaryReader br, Func<RectangleF, string[], Font, int, T> create)
+                                       where T : ListBox_GR {
             try {
                 int n = br.ReadInt32();
                 if (n < 1) return null;
                 string[] txt = new string[n];
                 for (int i = 0; i < n; i++) txt[i] = br.ReadString();
                 int version = br.ReadInt32();
-                if ((frm != null) && (mvr != null) &&
-                    (version == 806)) {
-                    ListBox_GR lbox = new ListBox_GR(frm, mvr,
-                                                     Auxi_IO.Read_RectangleF(br), // Left, Top, Width, Height
-                                                     txt,
-                                                     Auxi_IO.Read_Font(br), // fontName, fontSize, fontStyle
-                                                     br.ReadInt32()); // iSel
+                if (version == 806) {
+                    T lbox = create(Auxi_IO.Read_RectangleF(br), // Left, Top, Width, Height
+                                    txt,
+                                    Auxi_IO.Read_Font(br), // fontName, fontSize, fontStyle
+                                    br.ReadInt32()); // iSel
                     if (lbox == null) return null;
                     // Fields must be read in exactly the order IntoFile writes them. The comment
                     // data follows the six flags, so all of them are read first.
@@ -728,7 +739,7 @@ namespace MoveGraphLibrary {
                     bool bVisibleAsMember = br.ReadBoolean();
                     bool bTransparentForMover = br.ReadBoolean();
                     if (bCommentExist) {
-                        Comment_ToRectangle cmnt = Comment_ToRectangle.FromFile(frm, mvr,
+                        Comment_ToRectangle cmnt = Comment_ToRectangle.FromFile(lbox.m_form, lbox.m_supervisor,
                                                                                 lbox.MainElementArea, br,
                                                                                 false);
                         if (cmnt != null) lbox.Comment = cmnt; else return null;

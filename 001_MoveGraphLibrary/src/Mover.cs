@@ -134,6 +134,7 @@ namespace MoveGraphLibrary
         {
             if (m_caught != null)
                 Release();
+            RenewCovers();      // objects moved by code since the last drag are caught where they are now
             int iObj;
             CoverNode node = NodeUnder(ptMouse, out iObj);
             if (node == null)
@@ -181,7 +182,10 @@ namespace MoveGraphLibrary
             int dy = ptMouse.Y - m_ptLast.Y;
             m_ptLast = ptMouse;     // before MoveNode: a cursor jump inside it resynchronises the point
             if (m_behaviourCaught != Behaviour.Frozen && (dx != 0 || dy != 0))
+            {
                 m_caught.MoveNode(m_iCaughtNode, dx, dy, ptMouse, m_catcher);
+                RenewCovers();  // the moved object and whatever moved with it (group members, comments)
+            }
             return true;
         }
 
@@ -231,6 +235,12 @@ namespace MoveGraphLibrary
         public void CheckElasticFrames()
         {
             // re-fits elastic group frames once ElasticGroup exists
+        }
+
+        private void RenewCovers()
+        {
+            foreach (MoverItem item in m_items)
+                item.Source.DefineCover();
         }
 
         // The first non-transparent node under the point, scanning objects from index 0.

@@ -456,7 +456,7 @@ namespace MoveGraphLibrary
   NumericUpDown_Uni nud = new NumericUpDown_Uni(frm,mvr,rc,src.Font,src.MinimumValue,src.MaximumValue,
                                  src.Value,src.Increment,src.SliderSide,src.AreaOfLimit);
   if (src.CommentExist)
-     {Comment_toRectangle_Uni cmnt = src.Comment.Copy(frm,mvr);
+     {Comment_toRectangle_Uni cmnt = Comment_toRectangle_Uni.Copy(frm,mvr,nud.MainElementArea,src.Comment);
       // The copied comment is tied to the new control before it is attached.
       cmnt.ParentID = nud.ID;
       nud.Comment = cmnt;
@@ -1454,15 +1454,25 @@ namespace MoveGraphLibrary
  //*************************************************************************
  public static NumericUpDown_Uni FromRegistry(Form frm, Mover mvr, RegistryKey regkey, String strAdd)
  //========================================================================
+ {return FromRegistry_By(frm,mvr,regkey,strAdd,
+         (rc,fnt,min_val,max_val,cur_val,click_change,side_slider,rc_limit) =>
+          new NumericUpDown_Uni(frm,mvr,rc,fnt,min_val,max_val,cur_val,click_change,side_slider,rc_limit));
+ }//========================================================================
+ //*************************************************************************
+ // restore data from registry into an object made by create (this class or a derived one)
+ //*************************************************************************
+ protected static T FromRegistry_By<T>(Form frm, Mover mvr, RegistryKey regkey, String strAdd,
+                     Func<RectangleF,Font,int,int,int,int,Side,RectangleF,T> create) where T : NumericUpDown_Uni
+ //========================================================================
  {try {String name = nameMain + strAdd;
        String[] strMas = (String[])regkey.GetValue(name);
        // A record is accepted only with exactly 31 entries and version 823, the value written from
        // m_version. Anything else, or any parse exception, returns null.
        if ((frm!=null)&&(mvr!=null)&&(strMas!=null)&&(strMas.Length==31)&&(Convert.ToInt32(strMas[0])==823))
-        {NumericUpDown_Uni nud = null;
+        {T nud = null;
          // The constructor clamps the stored values again, so a hand-edited record cannot yield an
          // out-of-range control.
-         nud = new NumericUpDown_Uni(frm,mvr,Auxi_Convert.ToRectangleF(strMas,1),
+         nud = create(Auxi_Convert.ToRectangleF(strMas,1),
                                 Auxi_Convert.ToFont(strMas,5),
                                 Convert.ToInt32(strMas[8]),Convert.ToInt32(strMas[9]),
                                 Convert.ToInt32(strMas[10]),Convert.ToInt32(strMas[11]),

@@ -9,123 +9,65 @@ using System.IO;
 namespace MoveGraphLibrary
 {
   /// <summary>
-  /// Rectangle that can be moved and resized within fixed limits, carrying a list of comments that
-  /// follow it and are saved and restored with it.
+  /// ResizableRectangle carrying a list of comments that follow it and are saved and restored with
+  /// it.
   /// </summary>
-  public class ResizableRectangle_Commented: GraphicalObject
+  public class ResizableRectangle_Commented: ResizableRectangle
   {
     /// <summary>
-    /// Prefix of every registry value name this class writes.
+    /// Prefix of the registry value names this class writes besides those of ResizableRectangle.
     /// </summary>
     private const string nameMain = "ResizableRectangle_Commented_";
 
-    // Основной прямоугольник
-    private RectangleF rc;
-
-    // Разрешения для изменения размеров
-    private Resizing resize;
-
-    // Границы возможного изменения размеров
-    private float wMin, wMax, hMin, hMax;
-
-    // Угловая округлость и полоса для управления
-    private int m_radius, m_halfstrip;
-
-    // Делегаты рисования и извещения об изменениях
-    private Delegate_Draw m_draw;
-    private Delegate_NoParams m_change;
-
-    // Версия выходных данных
-    private int m_version = 701;
-
     // Список связанных комментариев
     private List<CommentToRect> m_comments = new List<CommentToRect>();
-
-    // Дополнительные внутренние переменные
-    private float minSide = 10.0F;
-    private Cursor cursorArea = Cursors.SizeAll;
 
     // Разные конструкторы
     public ResizableRectangle_Commented(RectangleF rect,
       SizeF sizeMin, SizeF sizeMax, int rad, int half,
       Delegate_Draw drawmethod, Delegate_NoParams changemethod)
+      : base(rect, sizeMin, sizeMax, rad, half, drawmethod, changemethod)
     {
-      // Корректируем границы
-      wMin = Math.Max(sizeMin.Width, minSide);
-      // Minima are raised to at least minSide and each maximum to at least its minimum. For
-      // example, sizeMin 5x5 with sizeMax 4x200 gives width 10..10 and height 10..200. The
-      // rectangle is then clamped into these limits, keeping its corner.
-      hMin = Math.Max(sizeMin.Height, minSide);
-      wMax = Math.Max(wMin, Math.Max(sizeMax.Width, minSide));
-      hMax = Math.Max(hMin, Math.Max(sizeMax.Height, minSide));
-
-      // Корректируем прямоугольник
-      rc = new RectangleF(rect.X, rect.Y,
-        Math.Min(Math.Max(wMin, rect.Width), wMax),
-        Math.Min(Math.Max(hMin, rect.Height), hMax));
-
-      // Разрешения на изменения
-      RectRange rr = new RectRange(wMin, wMax, hMin, hMax);
-      resize = rr.Resizing;
-
-      // Все остальное
-      m_radius = Math.Abs(rad);
-      m_halfstrip = Math.Abs(half);
-      m_draw = drawmethod;
-      m_change = changemethod;
     }
 
     public ResizableRectangle_Commented(RectangleF rect,
       SizeF sizeMin, SizeF sizeMax, int rad, int half, Delegate_Draw drawmethod)
-      : this(rect, sizeMin, sizeMax, rad, half, drawmethod, null)
+      : base(rect, sizeMin, sizeMax, rad, half, drawmethod)
     {
     }
 
     public ResizableRectangle_Commented(RectangleF rect,
       SizeF sizeMin, SizeF sizeMax, Delegate_Draw drawmethod)
-      : this(rect, sizeMin, sizeMax, 6, 3, drawmethod)
+      : base(rect, sizeMin, sizeMax, drawmethod)
     {
     }
 
-    /// <summary>
-    /// Minimum and maximum are both the given size, so the size is fixed, raised to 10 on a side
-    /// that is smaller.
-    /// </summary>
     public ResizableRectangle_Commented(RectangleF rect, Delegate_Draw drawmethod)
-      : this(rect, new SizeF(rect.Width, rect.Height), new SizeF(rect.Width, rect.Height),
-           6, 3, drawmethod)
+      : base(rect, drawmethod)
     {
     }
 
     public ResizableRectangle_Commented(RectangleF rect, SizeF sizeMin, SizeF sizeMax,
       Delegate_Draw drawmethod, Delegate_NoParams changemethod)
-      : this(rect, sizeMin, sizeMax, 6, 3, drawmethod, changemethod)
+      : base(rect, sizeMin, sizeMax, drawmethod, changemethod)
     {
     }
 
     public ResizableRectangle_Commented(RectangleF rect,
       Delegate_Draw drawmethod, Delegate_NoParams changemethod)
-      : this(rect, drawmethod)
+      : base(rect, drawmethod, changemethod)
     {
-      // The chained constructor leaves the change delegate null, so it is set here.
-      m_change = changemethod;
     }
 
-    public Delegate_Draw DrawMethod
+    private ResizableRectangle_Commented(ResizableRectangle rr)
+      : base(rr)
     {
-      set { m_draw = value; }
     }
 
-    public Delegate_NoParams ChangeMethod
-    {
-      get { return m_change; }
-      set { m_change = value; }
-    }
-
-    public void Draw(Graphics grfx)
+    public override void Draw(Graphics grfx)
     {
       // Сначала прямоугольник
-      m_draw(grfx);
+      base.Draw(grfx);
 
       // А потом связанные комментарии в обратном порядке
       for (int i = m_comments.Count - 1; i >= 0; i--)
@@ -136,17 +78,11 @@ namespace MoveGraphLibrary
       }
     }
 
-    // Основная область
-    public RectangleF MainArea
-    {
-      get { return rc; }
-    }
-
-    public RectangleF RectAround
+    public override RectangleF RectAround
     {
       get
       {
-        RectangleF rectF = rc;
+        RectangleF rectF = Rectangle;
         foreach (CommentToRect comment in m_comments)
         {
           // With no comments the result is just the main rectangle.
@@ -154,21 +90,6 @@ namespace MoveGraphLibrary
         }
 
         return rectF;
-      }
-    }
-
-    // Положение (основное движение выполняется функцией Move)
-    public PointF Location
-    {
-      get { return RectAround.Location; }
-      set
-      {
-        PointF ptInt = RectAround.Location;
-        // The target is the top left of RectAround, comments included, not of MainArea. Offsets
-        // become whole pixels, so moving from 10.4 to 20 gives dx 10.
-        int dx = Convert.ToInt32(value.X - ptInt.X);
-        int dy = Convert.ToInt32(value.Y - ptInt.Y);
-        Move(dx, dy);
       }
     }
 
@@ -184,7 +105,7 @@ namespace MoveGraphLibrary
     public void AddComment(CommentToRect comment)
     {
       // Прямоугольник для работы
-      comment.ParentRect = rc;
+      comment.ParentRect = Rectangle;
 
       // Всегда нужен родительский ID
       comment.ParentID = ID;
@@ -196,7 +117,7 @@ namespace MoveGraphLibrary
     public void AddComment(Form frm, double xcoef, double ycoef, string txt)
     {
       // Создаем новый и добавляем в конец списка
-      CommentToRect comment = new CommentToRect(frm, rc, xcoef, ycoef, txt);
+      CommentToRect comment = new CommentToRect(frm, Rectangle, xcoef, ycoef, txt);
       comment.ParentID = ID;
       m_comments.Add(comment);
     }
@@ -204,7 +125,7 @@ namespace MoveGraphLibrary
     public void AddComment(Form frm, PointF pt, string txt)
     {
       // Создаем новый и добавляем в конец списка
-      CommentToRect comment = new CommentToRect(frm, rc, pt, txt);
+      CommentToRect comment = new CommentToRect(frm, Rectangle, pt, txt);
       comment.ParentID = ID;
       m_comments.Add(comment);
     }
@@ -215,7 +136,7 @@ namespace MoveGraphLibrary
       iPos = Math.Min(Math.Max(0, iPos), m_comments.Count);
 
       // Прямоугольник для работы
-      comment.ParentRect = rc;
+      comment.ParentRect = Rectangle;
 
       // Всегда нужен родительский ID
       comment.ParentID = ID;
@@ -264,358 +185,29 @@ namespace MoveGraphLibrary
       }
     }
 
-    // Радиус
-    public int Radius
-    {
-      get { return m_radius; }
-      set
-      {
-        // A negative value is stored as its absolute value, and the cover is rebuilt to follow it.
-        m_radius = Math.Abs(value);
-
-        // Переделываем область
-        this.DefineCover();
-      }
-    }
-
-    // Полоса
-    public int HalfStrip
-    {
-      get { return m_halfstrip; }
-      set
-      {
-        m_halfstrip = Math.Abs(value);
-
-        // Переделываем область
-        this.DefineCover();
-      }
-    }
-
-    public Resizing Resizing
-    {
-      get { return resize; }
-    }
-
-    // Курсор в основной области
-    public Cursor AreaCursor
-    {
-      // Takes effect only when DefineCover next rebuilds the cover.
-      set { cursorArea = value; }
-    }
-
-    // Переопределяем
-    public override void DefineCover()
-    {
-      // The last node of the cover is the area node and gets cursorArea.
-      this.cover = new Cover(rc, resize, m_radius, m_halfstrip);
-
-      // В зоне последнего - только движение
-      this.cover[this.cover.NodesCount - 1].Cursor = cursorArea;
-    }
-
-    // Переопределяем
-    public override void Move(int dx, int dy)
-    {
-      rc.X += dx;
-      rc.Y += dy;
-
-      // Нужна коррекция координат у связанных элементов
-      InformRelatedElements();
-    }
-
     // Вдруг что изменилось
-    private void InformRelatedElements()
+    protected override void InformRelatedElements()
     {
-      // Если затрагиваем клиента
-      if (m_change != null)
-      {
-        m_change();
-      }
+      base.InformRelatedElements();
 
       // Комментарии всегда
       foreach (CommentToRect comment in m_comments)
       {
         // Comments get the new rectangle only after the host has been told.
-        comment.ParentRect = rc;
-      }
-    }
-
-    // Подвижное изменение - перекрывает основной метод
-    public override bool MoveNode(int iNode, int dx, int dy, Point ptM, MouseButtons catcher)
-    {
-      // The change delegate runs inside each border move and once more afterwards, so one corner
-      // step can call it three times. Buttons other than the left one change nothing.
-      bool fChange = false;
-      if (catcher == MouseButtons.Left)
-      {
-        // Node numbers must match the Cover built in DefineCover. For NS and WE, 0 and 1 are the
-        // two borders and 2 is the whole area. For Any, 0 to 3 are the corners, 4 to 7 the sides
-        // and 8 the area.
-        switch (resize)
-        {
-          default:
-            break;
-
-          case Resizing.None:
-            Move(dx, dy);
-            break;
-
-          case Resizing.NS:
-            if (iNode == 2)
-            {
-              // Вся область
-              Move(dx, dy);
-            }
-            else if (iNode == 0)
-            {
-              // Сдвиг верхней границы
-              float h = rc.Height - dy;
-              // A step that would take the height outside hMin..hMax is refused whole, not
-              // clamped, so a fast drag can stop short of the limit. With hMin 10 and height 14,
-              // dy 5 gives 9 and the border stays where it was.
-              if (hMin <= h && h <= hMax)
-              {
-                this.MoveBorder_Top(dy);
-                fChange = true;
-              }
-            }
-            else if (iNode == 1)
-            {
-              // Сдвиг нижней границы
-              float h = rc.Height + dy;
-              if (hMin <= h && h <= hMax)
-              {
-                this.MoveBorder_Bottom(dy);
-                fChange = true;
-              }
-            }
-
-            break;
-
-          case Resizing.WE:
-            if (iNode == 2)
-            {
-              // Вся область
-              Move(dx, dy);
-            }
-            else if (iNode == 0)
-            {
-              // Сдвиг левой границы
-              float w = rc.Width - dx;
-              if (wMin <= w && w <= wMax)
-              {
-                this.MoveBorder_Left(dx);
-                fChange = true;
-              }
-            }
-            else if (iNode == 1)
-            {
-              // Сдвиг правой границы
-              float w = rc.Width + dx;
-              if (wMin <= w && w <= wMax)
-              {
-                this.MoveBorder_Right(dx);
-                fChange = true;
-              }
-            }
-
-            break;
-
-          case Resizing.Any:
-            // Не границы
-            if (iNode == 8)
-            {
-              // Только область
-              Move(dx, dy);
-            }
-            else if (iNode == 0)
-            {
-              // Левый верхний угол - две границы - X и Y
-              float h = rc.Height - dy;
-              // Each axis is checked on its own, so a corner drag can move one border while the
-              // other is refused.
-              if (hMin <= h && h <= hMax)
-              {
-                this.MoveBorder_Top(dy);
-                fChange = true;
-              }
-
-              float w = rc.Width - dx;
-              if (wMin <= w && w <= wMax)
-              {
-                this.MoveBorder_Left(dx);
-                fChange = true;
-              }
-            }
-            else if (iNode == 1)
-            {
-              // Правый верхний угол - две границы - X и Y
-              float h = rc.Height - dy;
-              if (hMin <= h && h <= hMax)
-              {
-                this.MoveBorder_Top(dy);
-                fChange = true;
-              }
-
-              float w = rc.Width + dx;
-              if (wMin <= w && w <= wMax)
-              {
-                this.MoveBorder_Right(dx);
-                fChange = true;
-              }
-            }
-            else if (iNode == 2)
-            {
-              // Правый нижний угол - две границы - X и Y
-              float w = rc.Width + dx;
-              if (wMin <= w && w <= wMax)
-              {
-                this.MoveBorder_Right(dx);
-                fChange = true;
-              }
-
-              float h = rc.Height + dy;
-              if (hMin <= h && h <= hMax)
-              {
-                this.MoveBorder_Bottom(dy);
-                fChange = true;
-              }
-            }
-            else if (iNode == 3)
-            {
-              // Левый нижний угол - две границы - X и Y
-              float h = rc.Height + dy;
-              if (hMin <= h && h <= hMax)
-              {
-                this.MoveBorder_Bottom(dy);
-                fChange = true;
-              }
-
-              float w = rc.Width - dx;
-              if (wMin <= w && w <= wMax)
-              {
-                this.MoveBorder_Left(dx);
-                fChange = true;
-              }
-            }
-            else if (iNode == 4)
-            {
-              // Левая граница
-              float w = rc.Width - dx;
-              if (wMin <= w && w <= wMax)
-              {
-                this.MoveBorder_Left(dx);
-                fChange = true;
-              }
-            }
-            else if (iNode == 5)
-            {
-              // Правая граница
-              float w = rc.Width + dx;
-              if (wMin <= w && w <= wMax)
-              {
-                this.MoveBorder_Right(dx);
-                fChange = true;
-              }
-            }
-            else if (iNode == 6)
-            {
-              // Верхняя граница
-              float h = rc.Height - dy;
-              if (hMin <= h && h <= hMax)
-              {
-                this.MoveBorder_Top(dy);
-                fChange = true;
-              }
-            }
-            else if (iNode == 7)
-            {
-              // Нижняя граница
-              float h = rc.Height + dy;
-              if (hMin <= h && h <= hMax)
-              {
-                this.MoveBorder_Bottom(dy);
-                fChange = true;
-              }
-            }
-            break;
-        }
-      }
-
-      // При изменении размеров
-      if (fChange)
-      {
-        // Нужна коррекция координат у связанных элементов
-        InformRelatedElements();
-      }
-
-      // A pure move returns false, even though Move has already informed the host and the
-      // comments. True means only that a border moved.
-      return fChange;
-    }
-
-    // Движения границ
-    private void MoveBorder_Top(int dy)
-    {
-      // Y and Height change together so the bottom edge stays put.
-      rc.Y += dy;
-      rc.Height -= dy;
-
-      // Вдруг надо
-      if (m_change != null)
-      {
-        m_change();
-      }
-    }
-
-    private void MoveBorder_Bottom(int dy)
-    {
-      rc.Height += dy;
-
-      // Вдруг надо
-      if (m_change != null)
-      {
-        m_change();
-      }
-    }
-
-    private void MoveBorder_Left(int dx)
-    {
-      // X and Width change together so the right edge stays put.
-      rc.X += dx;
-      rc.Width -= dx;
-
-      // Вдруг надо
-      if (m_change != null)
-      {
-        m_change();
-      }
-    }
-
-    private void MoveBorder_Right(int dx)
-    {
-      rc.Width += dx;
-
-      // Вдруг надо
-      if (m_change != null)
-      {
-        m_change();
+        comment.ParentRect = Rectangle;
       }
     }
 
     // Работа с Registry
-    public void IntoRegistry(RegistryKey regkey, string strAdd)
+    new public void IntoRegistry(RegistryKey regkey, string strAdd)
     {
       try
       {
-        // Entry order must match the indexes read in FromRegistry. Exceptions are swallowed, so a
-        // failure can leave this value written and some comments not.
-        regkey.SetValue(nameMain + strAdd, new string[14] { m_version.ToString(), 
-          rc.Left.ToString(), rc.Top.ToString(), rc.Width.ToString(), rc.Height.ToString(),
-          wMin.ToString(), hMin.ToString(), wMax.ToString(), hMax.ToString(),
-          m_radius.ToString(), m_halfstrip.ToString(), ID.ToString(), ParentID.ToString(),
-          m_comments.Count.ToString() },
-          RegistryValueKind.MultiString);
+        // The rectangle is written by ResizableRectangle; here only the number of comments and
+        // the comments themselves. Exceptions are swallowed, so a failure can leave some comments
+        // unwritten.
+        base.IntoRegistry(regkey, strAdd);
+        regkey.SetValue(nameMain + strAdd, m_comments.Count.ToString());
 
         for (int i = 0; i < m_comments.Count; i++)
         {
@@ -635,41 +227,27 @@ namespace MoveGraphLibrary
     {
       try
       {
-        // Если null - "это конец"
-        string[] strs = (string[])regkey.GetValue(nameMain + strAdd);
-        // The literal 701 must stay equal to m_version, which IntoRegistry writes first. The 14
-        // entries are the version, rectangle (1-4), minimum size (5-6), maximum size (7-8),
-        // radius, half strip, ID, ParentID and comment count.
-        if (strs != null && strs.Length == 14 && Convert.ToInt32(strs[0]) == 701)
+        ResizableRectangle rr = ResizableRectangle.FromRegistry(regkey, strAdd, drawmethod, changemethod);
+        object count = regkey.GetValue(nameMain + strAdd);
+        if (rr != null && count != null)
         {
           // Создали
-          ResizableRectangle_Commented result = new ResizableRectangle_Commented(
-            Auxi_Convert.ToRectangleF(strs, 1), Auxi_Convert.ToSizeF(strs, 5),
-            Auxi_Convert.ToSizeF(strs, 7), Convert.ToInt32(strs[9]), Convert.ToInt32(strs[10]),
-            drawmethod, changemethod);
+          ResizableRectangle_Commented result = new ResizableRectangle_Commented(rr);
+          int iNum = Convert.ToInt32(count);
+          RectangleF rectF = result.Rectangle;
 
-          // Вдруг все в порядке
-          if (result != null)
+          // Связанные комментарии
+          for (int i = 0; i < iNum; i++)
           {
-            // Остальное
-            result.ID = Convert.ToInt64(strs[11]);
-            result.ParentID = Convert.ToInt64(strs[12]);
-            int iNum = Convert.ToInt32(strs[13]);
-            RectangleF rectF = result.MainArea;
+            CommentToRect comment = CommentToRect.FromRegistry(frm, rectF,
+              regkey, nameMain + strAdd + "_cmnt_" + i.ToString());
 
-            // Связанные комментарии
-            for (int i = 0; i < iNum; i++)
+            // Если все ОК, добавляем комментарий
+            if (comment != null)
             {
-              CommentToRect comment = CommentToRect.FromRegistry(frm, rectF,
-                regkey, nameMain + strAdd + "_cmnt_" + i.ToString());
-
-              // Если все ОК, добавляем комментарий
-              if (comment != null)
-              {
-                // A comment that fails to load is skipped, so the restored list can be shorter
-                // than the stored count.
-                result.AddComment(comment);
-              }
+              // A comment that fails to load is skipped, so the restored list can be shorter
+              // than the stored count.
+              result.AddComment(comment);
             }
           }
 
@@ -687,21 +265,12 @@ namespace MoveGraphLibrary
     }
 
     // Сохранение
-    public void IntoFile(BinaryWriter bw)
+    new public void IntoFile(BinaryWriter bw)
     {
       try
       {
         // Field order must match the reads in FromFile exactly.
-        bw.Write(m_version);
-        Auxi_IO.Write_RectangleF(bw, rc);
-        bw.Write(wMin);
-        bw.Write(hMin);
-        bw.Write(wMax);
-        bw.Write(hMax);
-        bw.Write(m_radius);
-        bw.Write(m_halfstrip);
-        bw.Write(ID);
-        bw.Write(ParentID);
+        base.IntoFile(bw);
         int iNum = m_comments.Count;
         bw.Write(iNum);
         for (int i = 0; i < iNum; i++)
@@ -720,34 +289,23 @@ namespace MoveGraphLibrary
     {
       try
       {
-        // Номер версии
-        int iVersion = br.ReadInt32();
-        if (iVersion == 701)
+        ResizableRectangle rr = ResizableRectangle.FromFile(br, drawmethod, changemethod);
+        if (rr != null)
         {
           // Создали
-          ResizableRectangle_Commented result = new ResizableRectangle_Commented(
-            Auxi_IO.Read_RectangleF(br), Auxi_IO.Read_SizeF(br), Auxi_IO.Read_SizeF(br),
-            br.ReadInt32(), br.ReadInt32(), drawmethod, changemethod);
+          ResizableRectangle_Commented result = new ResizableRectangle_Commented(rr);
+          int iNum = br.ReadInt32();
+          RectangleF rectF = result.Rectangle;
 
-          // Вдруг все в порядке
-          if (result != null)
+          // Связанные комментарии
+          for (int i = 0; i < iNum; i++)
           {
-            // Остальное
-            result.ID = br.ReadInt64();
-            result.ParentID = br.ReadInt64();
-            int iNum = br.ReadInt32();
-            RectangleF rectF = result.MainArea;
+            CommentToRect comment = CommentToRect.FromFile(frm, rectF, br);
 
-            // Связанные комментарии
-            for (int i = 0; i < iNum; i++)
+            // Если все ОК, добавляем комментарий
+            if (comment != null)
             {
-              CommentToRect comment = CommentToRect.FromFile(frm, rectF, br);
-
-              // Если все ОК, добавляем комментарий
-              if (comment != null)
-              {
-                result.AddComment(comment);
-              }
+              result.AddComment(comment);
             }
           }
 

@@ -12,6 +12,11 @@ using MoveGraphLibrary;
 
 namespace UserDrivenApplications
 {
+	/// <summary>
+	/// Part of the plane around an arc: on its plus side, on its minus side, or outside it.
+	/// </summary>
+	enum SpecArea { Plus, Minus, Outside }
+
 	public class Arc : GraphicalObject
 	{
 		//////////////////////////////////////////// Properties
@@ -86,7 +91,7 @@ namespace UserDrivenApplications
 				angleArc_Degree = Math.Min(Math.Max(-maxDegree_Arc, angleArc_Degree), -minDegree_Arc);
 			}
 			angleArc = Auxi_Convert.DegreeToRadian(angleArc_Degree);
-			m_direction = ( angleArc > 0 ) ? ( CircularDirection.Anti_Clockwise ) : ( CircularDirection.Clockwise );
+			m_direction = ( angleArc > 0 ) ? ( CircularDirection.Counterclockwise ) : ( CircularDirection.Clockwise );
 
 			m_brush = new SolidBrush(clr);
 
@@ -370,7 +375,7 @@ namespace UserDrivenApplications
 					if (iNode == Node_Head)
 					{
 						angleFixedTail = angleHead + angleArc;
-						if (m_direction == CircularDirection.Anti_Clockwise)
+						if (m_direction == CircularDirection.Counterclockwise)
 						{
 							m_angleTrail_Head = Auxi_Common.LimitedRadian (angleFixedTail + maxAngle_Other);
 							m_angleTrail_Arc = maxTrailAngle_module;
@@ -385,7 +390,7 @@ namespace UserDrivenApplications
 					}
 					else
 					{
-						if (m_direction == CircularDirection.Anti_Clockwise)
+						if (m_direction == CircularDirection.Counterclockwise)
 						{
 							m_angleTrail_Head = Auxi_Common.LimitedRadian (angleHead - maxAngle_Other);
 							m_angleTrail_Arc = -maxTrailAngle_module;

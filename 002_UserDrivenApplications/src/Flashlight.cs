@@ -386,6 +386,14 @@ namespace UserDrivenApplications
 		}
 
 		/// <summary>
+		/// Puts the flashlight into the mover at position iPos
+		/// </summary>
+		public void IntoMover(Mover mv, int iPos)
+		{
+			mv.Insert(iPos, this);
+		}
+
+		/// <summary>
 		/// Defines the covering of the shape
 		/// </summary>
 		public override void DefineCover()

@@ -140,7 +140,7 @@ namespace UserDrivenApplications {
 
     private void ListParams_default_view(PointF ptLT) {
       listParams = new ListView_GR(this, mover, new RectangleF(ptLT.X, ptLT.Y, 300, 200), 2, strsParams, fntSelected);
-      listParams.MaximumHeightLimit = ListMaxHeight.Full;
+      listParams.MaximumHeightLimit = ListMaxHeight.Unlimited;
       listParams.OptimalHeight();
       listParams.OptimalWidth();
       listParams.ShowVerGrid = true;
@@ -168,7 +168,7 @@ namespace UserDrivenApplications {
       listRay.HeadTextColor = Color.Blue;
 
       // The comment stays horizontal under the list.
-      listRay.SetComment(Side.Bottom, SideAlignment.Center, 3, "Angles are in degrees", fntSelected, 0, ForeColor);
+      listRay.SetComment(Side.S, SideAlignment.Center, 3, "Angles are in degrees", fntSelected, 0, ForeColor);
       listRay.Comment.Rotatable = false;
     }
     /// <summary>
@@ -178,11 +178,11 @@ namespace UserDrivenApplications {
       // Objects are recreated by the default view and by restore, so the mover is cleared and
       // every current object is registered again.
       mover.Clear();
-      m_glass.IntoMover(mover);
-      m_source.IntoMover(mover);
-      listParams.IntoMover(mover);
-      listRay.IntoMover(mover);
-      info.IntoMover(mover);
+      m_glass.IntoMover(mover, 0);
+      m_source.IntoMover(mover, 0);
+      listParams.IntoMover(mover, 0);
+      listRay.IntoMover(mover, 0);
+      info.IntoMover(mover, 0);
 
       if (bAfterInit)
         Invalidate();
@@ -314,7 +314,7 @@ namespace UserDrivenApplications {
       PointF ptCrossing = new PointF();
       PointF[] ptsBorderSource = m_source.BorderLoop;
       PointF[] ptsBorderGlass = m_glass.BorderLoop;
-      if (Auxi_Geometry.Crossing_Polylines(ptsBorderSource, ptsBorderGlass, ref ptCrossing) ||
+      if (Auxi_Geometry.Crossing_Polylines(ptsBorderSource, ptsBorderGlass, out ptCrossing) ||
           Auxi_Geometry.PointInsideConvexPolygon(ptsBorderSource[0], m_glass.Corners))
         bOverlapping = false;
 
@@ -344,7 +344,7 @@ namespace UserDrivenApplications {
       
       // intersection in 4 sides of glass
       for (int i = 0; i < Sides_Glass; i++)
-        if (Auxi_Geometry.Crossing_Segments(ptSource, ptEnd, ptsBorderGlass[i], ptsBorderGlass[i + 1], ref ptProposed)) {
+        if (Auxi_Geometry.Crossing_Segments(ptSource, ptEnd, ptsBorderGlass[i], ptsBorderGlass[i + 1], out ptProposed)) {
           dPossible = Auxi_Geometry.Distance(ptSource, ptProposed);
           // Crossings within 1 pixel of the start are ignored, so the border point the ray just
           // left is not found again as its next crossing.
@@ -353,7 +353,7 @@ namespace UserDrivenApplications {
         }
       // intersection in 8 sides of source
       for (int i = 0; i < Sides_Source; i++)
-        if (Auxi_Geometry.Crossing_Segments(ptSource, ptEnd, ptsBorderSource[i], ptsBorderSource[i + 1], ref ptProposed)) {
+        if (Auxi_Geometry.Crossing_Segments(ptSource, ptEnd, ptsBorderSource[i], ptsBorderSource[i + 1], out ptProposed)) {
           dPossible = Auxi_Geometry.Distance(ptSource, ptProposed);
           if (dPossible > 1)
             dCrossing[Sides_Glass + i] = dPossible;
@@ -485,13 +485,16 @@ namespace UserDrivenApplications {
     #endregion // Glass
     #region ListView_Gr (2 kinds - "listParams" and "listRay")
     private void Click_miModify_ListView(object sender, EventArgs e) {
-        listRay.Modify(new EventHandler(ParamsChanged), PointToScreen(ptMouse_Up));
+        listPressed.Modify(new EventHandler(ParamsChanged), PointToScreen(ptMouse_Up));
     }
     private void ParamsChanged(object sender, EventArgs ea) {
       Invalidate();
     }
     private void Click_miDefaultView_ListView(object sender, EventArgs e) {
-        ListRay_default_view(listRay.Location);
+        if (listPressed.ID == listParams.ID)
+          ListParams_default_view(listParams.Location);
+        else
+          ListRay_default_view(listRay.Location);
         RayRoute();
         RenewMover();
     }

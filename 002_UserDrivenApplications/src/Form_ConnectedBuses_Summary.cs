@@ -174,7 +174,7 @@ namespace UserDrivenApplications {
                     Bus b = gobj as Bus;
                     b.Press(e.Location, e.Button, iNode);
                     if(e.Button == MouseButtons.Left &&
-                       mover.CaughtNodeShape == NodeShape.arbitraryLine && 
+                       mover.CaughtNodeShape == NodeShape.Strip && 
                        !b.Movable) {
                         // Bus nodes are the points first, then one line node per segment, so the
                         // segment index is the caught node number minus the point count. For
@@ -211,7 +211,7 @@ namespace UserDrivenApplications {
                     if(gobj is Bus) {
                         busPressed = gobj as Bus;
                         int iTail = busPressed.PointsNumber - 1;
-                        if(sh == NodeShape.arbitraryLine) {
+                        if(sh == NodeShape.Strip) {
                             iPressedSegment = j - busPressed.PointsNumber;
                             this.ContextMenuStrip = menuOnSegment;
                         }
@@ -263,9 +263,9 @@ namespace UserDrivenApplications {
         }
 
         private void Click_miModify_Bus(object sender, EventArgs e) {
-            Form_Tuning_Bus dl = new Form_Tuning_Bus(this.PointToScreen(ptMouse_Up), busPressed);
+            Form_Tuning_Polyline dl = new Form_Tuning_Polyline(this.PointToScreen(ptMouse_Up), busPressed);
             if(DialogResult.OK == dl.ShowDialog()) {
-                Bus sample = dl.Sample;
+                Polyline sample = dl.Line;
                 busPressed.CopyView(sample);
                 this.Invalidate();
             }

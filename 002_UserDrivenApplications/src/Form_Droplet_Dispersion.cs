@@ -373,7 +373,7 @@ namespace UserDrivenApplications
       
       listObjects = new ListView_GR(this, mover, new RectangleF(ptLT.X, ptLT.Y, 300f, 200f),
         arTexts, fntCommon, arParams, fntSelected);
-      listObjects.MaximumHeightLimit = ListMaxHeight.NoRestriction;
+      listObjects.MaximumHeightLimit = ListMaxHeight.Unlimited;
       listObjects.OptimalHeight();
       listObjects.OptimalWidth();
       listObjects.ShowVerGrid = true;
@@ -407,7 +407,7 @@ namespace UserDrivenApplications
       
       listRays = new ListView_GR(this, mover, new RectangleF(ptLT.X, ptLT.Y, 300f, 200f),
         arTexts, fntCommon, arParams, fntSelected);
-      listRays.MaximumHeightLimit = ListMaxHeight.NoRestriction;
+      listRays.MaximumHeightLimit = ListMaxHeight.Unlimited;
       listRays.OptimalHeight();
       listRays.OptimalWidth();
       listRays.ShowVerGrid = true;
@@ -417,7 +417,7 @@ namespace UserDrivenApplications
 
       // Comment
       Font fnt = Auxi_Common.FontZoomed(fntSelected, 1.1);
-      listRays.SetComment(Side.Left, SideAlignment.Center, 3f, "Two rays",
+      listRays.SetComment(Side.W, SideAlignment.Center, 3f, "Two rays",
         fnt, 0, Color.Green);
       listRays.Comment.Rotatable = false;
     }
@@ -427,11 +427,11 @@ namespace UserDrivenApplications
       // The mover is rebuilt from scratch because default-view and restore calls create new
       // objects that replace the ones registered earlier.
       mover.Clear();
-      m_circle.IntoMover(mover);
-      m_source.IntoMover(mover);
-      listObjects.IntoMover(mover);
-      listRays.IntoMover(mover);
-      info.IntoMover(mover);
+      m_circle.IntoMover(mover, 0);
+      m_source.IntoMover(mover, 0);
+      listObjects.IntoMover(mover, 0);
+      listRays.IntoMover(mover, 0);
+      info.IntoMover(mover, 0);
 
       // During load the form is not yet painted, so invalidation is skipped until initialization
       // ends.
@@ -652,7 +652,7 @@ namespace UserDrivenApplications
         listRays.Subitem(1, jCol, (distCenter / R).ToString("F2"));
 
         // Border 0 and refraction
-        Auxi_Geometry.Crossing_LineCircle(ptSt, ptOut, cntr, R, ref p1, ref p2);
+        Auxi_Geometry.Crossing_LineCircle(ptSt, ptOut, cntr, R, out p1, out p2);
         // The entry point is whichever crossing of the ray's line with the circle lies nearer the
         // source; the other one is the far side of the droplet.
         pt = Auxi_Geometry.Distance(ptSt, p1) < Auxi_Geometry.Distance(ptSt, p2) ? p1 : p2;
@@ -673,7 +673,7 @@ namespace UserDrivenApplications
           ptOut = Auxi_Geometry.PointToPoint(ptSt, alfa, len);
 
           // Border 1 and reflection
-          Auxi_Geometry.Crossing_LineCircle(ptSt, ptOut, cntr, R, ref p1, ref p2);
+          Auxi_Geometry.Crossing_LineCircle(ptSt, ptOut, cntr, R, out p1, out p2);
           // Inside the droplet the ray starts on the circle, so one crossing is the start point
           // itself; the farther crossing is the back wall where reflection happens.
           if (Auxi_Geometry.Distance(ptSt, p1) > Auxi_Geometry.Distance(ptSt, p2)) {
@@ -704,7 +704,7 @@ namespace UserDrivenApplications
             ptOut = Auxi_Geometry.PointToPoint(ptSt, alfa, len);
 
             // Border 2 and refraction
-            Auxi_Geometry.Crossing_LineCircle(ptSt, ptOut, cntr, R, ref p1, ref p2);
+            Auxi_Geometry.Crossing_LineCircle(ptSt, ptOut, cntr, R, out p1, out p2);
             // Again the farther crossing is taken, because the nearer one is the reflection point
             // the ray starts from.
             pt = Auxi_Geometry.Distance(ptSt, p1) > Auxi_Geometry.Distance(ptSt, p2) ? p1 : p2;

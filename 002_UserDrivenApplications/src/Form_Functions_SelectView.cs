@@ -71,7 +71,7 @@ namespace UserDrivenApplications
       listboxViews = new ListBox_GR(this, mover, new RectangleF(
         spaces.FormSideSpace, 40,
         220, 140), strExistingNames.ToArray(), fntSelected, iSelectedView);
-      listboxViews.SetComment(Side.Up, SideAlignment.BeforeBeginning, "Existing views", fntSelected);
+      listboxViews.SetComment(Side.N, SideAlignment.Left, "Existing views", fntSelected);
 
       // Button Show
       float btnHeight = 30;

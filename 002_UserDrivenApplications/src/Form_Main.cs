@@ -28,6 +28,9 @@ namespace UserDrivenApplications
 			panel.FlowDirection = FlowDirection.TopDown;
 			panel.Padding = new Padding (12);
 			Controls.Add (panel);
+			AddDemo ("Solitary controls", () => new Form_Control_Solitary ());
+			AddDemo ("Ray through glass", () => new Form_AirGlass ());
+			AddDemo ("Dispersion in droplet", () => new Form_Droplet_Dispersion ());
 		}
 		// -------------------------------------------------        AddDemo
 		private void AddDemo (string text, Func<Form> create)

@@ -108,7 +108,7 @@ namespace UserDrivenApplications
             listParams = new ListView_GR(
                 this, mover, new RectangleF(ptLT.X, ptLT.Y, 300, 200),
                 names, fnt, values, fntSelected, -1);
-            listParams.MaximumHeightLimit = ListMaxHeight.NONE;
+            listParams.MaximumHeightLimit = ListMaxHeight.Unlimited;
             listParams.OptimalHeight();
             listParams.OptimalWidth();
             // Extra 20 pixels leave room for value strings wider than the initial placeholders.
@@ -121,7 +121,7 @@ namespace UserDrivenApplications
             listParams.UnderlinedItems = new int[] { 3, 6 };
             listParams.DefaultHeadTextColor = false;
             listParams.HeadTextColor = Color.Blue;
-            listParams.SetComment(Side.BOTTOM, SideAlignment.RIGHT, 4, "All angles are in degrees", fntSelected, 0, ForeColor);
+            listParams.SetComment(Side.S, SideAlignment.Right, 4, "All angles are in degrees", fntSelected, 0, ForeColor);
         }
 
         public void ListParamsUpdate()

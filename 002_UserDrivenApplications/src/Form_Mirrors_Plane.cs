@@ -90,7 +90,7 @@ namespace UserDrivenApplications {
     public Form_Mirrors_Plane() {
       InitializeComponent();
 
-      mover = new MoveGraphLibrary.Mover(this, SystemInformation.MenuHeight);
+      mover = new MoveGraphLibrary.Mover(this);
       fntSelected = this.Font;
 
       brushTriangles = new SolidBrush(penRay.Color);
@@ -188,7 +188,7 @@ namespace UserDrivenApplications {
       listRay.DefaultHeadTextColor = false; listRay.HeadTextColor = Color.Blue;
 
       listRay.SetComment(
-        MoveGraphLibrary.Side.Left, MoveGraphLibrary.SideAlignment.Center, 3,
+        MoveGraphLibrary.Side.W, MoveGraphLibrary.SideAlignment.Center, 3,
         "Ray", fntSelected, 0, penRay.Color);
     }
     private void DefaultView_group(PointF ptLT) {
@@ -202,7 +202,7 @@ namespace UserDrivenApplications {
       items.Add("Flash-light");
       for (int i = 0; i < m_mirrors.Count; ++i) items.Add("Mirror " + m_mirrors[i].Name);
       int iLongest;
-      float width = MoveGraphLibrary.Auxi_Geometry.MeasureLongestString(this,
+      float width = MoveGraphLibrary.Auxi_Geometry.Strings_MeasureLongest(this,
         items.ToArray(), fntSelected, out iLongest).Width + 20;
 
       // The list box is as tall as the span from the top of the up button to the bottom of the
@@ -973,7 +973,7 @@ namespace UserDrivenApplications {
       }
       int iNameInList = CurrentViewNameOrder();
       // Выбор вида
-      Form_Mirrors_SelectView dlg = new Form_Mirrors_SelectView(m_viewNames, iNameInList);
+      Form_Functions_SelectView dlg = new Form_Functions_SelectView(m_viewNames, iNameInList);
       dr = dlg.ShowDialog();
       if (DialogResult.OK == dr) {
         int i = dlg.SelectedViewOrder;
@@ -991,11 +991,10 @@ namespace UserDrivenApplications {
       }
     }
     private void Click_miSaveAs_View(object sender, System.EventArgs e) {
-      int nOrder = CurrentViewNameOrder();
-      Form_Mirrors_SaveViewAs dlg = new Form_Mirrors_SaveViewAs(m_viewNames, nOrder);
+      Form_PersonalData_SaveView dlg = new Form_PersonalData_SaveView(m_viewNames);
       if (DialogResult.OK == dlg.ShowDialog()) {
-        strCurViewName = dlg.NameDefined;
-        int iNameInList = dlg.ExistingNameOrder;
+        strCurViewName = dlg.NewName;
+        int iNameInList = dlg.Replace ? dlg.NameOrder : -1;
         SaveView(strCurViewName);
         // A new name is inserted so the list stays ordered by string.Compare; an existing name
         // keeps its place.

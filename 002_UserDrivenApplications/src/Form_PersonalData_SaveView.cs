@@ -83,7 +83,7 @@ namespace UserDrivenApplications
             listboxNames = new ListBox_GR(this, mover,
                 new RectangleF(spaces.FormSideSpace, 40, 240, 100), m_items, fntSelected, -1);
 
-            listboxNames.SetComment(Side.Right, SideAlignment.Middle, 4, 
+            listboxNames.SetComment(Side.E, SideAlignment.Center, 4, 
                 "Used names", fntSelected, 0, ForeColor);
             listboxNames.Comment.Rotatable = false;
 
@@ -92,7 +92,7 @@ namespace UserDrivenApplications
             // The text box is placed right of the list box, two frame gaps away and 30 pixels
             // below its top.
             textboxNewName.Location = Point.Round(new PointF(listboxNames.Right + 2 * spaces.Hor_betweenFrames, listboxNames.Top + 30));
-            ccNewName = new Control_FreeComment(this, mover, textboxNewName, Side.Right, SideAlignment.Middle, 2, "New name", fntSelected);
+            ccNewName = new Control_FreeComment(this, mover, textboxNewName, Side.E, SideAlignment.Center, 2, "New name", fntSelected);
             ccNewName.Comment.Rotatable = false;
 
             btnSave = new Button_Text(this, mover, new RectangleF(300, 200, 100, 30), "Save", fntSelected);

@@ -215,7 +215,7 @@ namespace UserDrivenApplications {
       btnClr_Body = new Button_Drawing(this, mover, 
         new RectangleF(ptLT.X, ptLT.Y, nBtnSize, nBtnSize),
         Auxi_Drawing.ButtonTop_Rainbow);
-      btnClr_Body.Resizing = Resizing.No;                   
+      btnClr_Body.Resizing = Resizing.None;                   
 
       chboxSymmetric = new CheckBox_GR(this, mover, new PointF(
         btnClr_Body.Right + 20, 
@@ -244,7 +244,7 @@ namespace UserDrivenApplications {
       btnClr_Axis = new Button_Drawing(this, mover, 
         new RectangleF(ptLT.X, ptLT.Y, nBtnSize, nBtnSize),
         Auxi_Drawing.ButtonTop_Rainbow);
-      btnClr_Axis.Resizing = Resizing.No;                   
+      btnClr_Axis.Resizing = Resizing.None;                   
 
       chboxAxisLong = new CheckBox_GR(this, mover, new PointF(
         btnClr_Axis.Right + 20, btnClr_Axis.Top), "Long", fntSelected);
@@ -288,13 +288,13 @@ namespace UserDrivenApplications {
         new RectangleF(
         viewCells.Right + 20, chboxNamesAll.Top, nBtnSize, nBtnSize), 
         Auxi_Drawing.ButtonTop_Rainbow);
-      btnClr_Names.Resizing = Resizing.No;                   
+      btnClr_Names.Resizing = Resizing.None;                   
       btnFont = new Button_Drawing(this, mover, 
         new RectangleF(
         btnClr_Names.Left, btnClr_Names.Bottom + spaces.VerMin, 
         nBtnSize, nBtnSize), 
         Auxi_Drawing.ButtonTop_Letters);
-      btnFont.Resizing = Resizing.No;      
+      btnFont.Resizing = Resizing.None;      
 
       groupNames = new Group_ElasticFrame(this, mover, 
         ptLT, 
@@ -328,7 +328,7 @@ namespace UserDrivenApplications {
         new RectangleF(
         viewCells.Right + 20, chboxMarksAll.Top, nBtnSize, nBtnSize), 
         Auxi_Drawing.ButtonTop_Rainbow);
-      btnClr_Marks.Resizing = Resizing.No;      
+      btnClr_Marks.Resizing = Resizing.None;      
 
       groupMarks = new Group_ElasticFrame(this, mover, 
         ptLT, 
@@ -522,7 +522,7 @@ namespace UserDrivenApplications {
         Auxi_Drawing.Text(grfx, strNames[i], fntSelected, 0, 
           clrLettersInCells,
           Auxi_Geometry.Middle(cellsNames.CellArea(i)),
-          TextBasis.Middle_Middle);
+          TextBasis.M);
       }
     }
 
@@ -558,7 +558,7 @@ namespace UserDrivenApplications {
         Auxi_Drawing.Text(grfx, strMarks[i], fntSelected, 0, 
           clrLettersInCells,
           Auxi_Geometry.Middle(cellsMarks.CellArea(i)),
-          TextBasis.Middle_Middle);
+          TextBasis.M);
       }
     }
 

@@ -113,7 +113,7 @@ namespace UserDrivenApplications
 
       this.Location = Auxi_Common.FormPosition(this, ptMouseInit,
         SystemInformation.PrimaryMonitorSize.Width * 3 / 4,
-        SystemInformation.PrimaryMonitorSize.Height * 3 / 4);
+        SystemInformation.PrimaryMonitorSize.Height * 3 / 4, 0);
       }
 
 
@@ -205,7 +205,7 @@ namespace UserDrivenApplications
 
       btnClr_Body = new Button_Drawing(this, mover, new RectangleF(20, 20, nBtnSize, nBtnSize),
         Auxi_Drawing.ButtonTop_Rainbow, "Body", fntSelected);
-      btnClr_Body.Resizing = Resizing.Unresizable;
+      btnClr_Body.Resizing = Resizing.None;
 
       // Axis group starts to the right of the body button with a gap of two button widths, and its
       // top is then moved down by the title height so the title does not go above the form's top
@@ -233,7 +233,7 @@ namespace UserDrivenApplications
       {
       btnClr_Axis = new Button_Drawing(this, mover, new RectangleF(200, 100, nBtnSize, nBtnSize),
         Auxi_Drawing.ButtonTop_Rainbow);
-      btnClr_Axis.Resizing = Resizing.Unresizable;
+      btnClr_Axis.Resizing = Resizing.None;
 
       chboxAxis = new CheckBox_GR(this, mover, new PointF(btnClr_Axis.Right + 20,
         (Auxi_Geometry.Middle(btnClr_Axis.RectAround)).Y - CheckBox_GR.SquareSide / 2),
@@ -271,11 +271,11 @@ namespace UserDrivenApplications
 
       btnClr_Names = new Button_Drawing(this, mover, new RectangleF(rectcells.Right + 20, chboxNamesAll.Top, nBtnSize, nBtnSize),
         Auxi_Drawing.ButtonTop_Rainbow);
-      btnClr_Names.Resizing = Resizing.Unresizable;
+      btnClr_Names.Resizing = Resizing.None;
 
       btnFont = new Button_Drawing(this, mover, new RectangleF(btnClr_Names.Left, btnClr_Names.Bottom + spcs.VerMin,
         nBtnSize, nBtnSize), Auxi_Drawing.ButtonTop_Letters);
-      btnFont.Resizing = Resizing.Unresizable;
+      btnFont.Resizing = Resizing.None;
 
 
       groupNames = new Group_ElasticFrame(this, mover, ptLT, new GroupGeneralParams(this, fntTitleDefault), "Names",
@@ -309,7 +309,7 @@ namespace UserDrivenApplications
 
       btnClr_Marks = new Button_Drawing(this, mover, new RectangleF(rectcells.Right + 20, chboxMarksAll.Top, nBtnSize, nBtnSize),
         Auxi_Drawing.ButtonTop_Rainbow);
-      btnClr_Marks.Resizing = Resizing.Unresizable;
+      btnClr_Marks.Resizing = Resizing.None;
 
  
       groupMarks = new Group_ElasticFrame(this, mover, ptLT, new GroupGeneralParams(this, fntTitleDefault), "Marks",
@@ -386,7 +386,7 @@ namespace UserDrivenApplications
       for (int n = 0; n < nTotal; n++)
         {
         Auxi_Drawing.Text(grfx, strNames[n], fntSelected, 0.0, clrLettersInCells,
-          Auxi_Geometry.Middle(cellsNames.CellArea(n)), TextBasis.c_middle);
+          Auxi_Geometry.Middle(cellsNames.CellArea(n)), TextBasis.M);
         }
       }
 
@@ -447,7 +447,7 @@ namespace UserDrivenApplications
       for (int n = 0; n < nTotal; n++)
         {
         Auxi_Drawing.Text(grfx, strMarks[n], fntSelected, 0.0, clrLettersInCells,
-          Auxi_Geometry.Middle(cellsMarks.CellArea(n)), TextBasis.c_middle);
+          Auxi_Geometry.Middle(cellsMarks.CellArea(n)), TextBasis.M);
         }
       }
 

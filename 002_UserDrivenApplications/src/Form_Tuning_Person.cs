@@ -312,7 +312,7 @@ and at empty places inside and outside groups.";
             }
             // The sample takes the source person's data; the three text assignments below also
             // fire the TextChanged handlers, which need personSample and the groups to exist.
-            personSample.Copy(personSrc, true);
+            personSample.CopyView(personSrc, true);
             textboxName.Text = personSample.Name_Comment.Text
                              = personSrc.Name_Comment.Text;
             textboxBirth.Text = personSample.Birth_Comment.Text
@@ -328,7 +328,7 @@ and at empty places inside and outside groups.";
 
             // The position is computed after ClientSize is final, so the whole form fits near the
             // mouse point.
-            this.Location = Auxi_Common.FormPosition(this, ptMouseInit, 2);
+            this.Location = Auxi_Common.FormPosition(this, ptMouseInit, SystemInformation.PrimaryMonitorSize.Width * 3 / 4, SystemInformation.PrimaryMonitorSize.Height * 3 / 4, 2);
         }
         private void OnFormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e) {
             // Closes any open tuning windows of groups, the OK button and the info before the form
@@ -368,7 +368,7 @@ and at empty places inside and outside groups.";
             btnClr_Area = new Button_Drawing(this, mover
                         , new RectangleF(personSample.Left - (nBtnSize + spcs.Hor_betweenFrames), personSample.Bottom - nBtnSize, nBtnSize, nBtnSize)
                        , Auxi_Drawing.ButtonTop_Rainbow);
-            btnClr_Area.Resizing = Resizing.No;
+            btnClr_Area.Resizing = Resizing.None;
 
             btnOK = new Button_Text(this, mover
                   , new RectangleF(personSample.Right + 2 * nBtnSize, personSample.Bottom - nBtnSize, 90, nBtnSize)
@@ -409,18 +409,18 @@ and at empty places inside and outside groups.";
                                 , sizeBirth_default
                                 );
             // The text box may be resized only vertically.
-            scBirth = new Control_Solitary(this, mover, textboxBirth, Resizing.Vertical);
+            scBirth = new Control_Solitary(this, mover, textboxBirth, Resizing.NS);
 
             btnClr_Birth = new Button_Drawing(this, mover
                       , new RectangleF(textboxBirth.Left + 10, textboxBirth.Bottom + spcs.VerMin, nBtnSize, nBtnSize)
                       , Auxi_Drawing.ButtonTop_Rainbow);
-            btnClr_Birth.Resizing = Resizing.No;
+            btnClr_Birth.Resizing = Resizing.None;
 
             btnFont_Birth = new Button_Drawing(this, mover
                       , new RectangleF(btnClr_Birth.Right + spcs.Hor_betweenFrames, btnClr_Birth.Top
                                , nBtnSize, nBtnSize)
                       , Auxi_Drawing.ButtonTop_Letters);
-            btnFont_Birth.Resizing = Resizing.No;
+            btnFont_Birth.Resizing = Resizing.None;
 
             // Visibility follows the current setting so a rebuilt view matches the menu check.
             btnClr_Birth.Visible = btnFont_Birth.Visible = bShowButtons;
@@ -445,18 +445,18 @@ and at empty places inside and outside groups.";
             textboxName.Bounds = new Rectangle(
                   Point.Round(new PointF(ptLT.X + 10, ptLT.Y + 10))
                 , sizeName_default);
-            scName = new Control_Solitary(this, mover, textboxName, Resizing.Vertical);
+            scName = new Control_Solitary(this, mover, textboxName, Resizing.NS);
 
             btnClr_Name = new Button_Drawing(this, mover
                       , new RectangleF(textboxName.Left + 10, textboxName.Bottom + spcs.VerMin, nBtnSize, nBtnSize)
                       , Auxi_Drawing.ButtonTop_Rainbow);
-            btnClr_Name.Resizing = Resizing.No;
+            btnClr_Name.Resizing = Resizing.None;
 
             btnFont_Name = new Button_Drawing(this, mover
                       , new RectangleF(btnClr_Name.Right + spcs.Hor_betweenFrames, btnClr_Name.Top
                                , nBtnSize, nBtnSize)
                       , Auxi_Drawing.ButtonTop_Letters);
-            btnFont_Name.Resizing = Resizing.No;
+            btnFont_Name.Resizing = Resizing.None;
 
             btnClr_Name.Visible = btnFont_Name.Visible = bShowButtons;
 
@@ -479,18 +479,18 @@ and at empty places inside and outside groups.";
             textboxDeath.Bounds = new Rectangle(
                                   Point.Round(new PointF(ptLT.X + 10, ptLT.Y + 10))
                                 , sizeDeath_default);
-            scDeath = new Control_Solitary(this, mover, textboxDeath, Resizing.Vertical);
+            scDeath = new Control_Solitary(this, mover, textboxDeath, Resizing.NS);
 
             btnClr_Death = new Button_Drawing(this, mover
                       , new RectangleF(textboxDeath.Left + 10, textboxDeath.Bottom + spcs.VerMin, nBtnSize, nBtnSize)
                       , Auxi_Drawing.ButtonTop_Rainbow);
-            btnClr_Death.Resizing = Resizing.No;
+            btnClr_Death.Resizing = Resizing.None;
 
             btnFont_Death = new Button_Drawing(this, mover
                       , new RectangleF(btnClr_Death.Right + spcs.Hor_betweenFrames, btnClr_Death.Top
                                , nBtnSize, nBtnSize)
                       , Auxi_Drawing.ButtonTop_Letters);
-            btnFont_Death.Resizing = Resizing.No;
+            btnFont_Death.Resizing = Resizing.None;
 
             btnClr_Death.Visible = btnFont_Death.Visible = bShowButtons;
 

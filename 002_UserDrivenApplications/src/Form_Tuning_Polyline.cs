@@ -273,7 +273,7 @@ namespace UserDrivenApplications
 			// brought into step with m_line here.
 			UpdateView(); // не существенно, если вызывается из DefaultView
 			//
-			Location = Auxi_Common.FormPosition(this, ptMouseInit, 0);
+			Location = Auxi_Common.FormPosition(this, ptMouseInit, SystemInformation.PrimaryMonitorSize.Width * 3 / 4, SystemInformation.PrimaryMonitorSize.Height * 3 / 4, 0);
 			RenewMover();
 			// From now on RenewMover also repaints; during loading the form is not shown yet.
 			bAfterInit = true;
@@ -393,7 +393,7 @@ namespace UserDrivenApplications
 				this, mover,
 				new RectangleF(ptLT.X + 10, topEl, 100, 80),
 				new RectRange(50, 240, 40, 240),
-				LineDir.Horizontal,
+				LineDir.Hor,
 				5,
 				(int)m_line.DashStyle);
 			btnClr_Line = new Button_Drawing(
@@ -416,8 +416,8 @@ namespace UserDrivenApplications
 				(int)Polyline.MaximumWidth,
 				(int)m_line.Width, 
 				1, 
-				Side.Right);
-			numericWidth.SliderShape = NumericSliderShape.RoundSlider;
+				Side.E);
+			numericWidth.SliderShape = NumericSliderShape.Circle;
 			numericWidth.SliderColor = Color.Lime;
 			//
 			groupLine = new Group_ElasticFrame(

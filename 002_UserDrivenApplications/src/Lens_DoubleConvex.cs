@@ -747,16 +747,16 @@ namespace UserDrivenApplications
             RectangleF rctfRes = RectAround;
             SizeF szf = lens_L.LettersSize;
             if (bShow_nameA)
-                rctfRes = RectangleF.Union(rctfRes, Auxi_Geometry.RectangleAroundPoints(Auxi_Geometry.TextGeometry(szf, 0,
+                rctfRes = RectangleF.Union(rctfRes, Auxi_Geometry.RectangleAroundPoints(Auxi_Geometry.StringsRectangle_SpecialPoints(szf, 0,
                     Auxi_Geometry.PointToPoint(lens_R.Point_A, lens_R.Angle + Math.PI / 2, shiftLetters), TextBasis.M)));
             if (bShow_nameB)
-                rctfRes = RectangleF.Union(rctfRes, Auxi_Geometry.RectangleAroundPoints(Auxi_Geometry.TextGeometry(szf, 0,
+                rctfRes = RectangleF.Union(rctfRes, Auxi_Geometry.RectangleAroundPoints(Auxi_Geometry.StringsRectangle_SpecialPoints(szf, 0,
                     Auxi_Geometry.PointToPoint(lens_R.Point_B, lens_R.Angle - Math.PI / 2, shiftLetters), TextBasis.M)));
             if (bShow_nameK)
-                rctfRes = RectangleF.Union(rctfRes, Auxi_Geometry.RectangleAroundPoints(Auxi_Geometry.TextGeometry(szf, 0,
+                rctfRes = RectangleF.Union(rctfRes, Auxi_Geometry.RectangleAroundPoints(Auxi_Geometry.StringsRectangle_SpecialPoints(szf, 0,
                     Auxi_Geometry.PointToPoint(lens_R.Point_D, lens_R.Angle - Math.PI / 4, shiftLetters), TextBasis.M)));
             if (bShow_nameN)
-                rctfRes = RectangleF.Union(rctfRes, Auxi_Geometry.RectangleAroundPoints(Auxi_Geometry.TextGeometry(szf, 0,
+                rctfRes = RectangleF.Union(rctfRes, Auxi_Geometry.RectangleAroundPoints(Auxi_Geometry.StringsRectangle_SpecialPoints(szf, 0,
                     Auxi_Geometry.PointToPoint(lens_L.Point_D, lens_R.Angle - 3 * Math.PI / 4, shiftLetters), TextBasis.M)));
             // When the centre axis is shown, the bounds are widened by both halves' own bounds
             // with names, so that an axis line reaching the curvature centres is not clipped.

@@ -306,7 +306,7 @@ namespace UserDrivenApplications
                                               size,
                                               0,
                                               this.NameCenter,
-                                              TextBasis.Above));
+                                              TextBasis.M));
             }
         }
 
@@ -519,6 +519,11 @@ namespace UserDrivenApplications
             }
         }
 
+        public void IntoMover(Mover mv, int iPos)
+        {
+            mv.Insert(iPos, this);
+        }
+
         public void Draw(Graphics grfx)
         {
             grfx.FillPolygon(m_brush, this.Corners);
@@ -531,7 +536,7 @@ namespace UserDrivenApplications
                                   0,
                                   this.clrName,
                                   this.NameCenter,
-                                  TextBasis.Above);
+                                  TextBasis.M);
             }
         }
 
@@ -593,7 +598,7 @@ namespace UserDrivenApplications
             }
             if (TransparentForMover)
             {
-                cover.SetBehaviour(Behaviour.TransparentForMover);
+                cover.SetBehaviour(Behaviour.Transparent);
             }
         }
 

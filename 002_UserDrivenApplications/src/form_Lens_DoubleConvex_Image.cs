@@ -131,7 +131,7 @@ namespace UserDrivenApplications
             float x  = Math.Max(40, (m_lens.Center.X - focal * 2) / 2 );
 
             Color clrError = Color.Blue;
-            clrImage = Auxi_Colours.IntermediateClr(0.5, clrError, Color.White);
+            clrImage = Auxi_Colours.IntermediateColor(0.5, clrError, Color.White);
             float hh = 60;
             // The arrow starts 60 px tall, with its tip above the axis.
             m_arrow = new Arrow_Vertical(this, mover, new PointF(x, dist - hh), dist, clrError);
@@ -165,7 +165,7 @@ namespace UserDrivenApplications
             listLens = new ListView_GR(this, mover,
                                        new RectangleF(ptLT.X, ptLT.Y, 300, 200), strsItem, fntSelectedCurrent, strsSubitem, fntSelected);
             ListLensUpdate();
-            listLens.MaximumHeightLimit = ListMaxHeight.On_SubitemCount;
+            listLens.MaximumHeightLimit = ListMaxHeight.Optimal;
             listLens.OptimalHeight();
             listLens.OptimalWidth();
             listLens.Width = listLens.ColumnsSumWidth + 20f;
@@ -206,7 +206,7 @@ namespace UserDrivenApplications
             Font  fntSelectedCurrent = new Font(fntSelected.FontFamily, fntSelected.SizeInPoints, FontStyle.Italic);
             listRays = new ListView_GR(this, mover,
                                        new RectangleF(ptLT.X, ptLT.Y, 300, 200), strsItem, fntSelectedCurrent, strsSubitem, fntSelected);
-            listRays.MaximumHeightLimit = ListMaxHeight.On_SubitemCount;
+            listRays.MaximumHeightLimit = ListMaxHeight.Optimal;
             listRays.OptimalHeight();
             listRays.OptimalWidth();
             listRays.Width = listRays.ColumnsSumWidth + 16f;
@@ -282,7 +282,7 @@ namespace UserDrivenApplications
         private void SpecPointOnAxis(Graphics grfx, PointF pt, string str)
             {
             Auxi_Drawing.FillCircle(grfx, pt, 3.0f, clrFocus);
-            Auxi_Drawing.Text(grfx, str, fntSelected, 0.0, clrFocus, new PointF(pt.X, pt.Y + 4), TextBasis.Top);
+            Auxi_Drawing.Text(grfx, str, fntSelected, 0.0, clrFocus, new PointF(pt.X, pt.Y + 4), TextBasis.N);
             }
 
         private void DrawRay(Graphics grfx, List<PointF> pts, string strName)
@@ -303,7 +303,7 @@ namespace UserDrivenApplications
                 if (Math.Abs(pt0.X - pts[1].X) >= 2.0 * displayLenFromEdge)
                     {
                     PointF pt = Auxi_Geometry.PointToPoint(pts[1], Auxi_Geometry.Angle(pts[1], pts[0]), displayLenFromEdge);
-                    Auxi_Drawing.Text(grfx, strName, fntSelected, 0, penRay.Color, pt, TextBasis.Bottom);
+                    Auxi_Drawing.Text(grfx, strName, fntSelected, 0, penRay.Color, pt, TextBasis.S);
                     }
 
                 if (bDirectionMarks && Auxi_Geometry.Distance(pts[0], pts[1]) > 2.0 * displayLenFromEdge)
@@ -777,7 +777,7 @@ namespace UserDrivenApplications
                 // If the user changed the color of the Color object,
                 // set the property to the returned value.
                 m_arrow.Color = dlg.Color;
-                clrImage = Auxi_Colours.IntermediateClr(0.5, m_arrow.Color, Color.White);
+                clrImage = Auxi_Colours.IntermediateColor(0.5, m_arrow.Color, Color.White);
                 Invalidate();
                 }
             }
@@ -1066,7 +1066,7 @@ namespace UserDrivenApplications
                                 // they are rebuilt from the restored pen and arrow colors.
                                 brushTriangles.Color = penRay.Color;
 
-                                clrImage = Auxi_Colours.IntermediateClr(0.5, m_arrow.Color, Color.White);
+                                clrImage = Auxi_Colours.IntermediateColor(0.5, m_arrow.Color, Color.White);
                                 bRestored = true;
                                 }
                             }

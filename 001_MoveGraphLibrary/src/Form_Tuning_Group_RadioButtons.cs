@@ -7,7 +7,7 @@ namespace MoveGraphLibrary
 	/// <summary>
     /// Universal parameters of RadioGroup
     /// </summary>
-    public partial class Form_Tuning_Group_RadioButtons_Uni : Form
+    public partial class Form_Tuning_Group_RadioButtons : Form
 	{
 		#region Fields
         private const string strAddRegKey = "Form_Tuning_Group_RadioButtons_Uni";
@@ -28,7 +28,7 @@ namespace MoveGraphLibrary
         //
         // Parameters to tune
         //
-        private Group_RadioButtons_Uni groupSrc;
+        private Group_RadioButtons groupSrc;
 
         private Mover mover;
 
@@ -125,7 +125,7 @@ namespace MoveGraphLibrary
         /// <summary>
         /// Tuning form for a frame-style radio group
         /// </summary>
-		public Form_Tuning_Group_RadioButtons_Uni(Point ptMouseScreen)
+		public Form_Tuning_Group_RadioButtons(Point ptMouseScreen)
 		{
 			InitializeComponent();
 
@@ -141,7 +141,7 @@ namespace MoveGraphLibrary
             FontTitleDefault();
         }
         #region Update view
-        public void InitParams(Group_RadioButtons_Uni group_src)
+        public void InitParams(Group_RadioButtons group_src)
         {
             // This must be called before the form is shown, because OnLoad and UpdateFormView read
             // groupSrc. The back link is cleared in OnFormClosing.

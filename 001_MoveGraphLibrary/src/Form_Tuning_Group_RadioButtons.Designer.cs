@@ -1,6 +1,6 @@
 namespace MoveGraphLibrary
 {
-    partial class Form_Tuning_Group_RadioButtons_Uni
+    partial class Form_Tuning_Group_RadioButtons
     {
         /// <summary>
         /// Required designer variable.
@@ -228,7 +228,7 @@ namespace MoveGraphLibrary
             this.miDefaultView.Text = "Default view";
             this.miDefaultView.Click += new System.EventHandler(this.Click_miDefaultView_Form);
             // 
-            // Form_Tuning_Group_RadioButtons_Uni
+            // Form_Tuning_Group_RadioButtons
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -236,7 +236,7 @@ namespace MoveGraphLibrary
             this.DoubleBuffered = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "Form_Tuning_Group_RadioButtons_Uni";
+            this.Name = "Form_Tuning_Group_RadioButtons";
             this.ShowIcon = false;
             this.Text = "RadioGroup tuning";
             this.Load += new System.EventHandler(this.OnLoad);

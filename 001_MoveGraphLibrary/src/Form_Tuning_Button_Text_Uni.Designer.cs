@@ -1,6 +1,6 @@
 namespace MoveGraphLibrary
 {
-    partial class Form_Tuning_Button_Text
+    partial class Form_Tuning_Button_Text_Uni
     {
         /// <summary>
         /// Required designer variable.
@@ -117,7 +117,7 @@ namespace MoveGraphLibrary
             this.miDefaultView.Text = "Default view";
             this.miDefaultView.Click += new System.EventHandler(this.Click_miDefaultView);
             // 
-            // Form_Tuning_Button_Text
+            // Form_Tuning_Button_Text_Uni
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -125,7 +125,7 @@ namespace MoveGraphLibrary
             this.DoubleBuffered = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = "Form_Tuning_Button_Text";
+            this.Name = "Form_Tuning_Button_Text_Uni";
             this.ShowIcon = false;
             this.Text = "Button tuning";
             this.Load += new System.EventHandler(this.OnLoad);

@@ -8,7 +8,7 @@ using System.Security.Permissions;
 
 namespace MoveGraphLibrary
 {
-    public partial class Form_Tuning_Button_Text : System.Windows.Forms.Form
+    public partial class Form_Tuning_Button_Text_Uni : System.Windows.Forms.Form
     {
         #region Constructors and initializing
 
@@ -16,7 +16,7 @@ namespace MoveGraphLibrary
         /// The mover is created before anything that registers with it, and fntTitleDefault is
         /// derived from the form font until another font is selected or restored.
         /// </summary>
-        public Form_Tuning_Button_Text(Point ptMouseScreen)
+        public Form_Tuning_Button_Text_Uni(Point ptMouseScreen)
         {
             InitializeComponent();
             ptMouseInit = ptMouseScreen;
@@ -29,7 +29,7 @@ namespace MoveGraphLibrary
         /// Must be called before the form loads, since OnLoad and DefaultView_groupBack read
         /// btnSrc.BackType. The link back through TuningForm is cleared again in OnFormClosing.
         /// </summary>
-        public void InitParams(Button_Text btn_src)
+        public void InitParams(Button_Text_Uni btn_src)
         {
             btnSrc = btn_src;
             btnSrc.TuningForm = this;
@@ -752,7 +752,7 @@ namespace MoveGraphLibrary
         /// <summary>
         /// Receives every change made in this dialog.
         /// </summary>
-        Button_Text btnSrc; // for source
+        Button_Text_Uni btnSrc; // for source
         Mover mover;
         Button_GR btnPressed;
 
