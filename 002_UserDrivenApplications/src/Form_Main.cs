@@ -31,6 +31,7 @@ namespace UserDrivenApplications
 			AddDemo ("Solitary controls", () => new Form_Control_Solitary ());
 			AddDemo ("Ray through glass", () => new Form_AirGlass ());
 			AddDemo ("Dispersion in droplet", () => new Form_Droplet_Dispersion ());
+			AddDemo ("Three connected buses", () => new Form_ConnectedBuses_Three ());
 		}
 		// -------------------------------------------------        AddDemo
 		private void AddDemo (string text, Func<Form> create)
