@@ -55,6 +55,39 @@ namespace UserDrivenApplications.Tests
 			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + "Form_AirGlass"); }
 		}
 
+		static double DeviationDegrees (List<PointF> ray)		// between the incoming and the outgoing direction
+		{
+			double a = Direction (ray [0], ray [1]), b = Direction (ray [ray.Count - 2], ray [ray.Count - 1]);
+			return Math.Acos (Math.Cos (a) * Math.Cos (b) + Math.Sin (a) * Math.Sin (b)) * 180 / Math.PI;
+		}
+
+		[Fact]
+		public void ADropletRefractsReflectsInsideAndSplitsRedFromBlue ()
+		{
+			FormDriver.DeleteKey (Form_Main.strRegKey + "Form_Droplet_Dispersion");
+			Form_Droplet_Dispersion form = FormDriver.Open (() => new Form_Droplet_Dispersion ());
+			try
+			{
+				Circle_Unicolored circle = (Circle_Unicolored) FormDriver.Field (form, "m_circle");
+				Flashlight source = (Flashlight) FormDriver.Field (form, "m_source");
+				source.Angle = 0;
+				source.RaySource = new PointF (circle.Center.X - circle.Radius - 60, circle.Center.Y - circle.Radius / 2);	// impact 0.5 R: 30 degrees
+				form.AllRoutes ();
+				double i = Math.PI / 6;
+				foreach (string colour in new [] { "Red", "Blue" })
+				{
+					double n = (double) FormDriver.Field (form, "indexRefraction_Water_" + colour);
+					List<PointF> ray = (List<PointF>) FormDriver.Field (form, "ptsRay_" + colour);
+					Assert.Equal (5, ray.Count);		// source, entry, back wall, exit, far point
+					double r = Math.Asin (1.0003 * Math.Sin (i) / n);
+					Assert.Equal ((Math.PI + 2 * i - 4 * r) * 180 / Math.PI, DeviationDegrees (ray), 1);
+				}
+				Assert.True (DeviationDegrees ((List<PointF>) FormDriver.Field (form, "ptsRay_Blue"))
+							 > DeviationDegrees ((List<PointF>) FormDriver.Field (form, "ptsRay_Red")) + 0.5);
+			}
+			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + "Form_Droplet_Dispersion"); }
+		}
+
 		[Fact]
 		public void AMovedGlassComesBackAfterCloseAndReopen ()
 		{
