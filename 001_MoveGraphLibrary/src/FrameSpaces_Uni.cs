@@ -141,7 +141,7 @@ namespace MoveGraphLibrary
 			nodes[5] = new CoverNode(5, pts[0], pts[1], 3, Cursors.SizeNS);
 			nodes[6] = new CoverNode(6, pts[1], pts[2], 3, Cursors.SizeWE);
 			nodes[7] = new CoverNode(7, pts[3], pts[2], 3, Cursors.SizeNS);
-			nodes[Node_Body] = new CoverNode(Node_Body, RectAround, Movable ? Cursors.SizeAll : Cursors.NoMove2D);
+			nodes[Node_Body] = new CoverNode(Node_Body, FrameRect, Movable ? Cursors.SizeAll : Cursors.NoMove2D);
 			cover = new Cover(nodes);
 			if (TransparentForMover)
 				cover.SetBehaviour(Behaviour.Transparent);

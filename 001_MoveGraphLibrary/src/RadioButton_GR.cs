@@ -306,6 +306,12 @@ namespace MoveGraphLibrary
 
         #endregion	//	Viewport
 
+        public void IntoMover(Mover mv, int iPos)
+        {
+            if (Visible && 0 <= iPos && iPos <= mv.Count)
+                mv.Insert(iPos, this);
+        }
+
         #region MouseScreen
 
         public void Press(Point ptMouse, MouseButtons catcher, int iNode)

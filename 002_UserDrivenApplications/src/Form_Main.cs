@@ -29,9 +29,14 @@ namespace UserDrivenApplications
 			panel.Padding = new Padding (12);
 			Controls.Add (panel);
 			AddDemo ("Solitary controls", () => new Form_Control_Solitary ());
+			AddDemo ("Plane mirrors", () => new Form_Mirrors_Plane ());
+			AddDemo ("Concave mirror", () => new Form_Mirror_Concave ());
+			AddDemo ("Image in double convex lens", () => new Form_Lens_DoubleConvex_Image ());
 			AddDemo ("Ray through glass", () => new Form_AirGlass ());
 			AddDemo ("Dispersion in droplet", () => new Form_Droplet_Dispersion ());
 			AddDemo ("Three connected buses", () => new Form_ConnectedBuses_Three ());
+			AddDemo ("Connected buses (summary)", () => new Form_ConnectedBuses_Summary ());
+			AddDemo ("Person with connected bus", () => new Form_PersonPlusBus ());
 		}
 		// -------------------------------------------------        AddDemo
 		private void AddDemo (string text, Func<Form> create)

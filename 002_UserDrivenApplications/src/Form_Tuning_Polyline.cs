@@ -415,8 +415,7 @@ namespace UserDrivenApplications
 				1, 
 				(int)Polyline.MaximumWidth,
 				(int)m_line.Width, 
-				1, 
-				Side.E);
+				1);
 			numericWidth.SliderShape = NumericSliderShape.Circle;
 			numericWidth.SliderColor = Color.Lime;
 			//
@@ -653,7 +652,7 @@ namespace UserDrivenApplications
 				{
 					// LineStyle
 					if (goCaught is LineStyleSelector && 
-						nNode == LineStyleSelector.Node_FullArea &&
+						nNode == LineStyleSelector.Node_Body &&
 						dMove <= 3)
 					{
 						int iStripNew =
