@@ -35,7 +35,6 @@ namespace MoveGraphLibrary {
         private ComboBox_DDList(Form frm, Mover mvr, RectangleF rcList, string[] txt, Font fnt, int iSel)
             : base(frm, mvr, rcList, txt, fnt, iSel) {
             m_hHead = HeadHeight(frm, Font);
-            Resizing = Resizing.Any;
         }
         private static float HeadHeight(Form frm, Font fnt) {
             return (float)Math.Ceiling(Auxi_Geometry.String_Measure(frm, "ABW", fnt ?? frm.Font).Height) + 4;
@@ -45,7 +44,7 @@ namespace MoveGraphLibrary {
             return new RectangleF(rc.X, rc.Y + h, rc.Width, rc.Height - h);
         }
 
-        public RectangleF HeadArea { get { return new RectangleF(Left, Top - m_hHead, Width, m_hHead); } }
+        private RectangleF HeadArea { get { return new RectangleF(Left, Top - m_hHead, Width, m_hHead); } }
         private RectangleF ArrowArea { get { RectangleF rc = HeadArea;
                                              float w = Math.Min(SystemInformation.VerticalScrollBarWidth, rc.Width / 2);
                                              return new RectangleF(rc.Right - w, rc.Top, w, rc.Height); } }

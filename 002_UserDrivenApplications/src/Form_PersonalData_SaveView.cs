@@ -99,9 +99,9 @@ namespace UserDrivenApplications
             // The button is right-aligned with the text box and placed one vertical gap below it.
             btnSave.Location = new PointF(textboxNewName.Right - btnSave.RectAround.Width, textboxNewName.Bottom + spaces.Ver_betweenFrames);
 
-            // The client area is sized to hold the lowest of the list box and the button plus the
-            // bottom margin.
-            ClientSize = Size.Round(new SizeF(textboxNewName.Right + spaces.FormSideSpace,
+            // The client area is sized to hold the text box with its comment on the right, and the
+            // lowest of the list box and the button plus the bottom margin.
+            ClientSize = Size.Round(new SizeF(ccNewName.RectAround.Right + spaces.FormSideSpace,
                 Math.Max(listboxNames.Bottom, btnSave.Bottom) + spaces.FormBtmSpace));
 
         }
