@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using MoveGraphLibrary;
 using Xunit;
 
@@ -105,6 +107,180 @@ namespace UserDrivenApplications.Tests
 				Assert.Equal (new PointF (rc.Left + 40, rc.Top + 10), ((GlassRect) FormDriver.Field (form, "m_glass")).RectAround.Location);
 			}
 			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + "Form_AirGlass"); }
+		}
+
+		static void Call (object obj, string method, params object [] args)		// the form's own method, private or not
+		{
+			obj.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke (obj, args);
+		}
+
+		static double Turn (double a)		// into (-pi, pi]
+		{
+			while (a > Math.PI) a -= 2 * Math.PI;
+			while (a <= -Math.PI) a += 2 * Math.PI;
+			return a;
+		}
+
+		[Fact]
+		public void ARayOffAPlaneMirrorLeavesAtTheAngleItCameIn ()
+		{
+			string key = Form_Main.strRegKey + Form_Mirrors_Plane.strAddRegKey;
+			FormDriver.DeleteKey (key);
+			Form_Mirrors_Plane form = FormDriver.Open (() => new Form_Mirrors_Plane ());
+			try
+			{
+				Mirror_Plane mirror = ((List<Mirror_Plane>) FormDriver.Field (form, "m_mirrors")) [1];
+				Flashlight source = (Flashlight) FormDriver.Field (form, "m_source");
+				mirror.Angle_Degree = 20;
+				PointF ptAim = mirror.ReflectorCenter;
+				source.Angle_Degree = 70;
+				source.RaySource = Auxi_Geometry.PointToPoint (ptAim, source.Angle + Math.PI, 150);
+				form.RayRoute ();
+				List<PointF> ray = (List<PointF>) FormDriver.Field (form, "ptsRay");
+				Assert.Equal (ptAim.X, ray [1].X, 0);
+				Assert.Equal (ptAim.Y, ray [1].Y, 0);
+				double m = mirror.Angle, aIn = Direction (ray [0], ray [1]), aOut = Direction (ray [1], ray [2]);
+				Assert.Equal (Turn (aIn - m), Turn (m - aOut), 3);		// 50 degrees to the mirror on either side
+				Assert.Equal (-30 * Math.PI / 180, aOut, 3);
+			}
+			finally { form.Close (); FormDriver.DeleteKey (key); }
+		}
+
+		[Fact]
+		public void AParallelRayNearTheAxisOfAConcaveMirrorCrossesTheAxisAtTheFocus ()
+		{
+			FormDriver.DeleteKey (Form_Main.strRegKey + "Form_Mirror_Concave");
+			Form_Mirror_Concave form = FormDriver.Open (() => new Form_Mirror_Concave ());
+			try
+			{
+				Mirror_Concave mirror = (Mirror_Concave) FormDriver.Field (form, "m_mirror");
+				Flashlight source = (Flashlight) FormDriver.Field (form, "m_source");
+				double R = mirror.RadiusReflective, h = 40;
+				PointF ptM = mirror.Point_M;		// the axis runs from the centre C to the vertex M, here horizontally
+				source.Angle = 0;
+				source.RaySource = new PointF (110, (float) (ptM.Y - h));
+				form.RayRoute ();
+				List<PointF> ray = (List<PointF>) FormDriver.Field (form, "ptsRay");
+				Assert.True (ray.Count >= 3);
+				PointF ptAxis;
+				Auxi_Geometry.Line_Crossing (ray [1], ray [2], mirror.Center, ptM, out ptAxis);
+				double aberration = R / 2 * (1 / Math.Sqrt (1 - h * h / (R * R)) - 1);	// a parallel ray at h crosses at R / (2 cos) from C
+				Assert.Equal (R / 2 - aberration, ptM.X - ptAxis.X, 1);
+				Assert.True (aberration < 0.01 * R / 2);
+				List<string> table = (List<string>) FormDriver.Field (FormDriver.Field (form, "listParams"), "m_cells");
+				Assert.Equal (Math.Abs (mirror.FocalPoint.X - ptAxis.X), double.Parse (table [8 * 2 + 1]), 2);	// row "dX", as the form shows it
+			}
+			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + "Form_Mirror_Concave"); }
+		}
+
+		[Fact]
+		public void TheRaysThroughAThinLensMeetWhereTheLensEquationPutsTheImage ()
+		{
+			FormDriver.DeleteKey (Form_Main.strRegKey + "Form_Lens_DoubleConvex_Image");
+			Form_Lens_DoubleConvex_Image form = FormDriver.Open (() => new Form_Lens_DoubleConvex_Image ());
+			try
+			{
+				Lens_DoubleConvex lens = (Lens_DoubleConvex) FormDriver.Field (form, "m_lens");
+				Arrow_Vertical arrow = (Arrow_Vertical) FormDriver.Field (form, "m_arrow");
+				lens.Diameter = 100;				// the default lens is thick (60 across 240); the lens equation is for a thin one
+				lens.Lens_Right.Thickness = 5;
+				double f = 1 / ((1.5 / 1.0003 - 1) * (1 / lens.Radius_lens_L + 1 / lens.Radius_lens_R));
+				double d = 2.3 * f, h = 20, dImage = 1 / (1 / f - 1 / d);
+				PointF ptO = lens.Location;
+				arrow.TipPoint = new PointF ((float) (ptO.X - d), (float) (ptO.Y - h));
+				Call (form, "AllRays");
+				List<PointF> ray1 = (List<PointF>) FormDriver.Field (form, "ptsRay_1_Horizontal"),
+							 ray2 = (List<PointF>) FormDriver.Field (form, "ptsRay_2_ToLensCenter");
+				Assert.Equal (4, ray1.Count);		// source, into the lens, out of it, far point
+				Assert.Equal (4, ray2.Count);
+				PointF ptImage;
+				Assert.True (Auxi_Geometry.Line_Crossing (ray1 [2], ray1 [3], ray2 [2], ray2 [3], out ptImage));
+				Assert.InRange ((ptImage.X - ptO.X) / dImage, 0.97, 1.03);
+				Assert.InRange ((ptImage.Y - ptO.Y) / (h * dImage / d), 0.97, 1.03);	// inverted, h d' / d below the axis
+			}
+			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + "Form_Lens_DoubleConvex_Image"); }
+		}
+
+		// Answers the modal dialog of type T that open() brings up, as a user would, from a timer running inside its loop.
+		static void Answering<T> (Action open, Action<T> answer) where T : Form
+		{
+			Exception failure = null;
+			bool answered = false;
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					T dlg = f as T;
+					if (dlg == null || !dlg.Visible) continue;
+					timer.Stop ();
+					answered = true;
+					try { answer (dlg); }
+					catch (Exception ex) { failure = ex; }
+					if (!dlg.IsDisposed && dlg.Visible) dlg.Close ();
+					return;
+				}
+			};
+			timer.Start ();
+			try { open (); }
+			finally { timer.Stop (); timer.Dispose (); }
+			if (failure != null) throw failure;
+			Assert.True (answered);
+		}
+
+		static Point Middle (RectangleF rc) { return Point.Round (new PointF (rc.Left + rc.Width / 2, rc.Top + rc.Height / 2)); }
+
+		static void Click (Form form, Point pt)
+		{
+			FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Left, pt);
+			FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Left, pt);
+		}
+
+		[Fact]
+		public void APlaneMirrorsViewIsSavedByNameSelectedAgainAfterAChangeAndItsNameDeleted ()
+		{
+			string key = Form_Main.strRegKey + Form_Mirrors_Plane.strAddRegKey;
+			string [] keys = { key, Form_Main.strRegKey + "Form_PersonalData_SaveView", Form_Main.strRegKey + "Form_Functions_SelectView" };
+			foreach (string k in keys) FormDriver.DeleteKey (k);
+			Form_Mirrors_Plane form = FormDriver.Open (() => new Form_Mirrors_Plane ());
+			try
+			{
+				List<string> names = (List<string>) FormDriver.Field (form, "m_viewNames");
+				PointF ptSaved = new PointF (260, 380);
+				((Flashlight) FormDriver.Field (form, "m_source")).RaySource = ptSaved;
+
+				Answering<Form_PersonalData_SaveView> (() => Call (form, "Click_miSaveAs_View", null, EventArgs.Empty), dlg =>
+				{
+					((TextBox) FormDriver.Field (dlg, "textboxNewName")).Text = "Dusk";
+					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnSave")).RectAround));
+				});
+				Assert.Equal (new [] { "Dusk" }, names);
+				Assert.Contains ("Dusk", form.Text);
+				using (RegistryKey rk = Registry.CurrentUser.OpenSubKey (key + "\\View_Dusk")) Assert.NotNull (rk);
+
+				Call (form, "Click_miDefaultView", null, EventArgs.Empty);
+				Assert.NotEqual (ptSaved, ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
+
+				Answering<Form_Functions_SelectView> (() => Call (form, "Click_miSelect_View", null, EventArgs.Empty), dlg =>
+				{
+					ListBox_GR list = (ListBox_GR) FormDriver.Field (dlg, "listboxViews");
+					Click (dlg, Point.Round (new PointF (list.Left + 10, list.TextTop + 4)));
+					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnShow")).RectAround));
+				});
+				Assert.Equal (ptSaved, ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
+				Assert.Equal (ptSaved, ((List<PointF>) FormDriver.Field (form, "ptsRay")) [0]);
+				Assert.Contains ("Dusk", form.Text);
+
+				Answering<Form_Mirrors_DeleteViewName> (() => Call (form, "Click_miDelete_ViewName", null, EventArgs.Empty), dlg =>
+				{
+					((ListBox) FormDriver.Field (dlg, "listNames")).SelectedIndex = 0;
+					((Button) FormDriver.Field (dlg, "btnDelete")).PerformClick ();
+					((Button) FormDriver.Field (dlg, "btnClose")).PerformClick ();
+				});
+				Assert.Empty (names);
+				using (RegistryKey rk = Registry.CurrentUser.OpenSubKey (key + "\\View_Dusk")) Assert.Null (rk);
+			}
+			finally { form.Close (); foreach (string k in keys) FormDriver.DeleteKey (k); }
 		}
 	}
 }
