@@ -184,6 +184,7 @@ namespace MoveGraphLibrary
             if (m_behaviourCaught != Behaviour.Frozen && (dx != 0 || dy != 0))
             {
                 m_caught.MoveNode(m_iCaughtNode, dx, dy, ptMouse, m_catcher);
+                CheckElasticFrames();   // a moved element stretches the frame of its group
                 RenewCovers();  // the moved object and whatever moved with it (group members, comments)
             }
             return true;
@@ -231,10 +232,12 @@ namespace MoveGraphLibrary
                 m_items[i].Source.DrawCover(grfx, this);
         }
 
-        /// <summary>Elastic group frames.</summary>
+        /// <summary>Fits the frame of each ElasticGroup in the mover around its elements again.</summary>
         public void CheckElasticFrames()
         {
-            // re-fits elastic group frames once ElasticGroup exists
+            foreach (MoverItem item in m_items)
+                if (item.Source is ElasticGroup)
+                    ((ElasticGroup)item.Source).Update();
         }
 
         private void RenewCovers()
