@@ -53,7 +53,7 @@ namespace MoveGraphLibrary
         private CheckBox_Uni checkboxPressed;
         private LineStyleSelector_Uni selectorPressed;
         private Comment_toRectangle_Uni cmntPressed;
-        private RadioButton_Uni radiobtnPressed;
+        private RadioButton_GR radiobtnPressed;
 
         // Button "Logo"
         private Button_Drawing_Uni btnLogo;
@@ -90,7 +90,7 @@ namespace MoveGraphLibrary
         private LineStyleSelector_Uni selectorStyle_HorGrid;
 
         // Segments to draw
-        private Group_RadioButtons_Uni groupSegments;
+        private Group_RadioButtons groupSegments;
 
         private string txtInfo = "Color samples can be moved and changed;\n" +
             "this changes the view of functions.\n" +
@@ -506,7 +506,7 @@ namespace MoveGraphLibrary
                 new GroupGeneralParams(this, fntTitleDefault, clrTitleDefault);
 
             // Group with radio buttons of demanded segments
-            groupSegments = new Group_RadioButtons_Uni(this, mover, ptLT,
+            groupSegments = new Group_RadioButtons(this, mover, ptLT,
                 gp, "Segments to show",
                 new string[] { "Both ends in view", 
                     "At least one end in view", "All" }, fntSelected,
@@ -794,13 +794,13 @@ namespace MoveGraphLibrary
                     cmntPressed = goCaught as Comment_toRectangle_Uni;
                     cmntPressed.Press(e.Location, e.Button, iCaughtNode);
                 }
-                else if (goCaught is Group_RadioButtons_Uni)
+                else if (goCaught is Group_RadioButtons)
                 {
                     groupSegments.Press(e.Location, e.Button, iCaughtNode);
                 }
-                else if (goCaught is RadioButton_Uni)
+                else if (goCaught is RadioButton_GR)
                 {
-                    radiobtnPressed = goCaught as RadioButton_Uni;
+                    radiobtnPressed = goCaught as RadioButton_GR;
                     radiobtnPressed.Press(e.Location, e.Button, iCaughtNode);
                 }
                 else if (goCaught is PensReordering)
@@ -994,7 +994,7 @@ namespace MoveGraphLibrary
                             return;
                         }
                     }
-                    else if (goReleased is RadioButton_Uni &&
+                    else if (goReleased is RadioButton_GR &&
                         radiobtnPressed.Enabled && d_mouse <= nMaxDistance)
                     {
                         // The position of the released button within the group is cast directly to
@@ -1019,7 +1019,7 @@ namespace MoveGraphLibrary
                         ContextMenuStrip = menuOnUniGroup;
                         return;
                     }
-                    else if (goReleased is Group_RadioButtons_Uni)
+                    else if (goReleased is Group_RadioButtons)
                     {
                         ContextMenuStrip = menuOnRadioGroup;
                         return;
@@ -1096,7 +1096,7 @@ namespace MoveGraphLibrary
                     plotSrc.BackColor = clrSource;
                     UpdateSourceForm();
                 }
-                else if (goCaught is RadioButton_Uni)
+                else if (goCaught is RadioButton_GR)
                 {
                     groupSegments.Update();
                 }
@@ -1656,7 +1656,7 @@ namespace MoveGraphLibrary
                         pensReorder = PensReordering.FromRegistry(this, mover,
                             RKey, "_ER");
 
-                        groupSegments = Group_RadioButtons_Uni.FromRegistry(this,
+                        groupSegments = Group_RadioButtons.FromRegistry(this,
                             mover, RKey, "groupSegments");
 
                         if (pensReorder == null || groupSegments == null)

@@ -47,7 +47,7 @@ namespace MoveGraphLibrary
     CheckBox_Uni checkboxPressed;
     LineStyleSelector_Uni selectorPressed;
     Comment_toRectangle_Uni cmntPressed;
-    RadioButton_Uni radiobtnPressed;
+    RadioButton_GR radiobtnPressed;
     //                         ------------------------
 
     Button_Drawing_Uni btnLogo;          
@@ -75,7 +75,7 @@ namespace MoveGraphLibrary
     Button_Drawing_Uni btnClr_HorGrid;
     LineStyleSelector_Uni selectorStyle_HorGrid;
 
-    Group_RadioButtons_Uni groupSegments;
+    Group_RadioButtons groupSegments;
 
     Info_Resizable info;
 
@@ -351,7 +351,7 @@ namespace MoveGraphLibrary
     {
       GroupGeneralParams ggp_Seg = new GroupGeneralParams(this, fntTitleDefault, clrTitleDefault);
       // String order defines the index-to-SegmentLocation mapping used at selection.
-      groupSegments = new Group_RadioButtons_Uni(this, mover, ptLT, ggp_Seg, "Segments to show", new String[] {"Both ends in view", "At least one end in view", "All" }, fntSelected, (int)plotSrc.SegmentsToShow);
+      groupSegments = new Group_RadioButtons(this, mover, ptLT, ggp_Seg, "Segments to show", new String[] {"Both ends in view", "At least one end in view", "All" }, fntSelected, (int)plotSrc.SegmentsToShow);
     }
 
     //                                       ------------------------
@@ -467,14 +467,14 @@ namespace MoveGraphLibrary
           cmntPressed.Press(e.Location, e.Button, iNode);
         }
 
-        else if (go is Group_RadioButtons_Uni)
+        else if (go is Group_RadioButtons)
         {
           groupSegments.Press(e.Location, e.Button, iNode);
         }
 
-        else if (go is RadioButton_Uni)
+        else if (go is RadioButton_GR)
         {
-          radiobtnPressed = go as RadioButton_Uni;
+          radiobtnPressed = go as RadioButton_GR;
           radiobtnPressed.Press(e.Location, e.Button, iNode);
         }
 
@@ -599,7 +599,7 @@ namespace MoveGraphLibrary
             }
           }
 
-          if (go is RadioButton_Uni && radiobtnPressed.Enabled  && distMove <= maxDistance)
+          if (go is RadioButton_GR && radiobtnPressed.Enabled  && distMove <= maxDistance)
           {            
             int iRadioBtn = groupSegments.ButtonSearch(goID);
             // The order of the strings given to groupSegments must match SegmentLocation, because
@@ -615,7 +615,7 @@ namespace MoveGraphLibrary
         else if (e.Button == MouseButtons.Right && distMove <= maxDistance)
         {        
           if (go is Group_Uni) { this.ContextMenuStrip = menuOnGroup; return; }
-          if (go is Group_RadioButtons_Uni) { this.ContextMenuStrip = menuOnRadioGroup; return; }
+          if (go is Group_RadioButtons) { this.ContextMenuStrip = menuOnRadioGroup; return; }
           if (go is PensReordering)
           {
             // The first PensNumber nodes are the colour samples; with 4 pens, nodes 0..3. The last
@@ -658,7 +658,7 @@ namespace MoveGraphLibrary
           plotSrc.BackColor = colorNew;
           UpdateSourceForm();
         }
-        else if (go is RadioButton_Uni) { groupSegments.Update(); }
+        else if (go is RadioButton_GR) { groupSegments.Update(); }
         this.Invalidate();
       }
     }
@@ -999,7 +999,7 @@ namespace MoveGraphLibrary
                                   ElemsArea_groupHorGrid, DrawElems_groupHorGrid, SynchroMove_groupHorGrid, FrameChanged_groupHorGrid, IntoMover_groupHorGrid);
             if (groupHorGrid == null) return;
             pensReorder = PensReordering.FromRegistry(this, mover, Key_Main, "_ER"); 
-            groupSegments = Group_RadioButtons_Uni.FromRegistry(this, mover, Key_Main, "groupSegments");
+            groupSegments = Group_RadioButtons.FromRegistry(this, mover, Key_Main, "groupSegments");
             if (pensReorder == null || groupSegments == null) return;
                         
             bRestored = true;
