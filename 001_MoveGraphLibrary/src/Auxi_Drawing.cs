@@ -283,50 +283,40 @@ namespace MoveGraphLibrary{
 		}//Button
 
 		/// <summary>
-		/// A marker of full size around pt. The shape goes by the value of type: 0..5 filled circle, square,
-		/// diamond, triangle up, triangle down, hexagon; 6..11 the same outlined; 12..16 plus, cross, asterisk,
-		/// horizontal dash, vertical dash; higher values repeat.
+		/// A marker of full size around pt, of the shape its type names (outlined, or filled for the Filled types).
 		/// </summary>
 		public static void Marker(Graphics grfx, PointF pt, MarkerType type, Color clr, int size){
-			int i = Math.Abs((int)type) % 17;
 			float h = Math.Max(1f, size / 2f);
 			using (Pen pen = new Pen(clr))
 			using (SolidBrush brush = new SolidBrush(clr)){
-				if (i >= 12){
-					PointF[] ends;
-					switch (i){
-						case 12: ends = new PointF[] { new PointF(-h, 0), new PointF(h, 0), new PointF(0, -h), new PointF(0, h) }; break;
-						case 13: ends = new PointF[] { new PointF(-h, -h), new PointF(h, h), new PointF(-h, h), new PointF(h, -h) }; break;
-						case 14: ends = new PointF[] { new PointF(-h, 0), new PointF(h, 0), new PointF(0, -h), new PointF(0, h),
-						                               new PointF(-h * 0.7f, -h * 0.7f), new PointF(h * 0.7f, h * 0.7f),
-						                               new PointF(-h * 0.7f, h * 0.7f), new PointF(h * 0.7f, -h * 0.7f) }; break;
-						case 15: ends = new PointF[] { new PointF(-h, 0), new PointF(h, 0) }; break;
-						default: ends = new PointF[] { new PointF(0, -h), new PointF(0, h) }; break;
-					}
-					for (int k = 0; k < ends.Length; k += 2)
-						grfx.DrawLine(pen, pt.X + ends[k].X, pt.Y + ends[k].Y, pt.X + ends[k + 1].X, pt.Y + ends[k + 1].Y);
-					return;
-				}
-				bool bFill = i < 6;
 				PointF[] poly;
-				switch (i % 6){
-					case 0:
-						if (bFill) FillCircle(grfx, pt, h, brush);
-						else Circle(grfx, pt, h, pen);
+				switch (type){
+					case MarkerType.Cross:
+						grfx.DrawLine(pen, pt.X - h, pt.Y - h, pt.X + h, pt.Y + h);
+						grfx.DrawLine(pen, pt.X - h, pt.Y + h, pt.X + h, pt.Y - h);
 						return;
-					case 1: poly = new PointF[] { new PointF(-h, -h), new PointF(h, -h), new PointF(h, h), new PointF(-h, h) }; break;
-					case 2: poly = new PointF[] { new PointF(0, -h), new PointF(h, 0), new PointF(0, h), new PointF(-h, 0) }; break;
-					case 3: poly = new PointF[] { new PointF(0, -h), new PointF(h, h), new PointF(-h, h) }; break;
-					case 4: poly = new PointF[] { new PointF(-h, -h), new PointF(h, -h), new PointF(0, h) }; break;
+					case MarkerType.Plus:
+						grfx.DrawLine(pen, pt.X - h, pt.Y, pt.X + h, pt.Y);
+						grfx.DrawLine(pen, pt.X, pt.Y - h, pt.X, pt.Y + h);
+						return;
+					case MarkerType.Square: case MarkerType.FilledSquare:
+						poly = new PointF[] { new PointF(-h, -h), new PointF(h, -h), new PointF(h, h), new PointF(-h, h) }; break;
+					case MarkerType.Diamond: case MarkerType.FilledDiamond:
+						poly = new PointF[] { new PointF(0, -h), new PointF(h, 0), new PointF(0, h), new PointF(-h, 0) }; break;
+					case MarkerType.Triangle: case MarkerType.FilledTriangle:
+						poly = new PointF[] { new PointF(0, -h), new PointF(h, h), new PointF(-h, h) }; break;
+					case MarkerType.TriangleDown: case MarkerType.FilledTriangleDown:
+						poly = new PointF[] { new PointF(-h, -h), new PointF(h, -h), new PointF(0, h) }; break;
+					case MarkerType.FilledCircle:
+						FillCircle(grfx, pt, h, brush);
+						return;
 					default:
-						poly = new PointF[6];
-						for (int k = 0; k < 6; k++)
-							poly[k] = new PointF((float)(h * Math.Cos(k * Math.PI / 3)), (float)(h * Math.Sin(k * Math.PI / 3)));
-						break;
+						Circle(grfx, pt, h, pen);
+						return;
 				}
 				for (int k = 0; k < poly.Length; k++)
 					poly[k] = new PointF(pt.X + poly[k].X, pt.Y + poly[k].Y);
-				if (bFill) grfx.FillPolygon(brush, poly);
+				if (type.ToString().StartsWith("Filled")) grfx.FillPolygon(brush, poly);
 				else grfx.DrawPolygon(pen, poly);
 			}
 		}//Marker
@@ -424,6 +414,95 @@ namespace MoveGraphLibrary{
 				}
 			}
 		}//StyleStrips
+
+		#endregion
+
+		#region XY curves (plots)
+		// The four doubles are the scale end values: left, right, top, bottom. A point with a NaN or
+		// infinite value is not used, so a curve shows a gap there; segments are filtered by segloc.
+
+		public static void XYcurve(Graphics grfx, RectangleF area, MarkedLine line, double xL, double xR, double yT, double yB,
+		                           double[] fx, double[] fy, int nDots, SegmentLocation segloc){
+			// nDots below 2 means all points; it is never more than the shorter array.
+			int n = Math.Min(fx.Length, fy.Length);
+			if (nDots >= 2) n = Math.Min(n, nDots);
+			XYdraw(grfx, area, line.Type != MarkedLineType.Markers ? line.Pen : null,
+			       line.Type != MarkedLineType.PureLine ? line.Marker : null, xL, xR, yT, yB, fx, fy, n, segloc);
+		}//XYcurve
+
+		public static void XYcurve(Graphics grfx, RectangleF area, MarkedLine line, double xL, double xR, double yT, double yB,
+		                           System.Collections.Generic.List<double> fx, System.Collections.Generic.List<double> fy, int nDots, SegmentLocation segloc){
+			XYcurve(grfx, area, line, xL, xR, yT, yB, fx.ToArray(), fy.ToArray(), nDots, segloc);
+		}//XYcurve
+
+		public static void XYcurve(Graphics grfx, RectangleF area, Pen pen, double xL, double xR, double yT, double yB,
+		                           double[] xs, double[] ys, SegmentLocation segloc){
+			XYdraw(grfx, area, pen, null, xL, xR, yT, yB, xs, ys, Math.Min(xs.Length, ys.Length), segloc);
+		}//XYcurve
+
+		public static void XYpolyline(Graphics grfx, RectangleF area, Pen pen, double xL, double xR, double yT, double yB,
+		                              double[] xs, double[] ys, SegmentLocation segloc){
+			XYcurve(grfx, area, pen, xL, xR, yT, yB, xs, ys, segloc);
+		}//XYpolyline
+
+		public static void XYcurve_each_X_point(Graphics grfx, RectangleF area, Pen pen, double xL, double xR, double yT, double yB,
+		                                        Delegate_DblOfDbl fy, SegmentLocation segloc){
+			XYeachX(grfx, area, pen, xL, xR, yT, yB, x => fy(x), segloc);
+		}//XYcurve_each_X_point
+
+		public static void XYcurve_each_X_point(Graphics grfx, RectangleF area, Pen pen, double xL, double xR, double yT, double yB,
+		                                        Delegate_DblOfArray fy, double[] prms, SegmentLocation segloc){
+			XYeachX(grfx, area, pen, xL, xR, yT, yB, x => fy(x, prms), segloc);
+		}//XYcurve_each_X_point
+
+		public static void XYcurve_each_X_point(Graphics grfx, RectangleF area, Pen pen, double xL, double xR, double yT, double yB,
+		                                        System.Collections.Generic.List<Elem> polish, SegmentLocation segloc){
+			XYeachX(grfx, area, pen, xL, xR, yT, yB, x => { double y = double.NaN; FunctionInterpreter.Calculate(polish, x, ref y); return y; }, segloc);
+		}//XYcurve_each_X_point
+
+		// One value for every pixel column of the area.
+		private static void XYeachX(Graphics grfx, RectangleF area, Pen pen, double xL, double xR, double yT, double yB,
+		                            Func<double, double> fy, SegmentLocation segloc){
+			int n = Math.Max(2, (int)area.Width + 1);
+			double[] xs = new double[n], ys = new double[n];
+			for (int i = 0; i < n; i++){
+				xs[i] = Auxi_Geometry.CoorToVal_Linear(area.Left, area.Right, xL, xR, area.Left + i);
+				ys[i] = fy(xs[i]);
+			}
+			XYdraw(grfx, area, pen, null, xL, xR, yT, yB, xs, ys, n, segloc);
+		}//XYeachX
+
+		private static void XYdraw(Graphics grfx, RectangleF area, Pen pen, Marker marker, double xL, double xR, double yT, double yB,
+		                           double[] xs, double[] ys, int n, SegmentLocation segloc){
+			if (n < 2 && marker == null) return;
+			PointF[] pts = new PointF[n];
+			bool[] ok = new bool[n];
+			for (int i = 0; i < n; i++){
+				ok[i] = !(double.IsNaN(xs[i]) || double.IsInfinity(xs[i]) || double.IsNaN(ys[i]) || double.IsInfinity(ys[i]));
+				if (ok[i]){
+					// Bounded screen values still leave the area in the right direction before clipping.
+					pts[i] = new PointF(Math.Min(Math.Max(-9000f, Auxi_Geometry.ValToCoor_Linear(area.Left, area.Right, xL, xR, xs[i])), 10000f),
+					                    Math.Min(Math.Max(-9000f, Auxi_Geometry.ValToCoor_Linear(area.Top, area.Bottom, yT, yB, ys[i])), 10000f));
+				}
+			}
+			Region clipOld = grfx.Clip;
+			grfx.SetClip(area, CombineMode.Intersect);
+			if (pen != null){
+				for (int i = 0; i < n - 1; i++){
+					if (!ok[i] || !ok[i + 1]) continue;
+					bool in1 = area.Contains(pts[i]), in2 = area.Contains(pts[i + 1]);
+					if ((segloc == SegmentLocation.Fully_Inside && !(in1 && in2)) ||
+					    (segloc == SegmentLocation.Partly_Inside && !(in1 || in2)))
+						continue;
+					grfx.DrawLine(pen, pts[i], pts[i + 1]);
+				}
+			}
+			if (marker != null){
+				for (int i = 0; i < n; i++)
+					if (ok[i]) marker.Draw(grfx, pts[i]);
+			}
+			grfx.Clip = clipOld;
+		}//XYdraw
 
 		#endregion
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
+using Microsoft.Win32;
 
 namespace MoveGraphLibrary
 {
@@ -21,7 +22,12 @@ namespace MoveGraphLibrary
 		/// it puts the cursor back, so a mover of its own serves for that.
 		/// </summary>
 		private ElasticGroup(Form frm, List<ElasticGroupElement> elems, int[] spaces, string title, Font fntTitle)
-			: base(frm, new Mover(frm), PointF.Empty, Params(frm, spaces, fntTitle), title,
+			: this(frm, elems, Params(frm, spaces, fntTitle), title)
+		{
+		}
+
+		private ElasticGroup(Form frm, List<ElasticGroupElement> elems, GroupGeneralParams prms, string title)
+			: base(frm, new Mover(frm), PointF.Empty, prms, title,
 				   () => ElementsArea(elems),
 				   grfx => { foreach (ElasticGroupElement elem in elems) if (elem.Visible && elem.VisibleAsMember) elem.Draw(grfx); },
 				   (dx, dy) => { foreach (ElasticGroupElement elem in elems) elem.Move(dx, dy); },
@@ -82,6 +88,9 @@ namespace MoveGraphLibrary
 			: this(frm, new List<ElasticGroupElement>(elems), spaces, title, null)
 		{
 		}
+
+		private const string nameMain = "ElasticGroup_";
+		private const int m_version = 700;
 
 		private static GroupGeneralParams Params(Form frm, int[] spaces, Font fntTitle)
 		{
@@ -249,6 +258,171 @@ namespace MoveGraphLibrary
 		public void ParametersDialog(Form owner, EventHandler onChanged, Point ptScreen)
 		{
 			Modify(onChanged, ptScreen);
+		}
+
+		/// <summary>
+		/// The fourth argument is always false in the callers and changes nothing here.
+		/// </summary>
+		public void ParametersDialog(Form owner, EventHandler onChanged, Point ptScreen, bool bFlag)
+		{
+			ParametersDialog(owner, onChanged, ptScreen);
+		}
+
+		/// <summary>A new object with the group's looks (spaces rounded to whole pixels).</summary>
+		public GroupVisibleParameters GroupVisibleParameters
+		{
+			get
+			{
+				GroupVisibleParameters gvp = new GroupVisibleParameters(ParentForm, bShowFrame);
+				gvp.TitleFont = TitleFont;
+				gvp.TitleColor = TitleColor;
+				gvp.BackAsAround = BackAsAround;
+				gvp.BackColor = BackColor_Customized;
+				gvp.FrameColor = FrameColor;
+				gvp.FrameSpaces = Array.ConvertAll(FrameSpaces, sp => Convert.ToInt32(sp));
+				return gvp;
+			}
+		}
+
+		/// <summary>
+		/// The group takes the looks of another group ("use as sample"). ShowFrame is not taken:
+		/// without the frame an ElasticGroup loses its back and title too.
+		/// </summary>
+		public void VisibleParametersAdjustment(GroupVisibleParameters visparams)
+		{
+			TitleColor = visparams.TitleColor;
+			BackAsAround = visparams.BackAsAround;
+			BackColor_Customized = visparams.BackColor;
+			FrameColor = visparams.FrameColor;
+			TitleFont = visparams.TitleFont;
+			FrameSpaces = Array.ConvertAll(visparams.FrameSpaces, sp => (float)sp);
+		}
+
+		/// <summary>
+		/// The group record (version, title, show frame, three flags, number of elements, then for
+		/// each element its kind, number of controls, Visible and TransparentForMover), the looks
+		/// under name + "_params", and each element under name + "_elem_" + i (a dominant control
+		/// part by part, with "_" + j added; an inner group by its own IntoRegistry).
+		/// </summary>
+		public new void IntoRegistry(RegistryKey regkey, string name)
+		{
+			try
+			{
+				string nm = nameMain + name;
+				List<string> strs = new List<string> { m_version.ToString(), Title, bShowFrame.ToString(),
+					Movable.ToString(), Visible.ToString(), TransparentForMover.ToString(), m_elements.Count.ToString() };
+				for (int i = 0; i < m_elements.Count; i++)
+				{
+					ElasticGroupElement elem = m_elements[i];
+					strs.AddRange(new string[] { ((int)elem.ElementType).ToString(), elem.ControlsNumber.ToString(),
+												 elem.Visible.ToString(), elem.TransparentForMover.ToString() });
+					string nmElem = nm + "_elem_" + i.ToString();
+					switch (elem.ElementType)
+					{
+						case ElementType_ElasticGroup.SolitaryControl:
+							elem.SolitaryControl.IntoRegistry(regkey, nmElem);
+							break;
+						case ElementType_ElasticGroup.CommentedControl:
+							elem.CommentedControl.IntoRegistry(regkey, nmElem);
+							break;
+						case ElementType_ElasticGroup.CommentedControlLTP:
+							elem.CommentedControlLTP.IntoRegistry(regkey, nmElem);
+							break;
+						case ElementType_ElasticGroup.DominantControl:
+							elem.DominantControl.IntoRegistry(regkey, nmElem + "_0");
+							for (int j = 0; j < elem.DominantControl.Subordinates.Count; j++)
+								((SolitaryControl)elem.DominantControl.Subordinates[j]).IntoRegistry(regkey, nmElem + "_" + (j + 1).ToString());
+							break;
+						case ElementType_ElasticGroup.Group:
+							elem.Group.IntoRegistry(regkey, name + "_elem_" + i.ToString());
+							break;
+					}
+				}
+				regkey.SetValue(nm, strs.ToArray(), RegistryValueKind.MultiString);
+				GeneralParameters.IntoRegistry(regkey, nm + "_params");
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// Rebuilds the group saved by IntoRegistry on the controls of all its elements, given in the
+		/// order of Controls. Null when anything is missing or unreadable, and for a group with
+		/// CommentedControl elements, which cannot be read back.
+		/// </summary>
+		public static ElasticGroup FromRegistry(Form frm, RegistryKey regkey, string name, Control[] ctrls)
+		{
+			try
+			{
+				string nm = nameMain + name;
+				string[] strs = (string[])regkey.GetValue(nm);
+				if (frm == null || ctrls == null || strs == null || strs.Length < 7 || Convert.ToInt32(strs[0]) != m_version)
+					return null;
+				int nElems = Convert.ToInt32(strs[6]);
+				if (strs.Length != 7 + 4 * nElems)
+					return null;
+				GroupGeneralParams prms = GroupGeneralParams.FromRegistry(frm, regkey, nm + "_params");
+				if (prms == null)
+					return null;
+				List<ElasticGroupElement> elems = new List<ElasticGroupElement>();
+				int iCtrl = 0;
+				for (int i = 0; i < nElems; i++)
+				{
+					int k = 7 + 4 * i;
+					ElementType_ElasticGroup type = (ElementType_ElasticGroup)Convert.ToInt32(strs[k]);
+					int nCtrls = Convert.ToInt32(strs[k + 1]);
+					if (iCtrl + nCtrls > ctrls.Length)
+						return null;
+					Control[] part = new Control[nCtrls];
+					Array.Copy(ctrls, iCtrl, part, 0, nCtrls);
+					iCtrl += nCtrls;
+					string nmElem = nm + "_elem_" + i.ToString();
+					ElasticGroupElement elem = null;
+					switch (type)
+					{
+						case ElementType_ElasticGroup.SolitaryControl:
+							SolitaryControl sc = SolitaryControl.FromRegistry(regkey, nmElem, part[0]);
+							if (sc != null)
+								elem = new ElasticGroupElement(sc);
+							break;
+						case ElementType_ElasticGroup.CommentedControlLTP:
+							CommentedControlLTP cc = CommentedControlLTP.FromRegistry(frm, regkey, nmElem, part[0]);
+							if (cc != null)
+								elem = new ElasticGroupElement(cc);
+							break;
+						case ElementType_ElasticGroup.DominantControl:
+							// Each part puts its saved bounds and font back on its control; the dominant
+							// control is then built anew on them.
+							for (int j = 0; j < nCtrls; j++)
+								if (SolitaryControl.FromRegistry(regkey, nmElem + "_" + j.ToString(), part[j]) == null)
+									return null;
+							elem = new ElasticGroupElement(new DominantControl(part));
+							break;
+						case ElementType_ElasticGroup.Group:
+							ElasticGroup grpInner = FromRegistry(frm, regkey, name + "_elem_" + i.ToString(), part);
+							if (grpInner != null)
+								elem = new ElasticGroupElement(grpInner);
+							break;
+					}
+					if (elem == null)
+						return null;
+					elem.Visible = Convert.ToBoolean(strs[k + 2]);
+					elem.TransparentForMover = Convert.ToBoolean(strs[k + 3]);
+					elems.Add(elem);
+				}
+				ElasticGroup grp = new ElasticGroup(frm, elems, prms, strs[1]);
+				grp.bShowFrame = Convert.ToBoolean(strs[2]);
+				grp.Movable = Convert.ToBoolean(strs[3]);
+				grp.Visible = Convert.ToBoolean(strs[4]);
+				grp.TransparentForMover = Convert.ToBoolean(strs[5]);
+				grp.Update();
+				return grp;
+			}
+			catch
+			{
+				return null;
+			}
 		}
 	}
 }

@@ -1312,7 +1312,7 @@ namespace MoveGraphLibrary
         private void ShowAboutLibrary()
         {
             PointF ptLogoAreaCenter = Auxi_Geometry.Middle(btnLogo.MainElementArea);
-            PointF ptLogoCntr_Screen = PointToScreen(Point.Round(ptLogoAreaCenter));
+            Point ptLogoCntr_Screen = PointToScreen(Point.Round(ptLogoAreaCenter));
 
             Form_AboutLibrary frmAbout = new Form_AboutLibrary(ptLogoCntr_Screen);
             frmAbout.ShowDialog();

@@ -979,15 +979,15 @@ namespace MoveGraphLibrary
             {
                 GraphicalObject caughtSource = this.mover.CaughtSource;
                 int caughtNode = this.mover.CaughtNode;
-                if (caughtSource is Group_Uni)
-                {
-                    this.groupPressed_Uni = caughtSource as Group_Uni;
-                    this.groupPressed_Uni.Press(e.Location, e.Button, caughtNode);
-                }
-                else if (caughtSource is Group_UniAdv)
+                if (caughtSource is Group_UniAdv)
                 {
                     this.groupPressed_Adv = caughtSource as Group_UniAdv;
                     this.groupPressed_Adv.Press(e.Location, e.Button, caughtNode);
+                }
+                else if (caughtSource is Group_Uni)
+                {
+                    this.groupPressed_Uni = caughtSource as Group_Uni;
+                    this.groupPressed_Uni.Press(e.Location, e.Button, caughtNode);
                 }
                 else if (caughtSource is Button_Uni)
                 {
@@ -1246,13 +1246,13 @@ namespace MoveGraphLibrary
                                 base.ContextMenuStrip = this.menuOnButton;
                             }
                         }
-                        else if (releasedSource is Group_Uni)
-                        {
-                            base.ContextMenuStrip = this.menuOnGroup_Uni;
-                        }
                         else if (releasedSource is Group_UniAdv)
                         {
                             base.ContextMenuStrip = this.menuOnGroup_UniAdv;
+                        }
+                        else if (releasedSource is Group_Uni)
+                        {
+                            base.ContextMenuStrip = this.menuOnGroup_Uni;
                         }
                         else if (releasedSource is CheckBox_Uni)
                         {

@@ -246,7 +246,7 @@ namespace MoveGraphLibrary
         {
             ShowPhysParams () ;
             // Index 0 stands for SelectedValue, as in OnMouseUp.
-            groupRadios.SelectButton ( scaleSrc.GridOrigin == GridOrigin.SelectedValue? 0 : 1 ) ;
+            groupRadios.SelectButton ( scaleSrc.GridOrigin == GridOrigin.ByStep? 0 : 1 ) ;
             EnableStatus_byGridOrigin();
             //
             checkShow_LeftValue.Checked = scaleSrc.ShowNumLT ;
@@ -1293,12 +1293,12 @@ namespace MoveGraphLibrary
                     {
                         // radiobutton pressed
                         int nPos = groupRadios.ButtonSearch(nCaughtID);
-                        // Index 0 is "Set by step" and maps to GridOrigin.SelectedValue. Index 1,
-                        // "Set by number", maps to GridOrigin.Euclidean. UpdateViewByScale uses
+                        // Index 0 is "Set by step" and maps to GridOrigin.ByStep. Index 1,
+                        // "Set by number", maps to GridOrigin.ByMinLines. UpdateViewByScale uses
                         // the same mapping.
                         groupRadios.SelectButton ( nPos ) ;
-                        scaleSrc.GridOrigin = nPos == 0 ? GridOrigin.SelectedValue
-                            : GridOrigin.Euclidean ;
+                        scaleSrc.GridOrigin = nPos == 0 ? GridOrigin.ByStep
+                            : GridOrigin.ByMinLines ;
                         EnableStatus_byGridOrigin () ;
                         UpdateSourceForm () ;
                         Invalidate () ;

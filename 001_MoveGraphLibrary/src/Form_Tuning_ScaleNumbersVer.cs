@@ -2099,7 +2099,7 @@ namespace MoveGraphLibrary
 					{
 						int iBtn = groupRadios.ButtonSearch(id);
 						groupRadios.SelectButton(iBtn);
-						scaleSrc.GridOrigin = iBtn == 0 ? GridOrigin.ByStep : GridOrigin.ByNumber;
+						scaleSrc.GridOrigin = iBtn == 0 ? GridOrigin.ByStep : GridOrigin.ByMinLines;
 						EnableStatus_byGridOrigin();
 						UpdateSourceForm();
 						Invalidate();

@@ -407,7 +407,7 @@ namespace MoveGraphLibrary {
 		//*****************************  Specified part  *******************************//
 		#region Specified properties
 
-		Scale_New scale;				// definition of scale
+		Scale scale;				// definition of scale
 
 		#endregion Specified properties
 
@@ -546,7 +546,7 @@ namespace MoveGraphLibrary {
 		#region Construction and precess
 		// --------------------  Construction   --------------------//
 
-		public Form_Tuning_VerScale(Scale_New scaleSrc, Point ptScreen) {
+		public Form_Tuning_VerScale(Scale scaleSrc, Point ptScreen) {
 			InitializeComponent();
 
 			mover = new Mover(this);
@@ -615,7 +615,7 @@ namespace MoveGraphLibrary {
 			ShowPhysParams();
 
 			// origin state
-			groupRadios.SelectButton((scale.GridOrigin == GridOrigin.MediumPart) ? 0 : 1);
+			groupRadios.SelectButton((scale.GridOrigin == GridOrigin.ByStep) ? 0 : 1);
 			EnableStatus_byGridOrigin();
 
 			// button controls to show elements
@@ -726,8 +726,8 @@ namespace MoveGraphLibrary {
 			SetSketchTicks();
 
 			// spottedSample
-			spottedSample = new Text_SpottedSample(this, sketch.Anchor + new SizeF(scale.NumbersBasisXshift, scale.NumbersBasisYshift),
-				scale.NumbersBasis, strSample, fntSample, scale.NumbersAngle, Color.Black);
+			spottedSample = new Text_SpottedSample(this, sketch.Anchor + new SizeF(scale.RotCenterXshift, scale.RotCenterYshift),
+				scale.RotationCenter, strSample, fntSample, scale.NumbersAngle, Color.Black);
 
 			// container 1 numbers
 			groupNumbers = new Group_ArbitraryElements(this, mover, ptLT, new GroupParameters(this, m_fntSelected),
@@ -1464,7 +1464,7 @@ namespace MoveGraphLibrary {
 					GraphicalObject go = mover.CaughtSource;
 					int snd = mover.CaughtNode;
 					if(go is Info_Resizable) {
-						info.Press(e.Location, snd);
+						info.Press(e.Location, e.Button, snd);
 					} else if(go is Group_ArbitraryElements) {
 						(go as Group_ArbitraryElements).Press(e.Location, snd);
 					} else if(go is Button_GR) {
@@ -1486,7 +1486,7 @@ namespace MoveGraphLibrary {
 						if(snd < Enum.GetNames(typeof(TextBasis)).Length) {
 							PointF pt = sketch.Anchor;
 							spottedSample.TextBasis = (TextBasis)snd;
-							scale.NumbersPositioning((TextBasis)snd, 
+							scale.SetRotationCenter((TextBasis)snd, 
 								e.X - pt.X, 
 								e.Y - pt.Y);
 							UpdateSourceForm();
@@ -1594,7 +1594,7 @@ namespace MoveGraphLibrary {
 							// LeftHandle. UpdateViewByScale relies on the same mapping.
 							int nGrOr = groupRadios.ButtonSearch(id);
 							groupRadios.SelectButton(nGrOr);
-							scale.GridOrigin = (nGrOr == 0 ? GridOrigin.MediumPart : GridOrigin.LeftHandle);
+							scale.GridOrigin = (nGrOr == 0 ? GridOrigin.ByStep : GridOrigin.ByMinLines);
 							EnableStatus_byGridOrigin();
 							UpdateSourceForm();
 						}
@@ -1685,15 +1685,15 @@ namespace MoveGraphLibrary {
 				// shifts stay as they are.
 				if(go is ScaleSketch) {
 					PointF pt = sketch.Anchor;
-					PointF ptBasis = new PointF(pt.X + scale.NumbersBasisXshift, pt.Y + scale.NumbersBasisYshift);
+					PointF ptBasis = new PointF(pt.X + scale.RotCenterXshift, pt.Y + scale.RotCenterYshift);
 					spottedSample.Relocate(ptBasis, spottedSample.TextBasis, spottedSample.Angle_Degree);
 				} else if(go is Text_SpottedSample) {
 					// A left drag moves the sample and stores its new offset from the sketch
 					// anchor. A right drag rotates it and stores the angle.
 					if(e.Button == MouseButtons.Left) {
 						PointF pt = sketch.Anchor;
-						scale.NumbersBasisXshift = spottedSample.AnchorPoint.X - pt.X;
-						scale.NumbersBasisYshift = spottedSample.AnchorPoint.Y - pt.Y;
+						scale.RotCenterXshift = spottedSample.AnchorPoint.X - pt.X;
+						scale.RotCenterYshift = spottedSample.AnchorPoint.Y - pt.Y;
 					} else if(e.Button == MouseButtons.Right) {
 						scale.NumbersAngle_Radian = spottedSample.Angle;
 					}
@@ -2337,8 +2337,8 @@ namespace MoveGraphLibrary {
 							}							
 							// spottedSample
 							spottedSample = new Text_SpottedSample(this, sketch.Anchor +
-								new SizeF(scale.NumbersBasisXshift, scale.NumbersBasisYshift),
-								scale.NumbersBasis, "Sample", new Font("Courier", 12),
+								new SizeF(scale.RotCenterXshift, scale.RotCenterYshift),
+								scale.RotationCenter, "Sample", new Font("Courier", 12),
 								scale.NumbersAngle, Color.Black);
 							if(spottedSample == null)
 								return;

@@ -441,7 +441,7 @@ namespace MoveGraphLibrary
 			for ( int i = 0; i < src.Comments.Count; ++i )
 			{
 				// Each copy is bound to this object's form and supervisor, not to the source's.
-				this.AddComment( src.Comments[ i ].Copy( m_form, m_supervisor ) ); // Создаём новые объекты
+				this.AddComment( Comment_toRectangle_Uni.Copy( m_form, m_supervisor, TicksRect, src.Comments[ i ] ) ); // Создаём новые объекты
 			}
 		}
 		public void CopyCommentsView( Scale_Linear_Uni src )

@@ -6,7 +6,7 @@ namespace MoveGraphLibrary
     using System.ComponentModel;
     using System.Drawing;
 
-    public partial class Form_Tuning_ScaleLinearHor : Form
+    public partial class Form_Tuning_ScaleLinearHor_Uni : Form
     {
         #region Constants
         /// <summary>
@@ -14,7 +14,7 @@ namespace MoveGraphLibrary
         /// the form's Name in InitializeComponent. Changing it makes earlier layouts unreachable,
         /// so the next load shows the default view.
         /// </summary>
-        private const string strAddRegKey = "Form_Tuning_ScaleLinearHor"; // additional key
+        private const string strAddRegKey = "Form_Tuning_ScaleLinearHor_Uni"; // additional key
         // секции в системном реестре
         private const string nameMain = "Main";
         #endregion
@@ -24,7 +24,7 @@ namespace MoveGraphLibrary
         // r/o
         private int m_version = 816;
         private Point ptMouseInit;
-        private Scale_Linear scaleSrc;
+        private Scale_Linear_Uni scaleSrc;
         private EventHandler au;
         #endregion
 
@@ -147,7 +147,7 @@ namespace MoveGraphLibrary
         /// </summary>
         private bool bAfterInit = false; // для визуализации
 
-        public Form_Tuning_ScaleLinearHor(Scale_Linear scale_src, Point ptScreen)
+        public Form_Tuning_ScaleLinearHor_Uni(Scale_Linear_Uni scale_src, Point ptScreen)
         {
             // Must run first, because the designer sizes of the three text boxes are copied as
             // defaults below.
@@ -768,7 +768,7 @@ namespace MoveGraphLibrary
         /// </summary>
         private void SubticksRegulationByTicks()
         {
-            int nMaxPermitted = numLength_Ticks.Value - Scale_Linear.MinimumDifferenceTicksSubticks;
+            int nMaxPermitted = numLength_Ticks.Value - Scale_Linear_Uni.MinimumDifferenceTicksSubticks;
             if (nMaxPermitted < numLength_Subticks.Value)
             {
                 numLength_Subticks.Value = nMaxPermitted;
@@ -872,15 +872,15 @@ namespace MoveGraphLibrary
 
                 // Only the first matching branch runs. The element is remembered in its own field
                 // so that menu commands, which run later, can reach it.
-                if (go is Group_Uni)
-                {
-                    this.groupPressed_Uni = go as Group_Uni;
-                    this.groupPressed_Uni.Press(e.Location, e.Button, ret);
-                }
-                else if (go is Group_UniAdv)
+                if (go is Group_UniAdv)
                 {
                     this.groupPressed_Adv = go as Group_UniAdv;
                     this.groupPressed_Adv.Press(e.Location, e.Button, ret);
+                }
+                else if (go is Group_Uni)
+                {
+                    this.groupPressed_Uni = go as Group_Uni;
+                    this.groupPressed_Uni.Press(e.Location, e.Button, ret);
                 }
                 else if (go is Button_Uni)
                 {
@@ -1092,14 +1092,14 @@ namespace MoveGraphLibrary
                                 return;
                             }
                         }
-                        else if (go is Group_Uni)
-                        {
-                            this.ContextMenuStrip = menuOnGroup_Uni;
-                            return;
-                        }
                         else if (go is Group_UniAdv)
                         {
                             this.ContextMenuStrip = menuOnGroup_UniAdv;
+                            return;
+                        }
+                        else if (go is Group_Uni)
+                        {
+                            this.ContextMenuStrip = menuOnGroup_Uni;
                             return;
                         }
                         else if (go is CheckBox_Uni)

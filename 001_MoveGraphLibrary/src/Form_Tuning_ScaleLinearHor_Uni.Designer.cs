@@ -5,7 +5,7 @@ namespace MoveGraphLibrary
 	using System.Windows.Forms;
 	using System.Drawing;
 
-	public partial class Form_Tuning_ScaleLinearHor
+	public partial class Form_Tuning_ScaleLinearHor_Uni
     {
 		/// <summary>
 		/// Required designer variable.
@@ -325,7 +325,7 @@ namespace MoveGraphLibrary
             this.textStep.Text = "textStep";
             this.textStep.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MouseDown_Control);
             // 
-            // Form_Tuning_ScaleLinearHor
+            // Form_Tuning_ScaleLinearHor_Uni
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -336,7 +336,7 @@ namespace MoveGraphLibrary
             this.DoubleBuffered = true;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
-            this.Name = Form_Tuning_ScaleLinearHor.strAddRegKey;
+            this.Name = Form_Tuning_ScaleLinearHor_Uni.strAddRegKey;
             this.ShowIcon = false;
             this.Text = "Horizontal scale";
             this.Load += new System.EventHandler(this.OnLoad);
