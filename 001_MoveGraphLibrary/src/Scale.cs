@@ -64,13 +64,13 @@ namespace MoveGraphLibrary
 
 		public static Scale FromRegistry(Form frm, RegistryKey regkey, string strAdd)
 		{
-			Scale_Numbers src = Scale_Numbers.FromRegistry(frm, null, regkey, strAdd);
+			Scale_Numbers src = Scale_Numbers.FromRegistry(frm, new Mover(frm), regkey, strAdd);	// the mover only passes the check; the copy has none
 			return (src == null) ? null : Copy(frm, src.RelatedRect, src);
 		}
 
 		public static Scale FromFile(Form frm, BinaryReader br, bool bRestoreID)
 		{
-			Scale_Numbers src = Scale_Numbers.FromFile(frm, null, br);
+			Scale_Numbers src = Scale_Numbers.FromFile(frm, new Mover(frm), br);
 			if (src == null)
 			{
 				return null;

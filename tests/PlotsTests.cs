@@ -1,0 +1,60 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using MoveGraphLibrary;
+using Xunit;
+
+namespace UserDrivenApplications.Tests
+{
+	public class PlotsTests : IDisposable
+	{
+		Form form = new Form ();
+		Mover mover;
+
+		public PlotsTests ()
+		{
+			form.StartPosition = FormStartPosition.Manual;
+			form.Location = new Point (0, 0);
+			form.ClientSize = new Size (700, 500);
+			mover = new Mover (form);
+			form.Show ();
+			Application.DoEvents ();
+		}
+
+		public void Dispose () { form.Dispose (); }
+
+		void Drag (Point ptFrom, Point ptTo)
+		{
+			Assert.True (mover.Catch (ptFrom, MouseButtons.Left));
+			mover.Move (ptTo);
+			mover.Release ();
+		}
+
+		[Fact]
+		public void APlotsBorderAndBodyDragsCarryItsScalesAndItsValuesComeBackFromTheRegistry ()
+		{
+			Plot plot = new Plot (form, new RectangleF (150, 80, 300, 200));
+			plot.IntoMover (mover, 0);
+			Drag (new Point (450, 180), new Point (500, 180));		// the right border
+			Assert.Equal (new RectangleF (150, 80, 350, 200), plot.PlottingArea);
+			Drag (new Point (300, 180), new Point (280, 200));		// the body
+			Assert.Equal (new RectangleF (130, 100, 350, 200), plot.PlottingArea);
+			Assert.Equal (plot.PlottingArea, plot.HorScales [0].RelatedRect);
+			Assert.Equal (plot.PlottingArea, plot.VerScales [0].RelatedRect);
+
+			string key = Form_Main.strRegKey + "PlotsTests";
+			try
+			{
+				RegistryKey rk = Registry.CurrentUser.CreateSubKey (key);
+				plot.ValueRight = 250;
+				plot.IntoRegistry (rk, "plot");
+				Plot back = Plot.FromRegistry (form, rk, "plot");
+				rk.Close ();
+				Assert.Equal (plot.PlottingArea, back.PlottingArea);
+				Assert.Equal (new [] { 0.0, 250.0, 10.0, -10.0 }, new [] { back.ValueLeft, back.ValueRight, back.ValueTop, back.ValueBottom });
+			}
+			finally { FormDriver.DeleteKey (key); }
+		}
+	}
+}
