@@ -548,7 +548,7 @@ namespace MoveGraphLibrary
 		private void IntoMover_groupColors(Mover mv, int iPos)
 		{
 			mv.Insert(iPos, groupColors);
-			clrsReorder.IntoMover(mv, iPos);
+			mv.Insert(iPos, clrsReorder);
 			filler.IntoMover(mv, iPos);
 		}
 

@@ -25,9 +25,14 @@ namespace MoveGraphLibrary
 			rInner = Math.Min(Math.Abs(radiusInner), Math.Abs(radiusOuter));
 			data = new CircleData(ptC, Math.Max(Math.Abs(radiusInner), Math.Abs(radiusOuter)), angleDegree, vals);
 			for (int i = 0; i < data.SectorsNumber; i++)
-				comments.Add(new CommentToRingSector(frm, this, i, data.SectorAngle(i) / 2, 0.5,
-				                                     texts != null && i < texts.Length ? texts[i] : Values[i].ToString(formatValues),
-				                                     frm.Font, Color.Black, 0));
+				comments.Add(NewSectorComment(frm, i, data.SectorAngle(i) / 2, 0.5,
+				                              texts != null && i < texts.Length ? texts[i] : Values[i].ToString(formatValues)));
+		}
+
+		/// <summary>The comment to a sector; a pie chart makes its own kind.</summary>
+		protected virtual CommentToRingSector NewSectorComment(Form frm, int iSector, double angleToSector, double coef, string txt)
+		{
+			return new CommentToRingSector(frm, this, iSector, angleToSector, coef, txt, frm.Font, Color.Black, 0);
 		}
 
 		public PointF Center { get { return data.Center; } }
@@ -39,6 +44,8 @@ namespace MoveGraphLibrary
 		public string PercentsFormat { get { return formatPercents; } set { formatPercents = value; ChangeCommentsTexts(); } }
 		public List<Color> Colors { get { return data.Colors; } }
 		public List<CommentToRingSector> Comments { get { return comments; } }
+		public bool ShowBorders { get { return data.ShowBorder; } set { data.ShowBorder = value; } }
+		public Color BorderColor { get { return data.BorderColor; } set { data.BorderColor = value; } }
 		/// <summary>Sector comments keep their own angles when the ring turns.</summary>
 		public bool FixedSectorTextsAngles { get { return bFixedSectorTextsAngles; } set { bFixedSectorTextsAngles = value; } }
 		/// <summary>On a turn, sector comments are kept readable (never upside down).</summary>
@@ -83,7 +90,7 @@ namespace MoveGraphLibrary
 				cmnt.ChangeCombinedText();
 		}
 
-		public void Draw(Graphics grfx)
+		public virtual void Draw(Graphics grfx)
 		{
 			PointF ptC = Center;
 			float rOut = OuterRadius;
