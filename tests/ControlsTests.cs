@@ -9,23 +9,8 @@ namespace UserDrivenApplications.Tests
 {
 	// Movable controls of the library, caught and dragged by a Mover as the forms do it,
 	// or clicked in a real tuning form through its own mouse handlers.
-	public class ControlsTests : IDisposable
+	public class ControlsTests : MoverFormTest
 	{
-		Form form = new Form ();
-		Mover mover;
-
-		public ControlsTests ()
-		{
-			form.StartPosition = FormStartPosition.Manual;
-			form.Location = new Point (0, 0);
-			form.ClientSize = new Size (600, 500);
-			mover = new Mover (form);
-			form.Show ();
-			Application.DoEvents ();
-		}
-
-		public void Dispose () { form.Dispose (); }
-
 		// Catch, the object's Press, Move and Release, as the forms' mouse handlers do; returns the caught node.
 		int Drag (Point ptFrom, Point ptTo)
 		{

@@ -8,23 +8,8 @@ namespace UserDrivenApplications.Tests
 {
 	// The Mover with the library's own movable objects, driven as the forms drive it:
 	// Catch, the object's Press, Move, Release.
-	public class EngineTests : IDisposable
+	public class EngineTests : MoverFormTest
 	{
-		Form form = new Form ();
-		Mover mover;
-
-		public EngineTests ()
-		{
-			form.StartPosition = FormStartPosition.Manual;
-			form.Location = new Point (0, 0);
-			form.ClientSize = new Size (600, 500);
-			mover = new Mover (form);
-			form.Show ();
-			Application.DoEvents ();
-		}
-
-		public void Dispose () { form.Dispose (); }
-
 		Control_Solitary_New Solitary (Rectangle rc, Size min, Size max, Resizing resize)
 		{
 			Button btn = new Button ();

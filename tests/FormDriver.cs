@@ -3,9 +3,29 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using MoveGraphLibrary;
 
 namespace UserDrivenApplications.Tests
 {
+	// A shown empty form with a Mover, for tests that drive the library's objects as the forms do.
+	public abstract class MoverFormTest : IDisposable
+	{
+		protected Form form = new Form ();
+		protected Mover mover;
+
+		protected MoverFormTest ()
+		{
+			form.StartPosition = FormStartPosition.Manual;
+			form.Location = new Point (0, 0);
+			form.ClientSize = new Size (700, 500);
+			mover = new Mover (form);
+			form.Show ();
+			Application.DoEvents ();
+		}
+
+		public void Dispose () { form.Dispose (); }
+	}
+
 	// Drives a demonstration form as a user would: its own mouse handlers, its own load and close.
 	static class FormDriver
 	{

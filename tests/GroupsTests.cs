@@ -10,24 +10,10 @@ namespace UserDrivenApplications.Tests
 {
 	// Groups built as the tuning forms build them (elements passed through delegates), and the tuning
 	// dialogs opened on a real object by its own Modify and clicked through their own mouse handlers.
-	public class GroupsTests : IDisposable
+	public class GroupsTests : MoverFormTest
 	{
-		Form form = new Form ();
-		Mover mover;
 		Button_Drawing btnA, btnB;
 		Group_ElasticFrame group;
-
-		public GroupsTests ()
-		{
-			form.StartPosition = FormStartPosition.Manual;
-			form.Location = new Point (0, 0);
-			form.ClientSize = new Size (600, 500);
-			mover = new Mover (form);
-			form.Show ();
-			Application.DoEvents ();
-		}
-
-		public void Dispose () { form.Dispose (); }
 
 		RectangleF ElemsArea () { return RectangleF.Union (btnA.RectAround, btnB.RectAround); }
 		void DrawElems (Graphics grfx) { btnA.Draw (grfx); btnB.Draw (grfx); }

@@ -7,23 +7,8 @@ using Xunit;
 
 namespace UserDrivenApplications.Tests
 {
-	public class PlotsTests : IDisposable
+	public class PlotsTests : MoverFormTest
 	{
-		Form form = new Form ();
-		Mover mover;
-
-		public PlotsTests ()
-		{
-			form.StartPosition = FormStartPosition.Manual;
-			form.Location = new Point (0, 0);
-			form.ClientSize = new Size (700, 500);
-			mover = new Mover (form);
-			form.Show ();
-			Application.DoEvents ();
-		}
-
-		public void Dispose () { form.Dispose (); }
-
 		void Drag (Point ptFrom, Point ptTo)
 		{
 			Assert.True (mover.Catch (ptFrom, MouseButtons.Left));
