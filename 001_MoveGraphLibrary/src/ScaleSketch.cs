@@ -6,159 +6,105 @@ using Microsoft.Win32;
 namespace MoveGraphLibrary
 {
 	/// <summary>
-	/// Sketch of a scale in the tuning forms: a half line on each side of the anchor, horizontal or
-	/// vertical, with three ticks (at both ends and at the anchor). The sketch can be moved and its
-	/// length changed by its ends. It looks like (horizontal, positive ticks):
-	///
-	///  -------------------------
-	///  |           |           |
-	///
-	/// Positive tick length points down (horizontal) or right (vertical), negative up or left;
-	/// with zero length the sketch shows a dot at the anchor.
+	/// Sketch of a scale in the tuning forms: a ScaleSketch_Hor or a ScaleSketch_Ver, by the
+	/// direction, which draws, moves, changes its length and saves itself. Its anchor is rounded
+	/// to whole pixels.
 	/// </summary>
 	public class ScaleSketch : GraphicalObject
 	{
-		private const string nameMain = "ScaleSketch_";
-
-		private static int minhalflength = 6;
-
-		private ScaleSketchOrigin origin;
-		private LineDir dir;
-		private PointF ptAnchor;
-		private int nHalfLength;
-		private int nTicks;
-		private Pen pen;
+		private ScaleSketch_Hor sketchHor;		// one of the two; the other is null
+		private ScaleSketch_Ver sketchVer;
 
 		public ScaleSketch(ScaleSketchOrigin src, LineDir direction, PointF ptC, int halflen, int ticks, Color clr)
 		{
-			origin = src;
-			dir = direction;
-			ptAnchor = ptC;
-			// A half length below the minimum is raised to it, so the sketch is at least 12 pixels long.
-			nHalfLength = Math.Max(halflen, minhalflength);
-			nTicks = ticks;
-			pen = new Pen(clr);
+			if (direction == LineDir.Hor)
+				sketchHor = new ScaleSketch_Hor(Point.Round(ptC), halflen, ticks, clr);
+			else
+				sketchVer = new ScaleSketch_Ver(Point.Round(ptC), halflen, ticks, clr);
 			DefineCover();
 		}
 
-		public PointF Anchor { get { return ptAnchor; } }
+		private ScaleSketch(ScaleSketch_Hor hor, ScaleSketch_Ver ver)
+		{
+			sketchHor = hor;
+			sketchVer = ver;
+			DefineCover();
+		}
+
+		private GraphicalObject Sketch { get { return (sketchHor != null) ? (GraphicalObject)sketchHor : sketchVer; } }
+
+		public PointF Anchor { get { return (sketchHor != null) ? sketchHor.Anchor : sketchVer.Anchor; } }
 
 		/// <summary>Both ends of the line: [0] left or top, [1] right or bottom.</summary>
 		public PointF[] LineEnds
 		{
 			get
 			{
-				return (dir == LineDir.Hor)
-					? new PointF[] { new PointF(ptAnchor.X - nHalfLength, ptAnchor.Y), new PointF(ptAnchor.X + nHalfLength, ptAnchor.Y) }
-					: new PointF[] { new PointF(ptAnchor.X, ptAnchor.Y - nHalfLength), new PointF(ptAnchor.X, ptAnchor.Y + nHalfLength) };
+				RectangleF rc = RectAround;
+				PointF pt = Anchor;
+				return (sketchHor != null)
+					? new PointF[] { new PointF(rc.Left, pt.Y), new PointF(rc.Right, pt.Y) }
+					: new PointF[] { new PointF(pt.X, rc.Top), new PointF(pt.X, rc.Bottom) };
 			}
 		}
 
 		public int TicksLen
 		{
-			// The cover depends on the tick length, so it is rebuilt here.
-			set { nTicks = value; DefineCover(); }
+			set
+			{
+				if (sketchHor != null)
+					sketchHor.TicksLen = value;
+				else
+					sketchVer.TicksLen = value;
+				DefineCover();
+			}
 		}
 
 		public Color Color
 		{
-			get { return pen.Color; }
-			set { pen.Color = value; }
-		}
-
-		/// <summary>The line with its ticks, at least 3 pixels on each side of the line.</summary>
-		public RectangleF RectAround
-		{
-			get
+			set
 			{
-				int dv = 3;
-				float lo = Math.Min(-dv, nTicks);
-				float hi = Math.Max(dv, nTicks);
-				return (dir == LineDir.Hor)
-					? RectangleF.FromLTRB(ptAnchor.X - nHalfLength, ptAnchor.Y + lo, ptAnchor.X + nHalfLength, ptAnchor.Y + hi)
-					: RectangleF.FromLTRB(ptAnchor.X + lo, ptAnchor.Y - nHalfLength, ptAnchor.X + hi, ptAnchor.Y + nHalfLength);
+				if (sketchHor != null)
+					sketchHor.Color = value;
+				else
+					sketchVer.Color = value;
 			}
 		}
+
+		/// <summary>The line with its ticks, at least 3 pixels on each side of the line: the body node of the sketch.</summary>
+		public RectangleF RectAround { get { return cover[2].Bounds; } }
 
 		public void Draw(Graphics grfx)
 		{
-			PointF[] ends = LineEnds;
-			grfx.DrawLine(pen, ends[0], ends[1]);
-			if (nTicks != 0)
-			{
-				SizeF tick = (dir == LineDir.Hor) ? new SizeF(0, nTicks) : new SizeF(nTicks, 0);
-				foreach (PointF pt in new PointF[] { ends[0], ptAnchor, ends[1] })
-				{
-					grfx.DrawLine(pen, pt, pt + tick);
-				}
-			}
+			if (sketchHor != null)
+				sketchHor.Draw(grfx);
 			else
-			{
-				Auxi_Drawing.FillCircle(grfx, ptAnchor, 2, pen.Color);
-			}
+				sketchVer.Draw(grfx);
 		}
 
-		/// <summary>Nodes 0 and 1 are the end grips (6 pixels across each end), node 2 the body.</summary>
+		/// <summary>The cover of the sketch: nodes 0 and 1 are the end grips, node 2 the body.</summary>
 		public override void DefineCover()
 		{
-			int dv = 3;
-			RectangleF rc = RectAround;
-			PointF[] ends = LineEnds;
-			CoverNode[] nodes = new CoverNode[3];
-			if (dir == LineDir.Hor)
-			{
-				nodes[0] = new CoverNode(0, new RectangleF(ends[0].X - dv, rc.Top, 2 * dv, rc.Height), Cursors.SizeWE);
-				nodes[1] = new CoverNode(1, new RectangleF(ends[1].X - dv, rc.Top, 2 * dv, rc.Height), Cursors.SizeWE);
-			}
-			else
-			{
-				nodes[0] = new CoverNode(0, new RectangleF(rc.Left, ends[0].Y - dv, rc.Width, 2 * dv), Cursors.SizeNS);
-				nodes[1] = new CoverNode(1, new RectangleF(rc.Left, ends[1].Y - dv, rc.Width, 2 * dv), Cursors.SizeNS);
-			}
-			nodes[2] = new CoverNode(2, rc, Cursors.SizeAll);
-			cover = new Cover(nodes);
+			Sketch.DefineCover();
+			cover = Sketch.CurrentCover;
 		}
 
 		public override void Move(int dx, int dy)
 		{
-			ptAnchor.X += dx;
-			ptAnchor.Y += dy;
+			Sketch.Move(dx, dy);
 			DefineCover();
 		}
 
-		/// <summary>
-		/// The anchor stays put, so dragging an end changes both halves: moving an end outwards
-		/// lengthens the sketch. A change below the minimum is refused.
-		/// </summary>
+		/// <summary>The ends change the length; the body moves the sketch while it is Movable.</summary>
 		public override bool MoveNode(int iNode, int dx, int dy, Point ptM, MouseButtons catcher)
 		{
-			if (catcher != MouseButtons.Left)
+			if (iNode == 2 && !Movable)
 			{
 				return false;
 			}
-			int d = (dir == LineDir.Hor) ? dx : dy;
-			switch (iNode)
-			{
-				case 0:
-					d = -d;
-					break;
-				case 1:
-					break;
-				default:
-					if (!Movable)
-					{
-						return false;
-					}
-					Move(dx, dy);
-					return true;
-			}
-			if (nHalfLength + d < minhalflength)
-			{
-				return false;
-			}
-			nHalfLength += d;
+			bool bChanged = Sketch.MoveNode(iNode, dx, dy, ptM, catcher);
 			DefineCover();
-			return true;
+			return bChanged;
 		}
 
 		public void IntoMover(Mover mover, int iPos)
@@ -171,35 +117,18 @@ namespace MoveGraphLibrary
 
 		public void IntoRegistry(RegistryKey regkey, string strAdd)
 		{
-			try
-			{
-				regkey.SetValue(nameMain + strAdd,
-					new string[] { ((int)origin).ToString(), ((int)dir).ToString(),
-					               ptAnchor.X.ToString(), ptAnchor.Y.ToString(),
-					               nHalfLength.ToString(), nTicks.ToString(),
-					               pen.Color.A.ToString(), pen.Color.R.ToString(), pen.Color.G.ToString(), pen.Color.B.ToString() },
-					RegistryValueKind.MultiString);
-			}
-			catch
-			{ }
+			if (sketchHor != null)
+				sketchHor.IntoRegistry(regkey, strAdd);
+			else
+				sketchVer.IntoRegistry(regkey, strAdd);
 		}
 
-		/// <summary>Null for a missing value, a wrong count, or any parse error.</summary>
+		/// <summary>Null when neither a horizontal nor a vertical sketch is saved under strAdd.</summary>
 		public static ScaleSketch FromRegistry(RegistryKey regkey, string strAdd)
 		{
-			try
-			{
-				string[] values = (string[])regkey.GetValue(nameMain + strAdd);
-				if (values != null && values.Length == 10)
-				{
-					return new ScaleSketch((ScaleSketchOrigin)Convert.ToInt32(values[0]), (LineDir)Convert.ToInt32(values[1]),
-						Auxi_Convert.ToPointF(values, 2), Convert.ToInt32(values[4]), Convert.ToInt32(values[5]),
-						Auxi_Convert.ToColor(values, 6));
-				}
-			}
-			catch
-			{ }
-			return null;
+			ScaleSketch_Hor hor = ScaleSketch_Hor.FromRegistry(regkey, strAdd);
+			ScaleSketch_Ver ver = (hor == null) ? ScaleSketch_Ver.FromRegistry(regkey, strAdd) : null;
+			return (hor == null && ver == null) ? null : new ScaleSketch(hor, ver);
 		}
 	}
 }
