@@ -19,7 +19,14 @@ namespace MoveGraphLibrary
 		private double xCoefForced=1.05;
 		private double yCoefForced=0;
 
+		public SubordinateControl(Control ctrl,Resizing resizeForced,bool bMove,int nodewidth,int frwidth):base(ctrl,resizeForced,bMove,nodewidth,frwidth){}
 		public SubordinateControl(Control ctrl,Resizing resizeForced,int nodewidth,int frwidth):base(ctrl,resizeForced,nodewidth,frwidth){}
+		public SubordinateControl(Control ctrl,Resizing resizeForced,bool bMove):base(ctrl,resizeForced,bMove){}
+		public SubordinateControl(Control ctrl,Resizing resizeForced):base(ctrl,resizeForced){}
+
+		public SubordinateControl(Control ctrl,bool bMove,int nodewidth,int frwidth):base(ctrl,bMove,nodewidth,frwidth){}
+		public SubordinateControl(Control ctrl,int nodewidth,int frwidth):base(ctrl,nodewidth,frwidth){}
+		public SubordinateControl(Control ctrl,bool bMove):base(ctrl,bMove){}
 		public SubordinateControl(Control ctrl):base(ctrl){}
 
 		public DominantControl Dominant
