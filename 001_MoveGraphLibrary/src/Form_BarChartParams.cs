@@ -484,7 +484,7 @@ private void IntoMover_groupBorders (Mover mv, int iPos)
     mover .Insert (iPos, groupBorders);
     mover .Insert (iPos, rrSketch);
     mover .Insert (iPos, rrBorderStyles);
-    mover .Insert (iPos, new SolitaryControl (btnClr_Border));
+    mover .Insert (iPos, btnClr_Border);
 }
 // -------------------------------------------------        ElemsArea_groupGrids
 private RectangleF ElemsArea_groupGrids ()
@@ -534,8 +534,8 @@ private void IntoMover_groupGrids (Mover mv, int iPos)
     mover .Insert (iPos, groupGrids);
     mover .Insert (iPos, rrVerGrid);
     mover .Insert (iPos, rrHorGrid);
-    mover .Insert (iPos, new SolitaryControl (btnClr_VerGrid));
-    mover .Insert (iPos, new SolitaryControl (btnClr_HorGrid));
+    mover .Insert (iPos, btnClr_VerGrid);
+    mover .Insert (iPos, btnClr_HorGrid);
 }
 // -------------------------------------------------        Draw_Transparency
 public void Draw_Transparency (Graphics grfx)
@@ -569,7 +569,7 @@ private void IntoMover_groupArea (Mover mv, int iPos)
 {
     mover .Insert (iPos, groupArea);
     trackbarTransparency .IntoMover (mv, iPos);
-    mover .Insert (iPos, new SolitaryControl (btnClr_Background));
+    mover .Insert (iPos, btnClr_Background);
 }
 // -------------------------------------------------        MoverRenewAttempt
 private void MoverRenewAttempt ()

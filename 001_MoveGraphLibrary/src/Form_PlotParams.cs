@@ -753,7 +753,7 @@ public class Form_PlotParams : Form
 		mover.Insert(iPos, groupBorders);
 		mover.Insert(iPos, rrSketch);
 		mover.Insert(iPos, rrBorderStyles);
-		mover.Insert(iPos, new SolitaryControl(btnClr_Border, Resizing.None));
+		mover.Insert(iPos, btnClr_Border);
 		}
 		
 		private RectangleF ElemsArea_groupGrids()
@@ -790,8 +790,8 @@ public class Form_PlotParams : Form
 		mover.Insert(iPos, groupGrids);
 		mover.Insert(iPos, rrVerGrid);
 		mover.Insert(iPos, rrHorGrid);
-		mover.Insert(iPos, new SolitaryControl(btnClr_VerGrid, Resizing.None));
-		mover.Insert(iPos, new SolitaryControl(btnClr_HorGrid, Resizing.None));
+		mover.Insert(iPos, btnClr_VerGrid);
+		mover.Insert(iPos, btnClr_HorGrid);
 		}
 		
 		public void Draw_Transparency(Graphics grfx)
@@ -820,7 +820,7 @@ public class Form_PlotParams : Form
 		{
 		mover.Insert(iPos, groupArea);
 		trackbarTransparency.IntoMover(mv, iPos);
-		mover.Insert(iPos, new SolitaryControl(btnClr_Background, Resizing.None));
+		mover.Insert(iPos, btnClr_Background);
 		}
 		
 		private void FillCommentsList()

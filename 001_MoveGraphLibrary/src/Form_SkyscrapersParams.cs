@@ -361,7 +361,7 @@ public partial class Form_SkyscrapersParams : Form
 		mover.Insert(0, spottedTextRight);
 		mover.Insert(0, leftFiller);
 		mover.Insert(0, rightFiller);
-		mover.Insert(0, new SolitaryControl(btnBasicView));
+		mover.Insert(0, btnBasicView);
 		// Towers are inserted last, at index 0 and in reverse order, so they take mover indices 0
 		// to Count - 1, equal to their indices in towers. OnMouseUp and OnMouseDoubleClick use the
 		// mover index directly as the tower index.

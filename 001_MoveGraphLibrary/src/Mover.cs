@@ -57,6 +57,12 @@ namespace MoveGraphLibrary
                 m_items.Insert(Math.Max(0, Math.Min(iPos, m_items.Count)), new MoverItem(obj));
         }
 
+        /// <summary>Inserts the control at iPos, held by a SolitaryControl.</summary>
+        public void Insert(int iPos, Control ctrl)
+        {
+            Insert(iPos, new SolitaryControl(ctrl));
+        }
+
         /// <summary>Removes all objects.</summary>
         public void Clear()
         {
