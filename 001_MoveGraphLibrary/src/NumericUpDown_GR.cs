@@ -20,6 +20,13 @@ namespace MoveGraphLibrary
  : base(frm,mvr,rc,fnt,min_val,max_val,cur_val,click_change)
  {}
  //*************************************************************************
+ // constructor with the slider's side
+ //*************************************************************************
+ public NumericUpDown_GR(Form frm, Mover mvr, RectangleF rc, Font fnt, int min_val,
+                         int max_val, int cur_val, int click_change, Side side_slider)
+ : base(frm,mvr,rc,fnt,min_val,max_val,cur_val,click_change,side_slider)
+ {}
+ //*************************************************************************
  // constructor with a comment (default side, alignment and colour; the control's font)
  //*************************************************************************
  public NumericUpDown_GR(Form frm, Mover mvr, RectangleF rc, Font fnt, int min_val,

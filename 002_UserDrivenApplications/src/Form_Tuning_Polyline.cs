@@ -415,7 +415,8 @@ namespace UserDrivenApplications
 				1, 
 				(int)Polyline.MaximumWidth,
 				(int)m_line.Width, 
-				1);
+				1, 
+				Side.E);
 			numericWidth.SliderShape = NumericSliderShape.Circle;
 			numericWidth.SliderColor = Color.Lime;
 			//
