@@ -312,7 +312,7 @@ and at empty places inside and outside groups.";
             }
             // The sample takes the source person's data; the three text assignments below also
             // fire the TextChanged handlers, which need personSample and the groups to exist.
-            personSample.CopyView(personSrc, true);
+            personSample.Copy(personSrc, true);
             textboxName.Text = personSample.Name_Comment.Text
                              = personSrc.Name_Comment.Text;
             textboxBirth.Text = personSample.Birth_Comment.Text

@@ -43,7 +43,7 @@ namespace UserDrivenApplications
         public Person(Form frm, Mover mvr, PointF ptLT, Person src)
             : this(frm, mvr, new RectangleF(ptLT, src.m_rect.Size), src.Color, src.Name_Comment.Text)
         {
-            CopyView(src, true);
+            Copy(src, true);
         }
 
         // Corners clockwise from the left top, closed.
@@ -57,7 +57,7 @@ namespace UserDrivenApplications
         /// Takes colour, texts and comment looks from src; with bPlaces also the places of the comments
         /// around the rectangle.
         /// </summary>
-        public void CopyView(Person src, bool bPlaces)
+        public void Copy(Person src, bool bPlaces)
         {
             Color = src.Color;
             CommentToRect[] mine = { cmntName, cmntBirth, cmntDeath };
