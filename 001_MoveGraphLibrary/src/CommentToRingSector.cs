@@ -209,7 +209,7 @@ namespace MoveGraphLibrary
 			// The coefficient range shows the zone: (-1, 0] inside the inner radius, [0, 1] within
 			// the ring, at least 1 outside. For example, radii 50 and 100 with distance 75 give
 			// 0.5.
-			if(dist <= radiusInnerParent && radiusInnerParent > 0)	// no inner zone in a pie
+			if(dist <= radiusInnerParent)
 				coef = -1.0 + dist/radiusInnerParent;
 			else
 				if(dist <= radiusOuterParent)

@@ -110,11 +110,11 @@ namespace MoveGraphLibrary
         /// Frame spaces used when none are given.
         /// </summary>
         public ElasticGroupElement(Form frm, CommentedControl[] ccs, string str)
-            : this(new ElasticGroup(frm, ccs, ElasticGroup.DefaultFrameSpaces(), str))
+            : this(new ElasticGroup(frm, ccs, new int[4] { 10, 6, 10, 10 }, str))
         { }
 
         public ElasticGroupElement(Form frm, CommentedControl[] ccs)
-            : this(new ElasticGroup(frm, ccs, ElasticGroup.DefaultFrameSpaces(), null))
+            : this(new ElasticGroup(frm, ccs, new int[4] { 10, 6, 10, 10 }, null))
         { }
 
 

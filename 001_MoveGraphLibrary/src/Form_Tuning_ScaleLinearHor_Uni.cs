@@ -14,7 +14,7 @@ namespace MoveGraphLibrary
         /// the form's Name in InitializeComponent. Changing it makes earlier layouts unreachable,
         /// so the next load shows the default view.
         /// </summary>
-        private const string strAddRegKey = "Form_Tuning_ScaleLinearHor_Uni"; // additional key
+        private const string strAddRegKey = "Form_Tuning_ScaleLinearHor"; // additional key
         // секции в системном реестре
         private const string nameMain = "Main";
         #endregion
