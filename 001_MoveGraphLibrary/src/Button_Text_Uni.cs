@@ -321,7 +321,7 @@ namespace MoveGraphLibrary
 				if ( Enabled )
 				{
 					ButtonState style = Pressed ? ButtonState.Checked : ButtonState.Normal;
-					// Flat buttons get the system frame with the back brush filled inside it. Any
+					// Unicolor buttons get the system frame with the back brush filled inside it. Any
 					// other type is drawn by the helper with the Background colour.
 					if ( typeBack == ButtonBackType.Unicolor )
 					{

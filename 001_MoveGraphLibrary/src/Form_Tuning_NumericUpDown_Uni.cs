@@ -182,7 +182,7 @@ namespace MoveGraphLibrary
 
             comboAlignment.SelectedIndex = (int)numericSrc.ValueAlignment;
             Side sd = numericSrc.SliderSide;
-            // Combo index and Side value differ. Side.C and Side.N keep their own number as index,
+            // Combo index and Side value differ. Side.W and Side.N keep their own number as index,
             // and every other side drops by one; e.g. Side value 3 gives index 2. This must mirror
             // the reverse map in OnMouseUp and the map in DefaultView_groupSlider.
             comboSide_Slider.SelectedIndex = (sd == Side.W || sd == Side.N) ? (int)sd : (int)sd - 1;

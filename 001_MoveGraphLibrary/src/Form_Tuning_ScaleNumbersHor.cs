@@ -245,7 +245,7 @@ namespace MoveGraphLibrary
         private void UpdateViewByScale ()
         {
             ShowPhysParams () ;
-            // Index 0 stands for SelectedValue, as in OnMouseUp.
+            // Index 0 stands for ByStep, as in OnMouseUp.
             groupRadios.SelectButton ( scaleSrc.GridOrigin == GridOrigin.ByStep? 0 : 1 ) ;
             EnableStatus_byGridOrigin();
             //

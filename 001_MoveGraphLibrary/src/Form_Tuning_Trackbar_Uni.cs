@@ -295,7 +295,7 @@ namespace MoveGraphLibrary
         {
             Spaces spaces = new Spaces( this, fntSelected );
             Int32 _unused;
-            // The item order must follow the SharpSlider values, because the selected index is
+            // The item order must follow the SliderShape values, because the selected index is
             // cast straight to and from the shape.
             String[] strs = { "Triangle", "Pentagon" };
             // The width fits the longest shape name plus a vertical scroll bar and 8 pixels. The

@@ -455,7 +455,7 @@ namespace MoveGraphLibrary {
         public void Press(Point ptMouse, MouseButtons catcher, int iNode) {
             if (catcher == MouseButtons.Left) {
                 PointF ptAdjusted;
-                // With OptimalByList the box cannot be stretched taller than its text. Otherwise
+                // With Optimal the box cannot be stretched taller than its text. Otherwise
                 // the limit is maxSize.
                 float hTextReference = (maxheightType == ListMaxHeight.Optimal) ? 
                                        m_hText : maxSize;

@@ -1590,8 +1590,8 @@ namespace MoveGraphLibrary {
 						}
 					} else if(go is RadioButton_GR) {
 						if(dDist <= 3) {
-							// Radio 0 ("step") maps to MediumPart and radio 1 ("lines") to
-							// LeftHandle. UpdateViewByScale relies on the same mapping.
+							// Radio 0 ("step") maps to ByStep and radio 1 ("lines") to
+							// ByMinLines. UpdateViewByScale relies on the same mapping.
 							int nGrOr = groupRadios.ButtonSearch(id);
 							groupRadios.SelectButton(nGrOr);
 							scale.GridOrigin = (nGrOr == 0 ? GridOrigin.ByStep : GridOrigin.ByMinLines);
