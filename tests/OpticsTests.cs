@@ -28,7 +28,7 @@ namespace UserDrivenApplications.Tests
 				GlassRect glass = (GlassRect) FormDriver.Field (form, "m_glass");
 				Flashlight source = (Flashlight) FormDriver.Field (form, "m_source");
 				List<PointF> ray = (List<PointF>) FormDriver.Field (form, "ptsRay");
-				double nAir = 1.0003, nGlass = glass.IndexOfRefraction;
+				double nAir = 1.0003, nGlass = (double) FormDriver.Field (form, "indexRefraction_CrownGlass");
 				RectangleF rc = glass.RectAround;
 
 				// into the left face at 30 degrees to its normal

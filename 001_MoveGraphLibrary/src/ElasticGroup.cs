@@ -254,14 +254,15 @@ namespace MoveGraphLibrary
 				elem.CloseAllTuningForms();
 		}
 
-		/// <summary>The tuning form of Group_ElasticFrame serves; the owner is the group's form.</summary>
+		/// <summary>The tuning form of Group_ElasticFrame serves, owned by owner.</summary>
 		public void ParametersDialog(Form owner, EventHandler onChanged, Point ptScreen)
 		{
 			Modify(onChanged, ptScreen);
+			TuningForm.Owner = owner;
 		}
 
 		/// <summary>
-		/// The fourth argument is always false in the callers and changes nothing here.
+		/// The fourth argument is false in every caller.
 		/// </summary>
 		public void ParametersDialog(Form owner, EventHandler onChanged, Point ptScreen, bool bFlag)
 		{

@@ -32,7 +32,6 @@ namespace MoveGraphLibrary
 		public LineInView LinesInView { get { return lines; } set { lines = value; } }
 		public double XAxisAngle_Radian { get { return angleX; } }
 		public double YAxisAngle_Radian { get { return angleY; } }
-		public PointF Origin { get { return ptOrigin; } }
 		public float XLength { get { return lenX; } }
 		public float YLength { get { return lenY; } }
 		public float ZLength { get { return lenZ; } }

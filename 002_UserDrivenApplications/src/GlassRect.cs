@@ -50,11 +50,6 @@ namespace UserDrivenApplications
             get { return m_rect; }
         }
 
-        public double IndexOfRefraction
-        {
-            get { return m_index; }
-        }
-
         /// <summary>
         /// Corners clockwise on the screen from the top left: TL, TR, BR, BL.
         /// </summary>
