@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
@@ -10,17 +12,41 @@ namespace UserDrivenApplications.Tests
 {
 	public class StartAndHelpersTests
 	{
+		// Form_Main's buttons and the demonstrations they open, one row a button
+		static readonly Dictionary<string, Type> demos = new Dictionary<string, Type> {
+			{ "Solitary controls", typeof (Form_Control_Solitary) },
+			{ "Plane mirrors", typeof (Form_Mirrors_Plane) },
+			{ "Concave mirror", typeof (Form_Mirror_Concave) },
+			{ "Image in double convex lens", typeof (Form_Lens_DoubleConvex_Image) },
+			{ "Ray through glass", typeof (Form_AirGlass) },
+			{ "Dispersion in droplet", typeof (Form_Droplet_Dispersion) },
+			{ "Three connected buses", typeof (Form_ConnectedBuses_Three) },
+			{ "Connected buses (summary)", typeof (Form_ConnectedBuses_Summary) },
+			{ "Person with connected bus", typeof (Form_PersonPlusBus) },
+		};
+
 		[Fact]
-		public void MainFormShowsAndUsesTheLibrarysRegistryKey ()
+		public void EachButtonOfTheMainFormOpensItsDemonstration ()
 		{
-			Assert.Equal (Auxi_DLL_Internal.PathDefinedByExecutable (), Form_Main.strRegKey);
-			Assert.EndsWith ("\\", Form_Main.strRegKey);
-			using (Form_Main form = new Form_Main ())
+			using (Form_Main main = new Form_Main ())
 			{
-				form.Show ();
+				main.Show ();
 				Application.DoEvents ();
-				Assert.True (form.Visible);
-				Assert.NotEmpty (form.Controls);
+				List<Button> buttons = new List<Button> ();
+				foreach (Control panel in main.Controls)
+					buttons.AddRange (panel.Controls.OfType<Button> ());
+				Assert.Equal (demos.Keys.OrderBy (s => s), buttons.Select (btn => btn.Text).OrderBy (s => s));
+				foreach (Button btn in buttons)
+				{
+					Type type = demos [btn.Text];
+					FormDriver.DeleteKey (Form_Main.strRegKey + type.Name);
+					btn.PerformClick ();
+					Application.DoEvents ();
+					Form opened = Application.OpenForms [Application.OpenForms.Count - 1];
+					Assert.IsType (type, opened);
+					opened.Close ();
+					FormDriver.DeleteKey (Form_Main.strRegKey + type.Name);
+				}
 			}
 		}
 
