@@ -228,6 +228,38 @@ namespace UserDrivenApplications.Tests
 			Assert.True (answered);
 		}
 
+		// Answers the file dialog that open() brings up with the file, as a user types its name and presses Open or Save;
+		// a message box after it fails the test.
+		static void ChoosingFile (Action open, string file)
+		{
+			bool chosen = false;
+			string message = null;
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (!f.Visible || !f.Modal) continue;
+					FieldInfo fiOwner = f.GetType ().GetField ("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+					FileDialog dlg = (fiOwner == null) ? null : fiOwner.GetValue (f) as FileDialog;
+					if (dlg != null && !chosen)
+					{
+						chosen = true;
+						BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+						((ComboBox) typeof (FileDialog).GetField ("fileNameComboBox", flags).GetValue (dlg)).Text = file;
+						((Button) typeof (FileDialog).GetField ("openSaveButton", flags).GetValue (dlg)).PerformClick ();
+					}
+					else { message = f.Text; f.Close (); }
+					return;
+				}
+			};
+			timer.Start ();
+			try { open (); }
+			finally { timer.Stop (); timer.Dispose (); }
+			Assert.True (chosen);
+			Assert.Null (message);
+		}
+
 		static Point Middle (RectangleF rc) { return Point.Round (new PointF (rc.Left + rc.Width / 2, rc.Top + rc.Height / 2)); }
 
 		static void Click (Form form, Point pt)
@@ -281,6 +313,28 @@ namespace UserDrivenApplications.Tests
 				using (RegistryKey rk = Registry.CurrentUser.OpenSubKey (key + "\\View_Dusk")) Assert.Null (rk);
 			}
 			finally { form.Close (); foreach (string k in keys) FormDriver.DeleteKey (k); }
+		}
+
+		[Fact]
+		public void PlaneMirrorsReopenedSaveTheirViewInAFileAndRestoreItFromThere ()
+		{
+			string key = Form_Main.strRegKey + Form_Mirrors_Plane.strAddRegKey;
+			string file = System.IO.Path.Combine (System.IO.Path.GetTempPath (), "PlaneMirrorsViewTest.bin");
+			FormDriver.DeleteKey (key);
+			FormDriver.Open (() => new Form_Mirrors_Plane ()).Close ();
+			Form_Mirrors_Plane form = FormDriver.Open (() => new Form_Mirrors_Plane ());		// its layout from the registry
+			try
+			{
+				PointF ptSaved = new PointF (260, 380);
+				((Flashlight) FormDriver.Field (form, "m_source")).RaySource = ptSaved;
+				ChoosingFile (() => Call (form, "Click_miSaveInFile_View", null, EventArgs.Empty), file);
+				Call (form, "Click_miDefaultView", null, EventArgs.Empty);
+				Assert.NotEqual (ptSaved, ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
+
+				ChoosingFile (() => Call (form, "Click_miRestoreFromFile_View", null, EventArgs.Empty), file);
+				Assert.Equal (ptSaved, ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
+			}
+			finally { form.Close (); FormDriver.DeleteKey (key); System.IO.File.Delete (file); }
 		}
 	}
 }

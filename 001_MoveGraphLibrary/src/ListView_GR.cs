@@ -404,8 +404,9 @@ namespace MoveGraphLibrary {
             if (strs == null || strs.Length < 24 || Convert.ToInt32(strs[0]) != m_version) return null;
             int nC = Convert.ToInt32(strs[5]), nU = Convert.ToInt32(strs[23]);
             if (strs.Length != 24 + nC + nU || (heads != null && heads.Length != nC)) return null;
-            // A table without heads is built with blank ones, which are then dropped.
-            T lvT = create(Auxi_Convert.ToRectangleF(strs, 1), heads != null ? heads : new string[nC].Select(str => "").ToArray(),
+            // A table without heads is built with blank ones, which are then dropped. Mono's registry
+            // gives a blank head back as null; it comes back blank.
+            T lvT = create(Auxi_Convert.ToRectangleF(strs, 1), (heads != null ? heads : new string[nC]).Select(str => str ?? "").ToArray(),
                            Auxi_Convert.ToFont(strs, 6), cells, Auxi_Convert.ToFont(strs, 9), Convert.ToInt32(strs[12]));
             ListView_GR lv = lvT;
             if (heads == null) { lv.m_heads = null; lv.MeasureHeights(); }
