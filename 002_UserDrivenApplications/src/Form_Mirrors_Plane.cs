@@ -1400,7 +1400,7 @@ namespace UserDrivenApplications {
       m_source.RaySource = ptReverse;
       m_source.Angle = angleReverse;
       listElements.SelectedIndex = 0;
-      UpdatePositioning();
+      FillPositioning();
       RayRoute();
       RenewMover();
     }
