@@ -336,5 +336,49 @@ namespace UserDrivenApplications.Tests
 			}
 			finally { form.Close (); FormDriver.DeleteKey (key); System.IO.File.Delete (file); }
 		}
+
+		[Fact]
+		public void APlaneMirrorsViewRenamedIsSelectedUnderItsNewNameWithItsLayoutAndTheOldNameIsGone ()
+		{
+			string key = Form_Main.strRegKey + Form_Mirrors_Plane.strAddRegKey;
+			string [] keys = { key, Form_Main.strRegKey + "Form_PersonalData_SaveView", Form_Main.strRegKey + "Form_Functions_SelectView",
+				Form_Main.strRegKey + "Form_Functions_RenameView" };
+			foreach (string k in keys) FormDriver.DeleteKey (k);
+			Form_Mirrors_Plane form = FormDriver.Open (() => new Form_Mirrors_Plane ());
+			try
+			{
+				List<string> names = (List<string>) FormDriver.Field (form, "m_viewNames");
+				string [] saved = { "Dawn", "Dusk" };		// saved in turn: the current view is the second name
+				PointF [] pts = { new PointF (260, 380), new PointF (300, 420) };
+				for (int i = 0; i < saved.Length; i++)
+				{
+					((Flashlight) FormDriver.Field (form, "m_source")).RaySource = pts [i];
+					Answering<Form_PersonalData_SaveView> (() => Call (form, "Click_miSaveAs_View", null, EventArgs.Empty), dlg =>
+					{
+						((TextBox) FormDriver.Field (dlg, "textboxNewName")).Text = saved [i];
+						Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnSave")).RectAround));
+					});
+				}
+				Answering<Form_Functions_RenameView> (() => Call (form, "Click_miRename_View", null, EventArgs.Empty), dlg =>
+				{
+					((TextBox) FormDriver.Field (dlg, "textboxNewName")).Text = "Aurora";
+					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnRename")).RectAround));
+				});
+				Assert.Equal (new [] { "Aurora", "Dawn" }, names);
+				Assert.Contains ("Aurora", form.Text);
+				using (RegistryKey rk = Registry.CurrentUser.OpenSubKey (key + "\\View_Dusk")) Assert.Null (rk);
+
+				Call (form, "Click_miDefaultView", null, EventArgs.Empty);
+				Answering<Form_Functions_SelectView> (() => Call (form, "Click_miSelect_View", null, EventArgs.Empty), dlg =>
+				{
+					ListBox_GR list = (ListBox_GR) FormDriver.Field (dlg, "listboxViews");
+					Click (dlg, Point.Round (new PointF (list.Left + 10, list.TextTop + 4)));
+					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnShow")).RectAround));
+				});
+				Assert.Equal (pts [1], ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
+				Assert.Contains ("Aurora", form.Text);
+			}
+			finally { form.Close (); foreach (string k in keys) FormDriver.DeleteKey (k); }
+		}
 	}
 }

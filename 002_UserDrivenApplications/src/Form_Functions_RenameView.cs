@@ -74,6 +74,7 @@ namespace UserDrivenApplications
 			{
 				iExistingName_Before = -1;
 			}
+			iExistingName_After = iExistingName_Before;
 			fntSelected = this.Font;
 			// The designer bounds of the text box are kept so DefaultView can restore its size
 			// after the user has resized it.
@@ -368,6 +369,11 @@ namespace UserDrivenApplications
 		public String NameDefined
 		{
 			get { return this.strNewName; }
+		}
+
+		public int NameOrder
+		{
+			get { return this.iExistingName_After; }
 		}
 		#endregion
 
