@@ -321,6 +321,7 @@ namespace UserDrivenApplications.Tests
 			string key = Form_Main.strRegKey + Form_Mirrors_Plane.strAddRegKey;
 			string file = System.IO.Path.Combine (System.IO.Path.GetTempPath (), "PlaneMirrorsViewTest.bin");
 			FormDriver.DeleteKey (key);
+			System.IO.File.Delete (file);		// else the save dialog asks whether to replace it
 			FormDriver.Open (() => new Form_Mirrors_Plane ()).Close ();
 			Form_Mirrors_Plane form = FormDriver.Open (() => new Form_Mirrors_Plane ());		// its layout from the registry
 			try
