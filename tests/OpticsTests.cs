@@ -228,6 +228,38 @@ namespace UserDrivenApplications.Tests
 			Assert.True (answered);
 		}
 
+		// Answers the file dialog that open() brings up with the file, as a user types its name and presses Open or Save;
+		// a message box after it fails the test.
+		static void ChoosingFile (Action open, string file)
+		{
+			bool chosen = false;
+			string message = null;
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form f in Application.OpenForms)
+				{
+					if (!f.Visible || !f.Modal) continue;
+					FieldInfo fiOwner = f.GetType ().GetField ("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+					FileDialog dlg = (fiOwner == null) ? null : fiOwner.GetValue (f) as FileDialog;
+					if (dlg != null && !chosen)
+					{
+						chosen = true;
+						BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+						((ComboBox) typeof (FileDialog).GetField ("fileNameComboBox", flags).GetValue (dlg)).Text = file;
+						((Button) typeof (FileDialog).GetField ("openSaveButton", flags).GetValue (dlg)).PerformClick ();
+					}
+					else { message = f.Text; f.Close (); }
+					return;
+				}
+			};
+			timer.Start ();
+			try { open (); }
+			finally { timer.Stop (); timer.Dispose (); }
+			Assert.True (chosen);
+			Assert.Null (message);
+		}
+
 		static Point Middle (RectangleF rc) { return Point.Round (new PointF (rc.Left + rc.Width / 2, rc.Top + rc.Height / 2)); }
 
 		static void Click (Form form, Point pt)
@@ -279,6 +311,73 @@ namespace UserDrivenApplications.Tests
 				});
 				Assert.Empty (names);
 				using (RegistryKey rk = Registry.CurrentUser.OpenSubKey (key + "\\View_Dusk")) Assert.Null (rk);
+			}
+			finally { form.Close (); foreach (string k in keys) FormDriver.DeleteKey (k); }
+		}
+
+		[Fact]
+		public void PlaneMirrorsReopenedSaveTheirViewInAFileAndRestoreItFromThere ()
+		{
+			string key = Form_Main.strRegKey + Form_Mirrors_Plane.strAddRegKey;
+			string file = System.IO.Path.Combine (System.IO.Path.GetTempPath (), "PlaneMirrorsViewTest.bin");
+			FormDriver.DeleteKey (key);
+			System.IO.File.Delete (file);		// else the save dialog asks whether to replace it
+			FormDriver.Open (() => new Form_Mirrors_Plane ()).Close ();
+			Form_Mirrors_Plane form = FormDriver.Open (() => new Form_Mirrors_Plane ());		// its layout from the registry
+			try
+			{
+				PointF ptSaved = new PointF (260, 380);
+				((Flashlight) FormDriver.Field (form, "m_source")).RaySource = ptSaved;
+				ChoosingFile (() => Call (form, "Click_miSaveInFile_View", null, EventArgs.Empty), file);
+				Call (form, "Click_miDefaultView", null, EventArgs.Empty);
+				Assert.NotEqual (ptSaved, ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
+
+				ChoosingFile (() => Call (form, "Click_miRestoreFromFile_View", null, EventArgs.Empty), file);
+				Assert.Equal (ptSaved, ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
+			}
+			finally { form.Close (); FormDriver.DeleteKey (key); System.IO.File.Delete (file); }
+		}
+
+		[Fact]
+		public void APlaneMirrorsViewRenamedIsSelectedUnderItsNewNameWithItsLayoutAndTheOldNameIsGone ()
+		{
+			string key = Form_Main.strRegKey + Form_Mirrors_Plane.strAddRegKey;
+			string [] keys = { key, Form_Main.strRegKey + "Form_PersonalData_SaveView", Form_Main.strRegKey + "Form_Functions_SelectView",
+				Form_Main.strRegKey + "Form_Functions_RenameView" };
+			foreach (string k in keys) FormDriver.DeleteKey (k);
+			Form_Mirrors_Plane form = FormDriver.Open (() => new Form_Mirrors_Plane ());
+			try
+			{
+				List<string> names = (List<string>) FormDriver.Field (form, "m_viewNames");
+				string [] saved = { "Dawn", "Dusk" };		// saved in turn: the current view is the second name
+				PointF [] pts = { new PointF (260, 380), new PointF (300, 420) };
+				for (int i = 0; i < saved.Length; i++)
+				{
+					((Flashlight) FormDriver.Field (form, "m_source")).RaySource = pts [i];
+					Answering<Form_PersonalData_SaveView> (() => Call (form, "Click_miSaveAs_View", null, EventArgs.Empty), dlg =>
+					{
+						((TextBox) FormDriver.Field (dlg, "textboxNewName")).Text = saved [i];
+						Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnSave")).RectAround));
+					});
+				}
+				Answering<Form_Functions_RenameView> (() => Call (form, "Click_miRename_View", null, EventArgs.Empty), dlg =>
+				{
+					((TextBox) FormDriver.Field (dlg, "textboxNewName")).Text = "Aurora";
+					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnRename")).RectAround));
+				});
+				Assert.Equal (new [] { "Aurora", "Dawn" }, names);
+				Assert.Contains ("Aurora", form.Text);
+				using (RegistryKey rk = Registry.CurrentUser.OpenSubKey (key + "\\View_Dusk")) Assert.Null (rk);
+
+				Call (form, "Click_miDefaultView", null, EventArgs.Empty);
+				Answering<Form_Functions_SelectView> (() => Call (form, "Click_miSelect_View", null, EventArgs.Empty), dlg =>
+				{
+					ListBox_GR list = (ListBox_GR) FormDriver.Field (dlg, "listboxViews");
+					Click (dlg, Point.Round (new PointF (list.Left + 10, list.TextTop + 4)));
+					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnShow")).RectAround));
+				});
+				Assert.Equal (pts [1], ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
+				Assert.Contains ("Aurora", form.Text);
 			}
 			finally { form.Close (); foreach (string k in keys) FormDriver.DeleteKey (k); }
 		}
