@@ -117,7 +117,14 @@ namespace MoveGraphLibrary
 		/// <returns>A new uni-object.</returns>
 		public Circle_Uni Copy( Form frm, Mover mvr, PointF ptC )
 		{
-			Circle_Uni hCopy = new Circle_Uni( frm, mvr, ptC, Radius, this.Angle_Degree, this.Color, this.AreaOfLimit );
+			return CopyInto( new Circle_Uni( frm, mvr, ptC, Radius, this.Angle_Degree, this.Color, this.AreaOfLimit ) );
+		}
+
+		/// <summary>
+		/// Gives a copy the settings of this object besides those of its constructor; the Copy of a derived class uses it too.
+		/// </summary>
+		protected T CopyInto<T>( T hCopy ) where T : Circle_Uni
+		{
 			hCopy.ParentID = ParentID;
 			hCopy.Border_Color = Border_Color;
 			hCopy.Border_DashStyle = Border_DashStyle;
@@ -351,8 +358,9 @@ namespace MoveGraphLibrary
 			CoverNode[] aNodes = new CoverNode[6];
 
 			Auxi_Common.Nodes_Rectangle_TransparentAround( aNodes, m_rcLimit );
-			aNodes[Node_Body] = new CoverNode( Node_Body, Center, Radius - iMargin, Cursors.SizeAll );
-			aNodes[Node_Border] = new CoverNode( Node_Border, Center, Radius + iMargin );
+			aNodes[Node_Body] = OutlineNode( Node_Body, Radius - iMargin );
+			aNodes[Node_Body].Cursor = Cursors.SizeAll;
+			aNodes[Node_Border] = OutlineNode( Node_Border, Radius + iMargin );
 
 			cover = new Cover( aNodes );
 
@@ -362,6 +370,15 @@ namespace MoveGraphLibrary
 
 			if ( TransparentForMover )
 				cover.SetBehaviour( Behaviour.Transparent );
+		}
+
+
+		/// <summary>
+		/// The node of the body or the border: a circle of the given radius around the center; a derived shape may give its own outline.
+		/// </summary>
+		protected virtual CoverNode OutlineNode( int iNode, float radius )
+		{
+			return new CoverNode( iNode, Center, radius );
 		}
 
 

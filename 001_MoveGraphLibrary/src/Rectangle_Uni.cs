@@ -160,7 +160,7 @@ namespace MoveGraphLibrary
 		private static int[] cornerW = { -1, 1, 1, -1 }, cornerH = { -1, -1, 1, 1 };
 		private static int[] sideW = { -1, 0, 1, 0 }, sideH = { 0, -1, 0, 1 };
 
-		private PointF[] Corners
+		protected PointF[] Corners
 		{
 			get
 			{

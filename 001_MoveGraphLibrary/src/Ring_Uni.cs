@@ -114,8 +114,15 @@ namespace MoveGraphLibrary
 		{
 			// The constructor clamps the copied radii and limit again, and the other settings are
 			// copied after it.
-			Ring_Uni ring = new Ring_Uni(frm, mvr, ptC, this.RadiusInner, this.RadiusOuter, this.Angle_Degree,
-																										this.Color, this.AreaOfLimit);
+			return CopyInto(new Ring_Uni(frm, mvr, ptC, this.RadiusInner, this.RadiusOuter, this.Angle_Degree,
+																										this.Color, this.AreaOfLimit));
+		}
+
+		/// <summary>
+		/// Gives a copy the settings of this ring besides those of its constructor; the Copy of a derived class uses it too.
+		/// </summary>
+		protected T CopyInto<T>(T ring) where T : Ring_Uni
+		{
 			ring.ParentID = this.ParentID;
 			ring.Border_Color = this.Border_Color;
 			ring.Border_DashStyle = this.Border_DashStyle;
