@@ -22,20 +22,10 @@ namespace UserDrivenApplications
             return CopyInto(new Circle_forUnion(frm, mvr, ptC, Radius, Angle_Degree, Color));
         }
 
-        /// <summary>Whether the circle is a part of a union.</summary>
+        /// <summary>Flags of a part of a union; ParentInMover is the index of the parent in the mover, or -1.</summary>
         public bool UnionPart { get; set; }
-
         public bool LineAsNode { get; set; }
-
-        /// <summary>Index of the parent in the mover, or -1.</summary>
-        public int ParentInMover
-        {
-            get { return Supervisor.FoundByID(ParentID); }
-        }
-
-        public PointF InfoPoint
-        {
-            get { return Center; }
-        }
+        public int ParentInMover { get { return Supervisor.FoundByID(ParentID); } }
+        public PointF InfoPoint { get { return Center; } }
     }
 }

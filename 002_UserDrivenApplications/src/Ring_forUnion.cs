@@ -26,20 +26,10 @@ namespace UserDrivenApplications
             mv.Insert(iPos, this);
         }
 
-        /// <summary>Whether the ring is a part of a union.</summary>
+        /// <summary>Flags of a part of a union; ParentInMover is the index of the parent in the mover, or -1.</summary>
         public bool UnionPart { get; set; }
-
         public bool LineAsNode { get; set; }
-
-        /// <summary>Index of the parent in the mover, or -1.</summary>
-        public int ParentInMover
-        {
-            get { return Supervisor.FoundByID(ParentID); }
-        }
-
-        public PointF InfoPoint
-        {
-            get { return Center; }
-        }
+        public int ParentInMover { get { return Supervisor.FoundByID(ParentID); } }
+        public PointF InfoPoint { get { return Center; } }
     }
 }
