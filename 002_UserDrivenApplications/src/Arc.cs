@@ -550,10 +550,12 @@ namespace UserDrivenApplications
 				{
 					// {supervisor for displacenin of relevant Node}
 					PointF ptNearest = Auxi_Geometry.Segment_NearestPoint (ptMouse, ptEndIn, ptEndOut);
+					// At an end of the way the distance can miss the limit by a rounding error, and the setters ignore such a value.
+					float radius = System.Convert.ToSingle (Auxi_Geometry.Distance (Center, ptNearest));
 					if (iNode == Node_InnerBorder)
-						RadiusInner = System.Convert.ToSingle (Auxi_Geometry.Distance (Center, ptNearest));
+						RadiusInner = Math.Min (Math.Max (minRadiusInner, radius), rOuter - minWidth);
 					else
-						RadiusOuter = System.Convert.ToSingle (Auxi_Geometry.Distance (Center, ptNearest));
+						RadiusOuter = Math.Max (rInner + minWidth, radius);
 					AdjustCursorPosition (ptNearest);
 					moveConfirmed = true;
 				}
