@@ -23,6 +23,7 @@ namespace UserDrivenApplications.Tests
 			{ "Three connected buses", typeof (Form_ConnectedBuses_Three) },
 			{ "Connected buses (summary)", typeof (Form_ConnectedBuses_Summary) },
 			{ "Person with connected bus", typeof (Form_PersonPlusBus) },
+			{ "Shapes", typeof (Form_Shapes) },
 		};
 
 		[Fact]
