@@ -35,7 +35,7 @@ namespace UserDrivenApplications
     private ToolStripSeparator toolStripSeparator2;
     private ToolStripMenuItem miDefaultView_Form;
 
-    private Lens_ConcaveMeniscus elemSrc = null;
+    private Lens_PlanoConcave elemSrc = null;
     /// <summary>
     /// Pen for the grid lines in both letter tables.
     /// </summary>
@@ -262,7 +262,7 @@ namespace UserDrivenApplications
       this.ResumeLayout(false);
     }
 
-    public void InitParams(Lens_ConcaveMeniscus elem_src)
+    public void InitParams(Lens_PlanoConcave elem_src)
     {
       elemSrc = elem_src;
       elemSrc.TuningForm = this;
@@ -284,7 +284,7 @@ namespace UserDrivenApplications
       // Placement near the mouse point passed to the constructor, limited to three quarters of the
       // primary monitor size.
       Location = Auxi_Common.FormPosition(this, ptMouseInit, SystemInformation.PrimaryMonitorSize.Width * 3 / 4,
-                                                             SystemInformation.PrimaryMonitorSize.Height * 3 / 4);
+                                                             SystemInformation.PrimaryMonitorSize.Height * 3 / 4, 0);
     }
 
     private void OnFormClosing(object sender, FormClosingEventArgs e)

@@ -575,7 +575,7 @@ namespace UserDrivenApplications
 			for( int i = 0; i < min; i++ )
 				Auxi_Drawing.Text( grfx, strNames[i], fntSelected, 0,
 									clrLettersInCells, Auxi_Geometry.Middle( cellsNames.CellArea(i) ),
-									TextBasis.MiddleMiddle );
+									TextBasis.M );
 		}
 
 		public void DrawCells_groupMarks( Graphics grfx )
@@ -624,7 +624,7 @@ namespace UserDrivenApplications
 			for( int i = 0; i < min; i++ )
 				Auxi_Drawing.Text( grfx, strMarks[i], fntSelected, 0, clrLettersInCells,
 									Auxi_Geometry.Middle( cellsMarks.CellArea(i) ),
-									TextBasis.MiddleMiddle );
+									TextBasis.M );
 		}
 		#endregion Processing groups
 

@@ -92,6 +92,10 @@ namespace UserDrivenApplications
 
 		public static int Node_Body = Node_Transp + 1;
 
+		// cover nodes of a curved back face of a derived lens to change its sagitta
+		protected static int Node_Point_D = Node_Body + 1,
+			Node_Point_E = Node_Point_D + 1;
+
 		// spot at screen to anchor moving in user activity
 		private PointF ptPressed,
 			ptEndIn, ptEndOut,	// end points of the segment to keep the cursor on while changing
@@ -104,7 +108,7 @@ namespace UserDrivenApplications
 		private double compensation;
 
 		// tuning form of this object
-		private Form_Tuning_Lens_PlanoConcave formTuning;
+		private Form formTuning;
 
 		public Lens_PlanoConcave(Form frm, Mover mvr,
 			PointF ptM_init, double rCurve, double diameter, double angleAxis_Degree, Color clr)
@@ -181,7 +185,7 @@ namespace UserDrivenApplications
 		/// <summary>
 		/// Reevaluation of basic points of shape
 		/// </summary>
-		private void CalcMainPoints()
+		protected void CalcMainPoints()
 		{
 			// helpers
 			double halfMajor = m_diameter/2;
@@ -195,11 +199,133 @@ namespace UserDrivenApplications
 			ptB = Auxi_Geometry.PointToPoint(ptOuterT, m_angle - Math.PI/2, halfMajor);
 
 			// D and E sit the whole sagitta plus the thickness on the axis forward from A and B,
-			// so the flat face is m_thicknessOnAxis ahead of M.
-			ptD = Auxi_Geometry.PointToPoint(ptA, m_angle, m_sagitta + m_thicknessOnAxis);
-			ptE = Auxi_Geometry.PointToPoint(ptB, m_angle, m_sagitta + m_thicknessOnAxis);
+			// so the flat face is m_thicknessOnAxis ahead of M; a curved back face of a derived lens
+			// keeps its vertex there and moves its chord D-E by its sagitta.
+			ptD = Auxi_Geometry.PointToPoint(ptA, m_angle, m_sagitta + m_thicknessOnAxis + BackSagitta);
+			ptE = Auxi_Geometry.PointToPoint(ptB, m_angle, m_sagitta + m_thicknessOnAxis + BackSagitta);
 
 		} // CalcMainPoints()
+
+		/// <summary>
+		/// Signed sagitta of the back face over its chord D-E: 0 for the flat face of this lens;
+		/// a derived lens with a hollow back face gives it above 0, with a bulging one below 0,
+		/// and takes a new value within its own limits
+		/// </summary>
+		protected virtual double BackSagitta
+		{
+			get
+			{
+				return 0;
+			} // get
+			set
+			{
+			} // set
+		} // BackSagitta
+
+		/// <summary>
+		/// Cover node of a curved back face of a derived lens; none for the flat face
+		/// </summary>
+		protected virtual CoverNode BackFaceNode
+		{
+			get
+			{
+				return null;
+			} // get
+		} // BackFaceNode
+
+		/// <summary>
+		/// Values of a curved back face of a derived lens, saved beside the lens; none for the flat face
+		/// </summary>
+		protected virtual string[] BackFaceValues
+		{
+			get
+			{
+				return null;
+			} // get
+			set
+			{
+			} // set
+		} // BackFaceValues
+
+		/// <summary>
+		/// Vertex of the back face on the axis, Thickness_OnAxis ahead of M
+		/// </summary>
+		protected PointF BackVertex
+		{
+			get
+			{
+				return Auxi_Geometry.PointToPoint(ptM, m_angle, m_thicknessOnAxis);
+			} // get
+		} // BackVertex
+
+		/// <summary>
+		/// Radius of a curved back face: R = (h² + s²) / (2|s|)
+		/// </summary>
+		protected double BackRadius
+		{
+			get
+			{
+				double halfMajor = m_diameter/2, s = BackSagitta;
+				return (halfMajor*halfMajor + s*s)/(2*Math.Abs(s));
+			} // get
+		} // BackRadius
+
+		/// <summary>
+		/// Center of a curved back face: beyond its vertex for a hollow face, behind it for a bulging one
+		/// </summary>
+		protected PointF BackCenter
+		{
+			get
+			{
+				return Auxi_Geometry.PointToPoint(BackVertex, m_angle, Math.Sign(BackSagitta)*BackRadius);
+			} // get
+		} // BackCenter
+
+		/// <summary>
+		/// Points of the back face from E to D: the flat face, or the arc through the back vertex
+		/// </summary>
+		protected PointF[] BackFace
+		{
+			get
+			{
+				double s = BackSagitta;
+				if(s == 0)
+				{
+					return new PointF[] {ptE, ptD};
+				}
+				double rBack = BackRadius;
+				double beta = Math.Asin(Math.Min(1, m_diameter/2/rBack));
+				// seen from the center, the vertex lies against the axis for a hollow face
+				double angleVertex = (s > 0) ? m_angle + Math.PI : m_angle;
+				PointF ptCenter = BackCenter;
+				PointF[] pts = new PointF[25];
+				for(int i=0; i<pts.Length; i++)
+				{
+					pts[i] = Auxi_Geometry.PointToPoint(ptCenter,
+						angleVertex + Math.Sign(s)*beta*(1 - 2.0*i/(pts.Length - 1)), rBack);
+				}
+				return pts;
+			} // get
+		} // BackFace
+
+		/// <summary>
+		/// Cover nodes of this lens; a curved back face puts D and E ahead of the strips that end
+		/// at them, then the node of the face
+		/// </summary>
+		private CoverNode[] BackNodes(CoverNode[] cns)
+		{
+			CoverNode nodeFace = BackFaceNode;
+			if(nodeFace == null)
+			{
+				return cns;
+			}
+			CoverNode[] nodes = new CoverNode[cns.Length + 3];
+			nodes[0] = Reconfigurable ? new CoverNode(Node_Point_D, ptD, 4f) : new CoverNode(Node_Point_D);
+			nodes[1] = Reconfigurable ? new CoverNode(Node_Point_E, ptE, 4f) : new CoverNode(Node_Point_E);
+			nodes[2] = nodeFace;
+			cns.CopyTo(nodes, 3);
+			return nodes;
+		} // BackNodes()
 
 		public PointF Location
 		{
@@ -1057,14 +1183,14 @@ namespace UserDrivenApplications
 		/// <b>EventHandler</b> for reloading the picture
 		/// </param>
 		/// <param name="ptScreen">Where to show config form</param>
-		public void Modify(EventHandler onChanged, Point ptScreen)
+		public virtual void Modify(EventHandler onChanged, Point ptScreen)
 		{
 			// Only one tuning form is opened at a time; the form is expected to set TuningForm
 			// itself, since this method never assigns it.
 			if(TuningForm == null)
 			{
-				Form_Tuning_Lens_PlanoConcave frm =
-					new Form_Tuning_Lens_PlanoConcave(ptScreen);
+				Form_Tuning_Lens_ConcaveMeniscus frm =
+					NewTuningForm(ptScreen);
 
 				frm.Owner = ParentForm;
 				frm.InitParams(this);
@@ -1080,9 +1206,17 @@ namespace UserDrivenApplications
 		} // Modify()
 
 		/// <summary>
+		/// New tuning form of this lens; the form of the concave meniscus serves both
+		/// </summary>
+		protected virtual Form_Tuning_Lens_ConcaveMeniscus NewTuningForm(Point ptScreen)
+		{
+			return new Form_Tuning_Lens_PlanoConcave(ptScreen);
+		} // NewTuningForm()
+
+		/// <summary>
 		/// User interface to take parameters in manually and readibly --- pointer to the form instance
 		/// </summary>
-		public Form_Tuning_Lens_PlanoConcave TuningForm
+		public Form TuningForm
 		{
 			get
 			{
@@ -1109,7 +1243,7 @@ namespace UserDrivenApplications
 		/// Showing itself on the paint-sufrace
 		/// </summary>
 		/// <param name="grfx"><b>Graphics</b> device context of output destination</param>
-		public void Draw(Graphics grfx)
+		public virtual void Draw(Graphics grfx)
 		{
 			// surface
 			float rC = Convert.ToSingle(m_rCurvature);
@@ -1123,7 +1257,7 @@ namespace UserDrivenApplications
 				-Convert.ToSingle(Auxi_Convert.RadianToDegree(m_angle + m_alpha)),
 					Convert.ToSingle(Auxi_Convert.RadianToDegree(2*m_alpha)));
 			path.AddLine(ptB, ptE);
-			path.AddLine(ptE, ptD);
+			path.AddLines(BackFace);
 			path.AddLine(ptD, ptA);
 
 			grfx.FillPath(m_brush, path);
@@ -1167,42 +1301,42 @@ namespace UserDrivenApplications
 			{
 				Auxi_Drawing.Text(grfx, "A", fntPointNames, 0 /*angle*/, clrPointNames,
 					Auxi_Geometry.PointToPoint(ptA, m_angle + Math.PI/2, shiftLetters),
-					TextBasis.Center);
+					TextBasis.M);
 			}
 
 			if(bShow_nameB == true)
 			{
 				Auxi_Drawing.Text(grfx, "B", fntPointNames, 0 /*angle*/, clrPointNames,
 					Auxi_Geometry.PointToPoint(ptB, m_angle - Math.PI/2, shiftLetters),
-					TextBasis.Center);
+					TextBasis.M);
 			}
 
 			if(bShow_nameC == true)
 			{
 				Auxi_Drawing.Text(grfx, "C", fntPointNames, 0 /*angle*/, clrPointNames,
 					Auxi_Geometry.PointToPoint(ptC, m_angle - Math.PI/2, shiftLetters),
-					TextBasis.Center);
+					TextBasis.M);
 			}
 
 			if(bShow_nameD == true)
 			{
 				Auxi_Drawing.Text(grfx, "D", fntPointNames, 0 /*angle*/, clrPointNames,
 					Auxi_Geometry.PointToPoint(ptD, m_angle + Math.PI/2, shiftLetters),
-					TextBasis.Center);
+					TextBasis.M);
 			}
 
 			if(bShow_nameE == true)
 			{
 				Auxi_Drawing.Text(grfx, "E", fntPointNames, 0 /*angle*/, clrPointNames,
 					Auxi_Geometry.PointToPoint(ptE, m_angle - Math.PI/2, shiftLetters),
-					TextBasis.Center);
+					TextBasis.M);
 			}
 
 			if(bShow_nameM == true)
 			{
 				Auxi_Drawing.Text(grfx, "M", fntPointNames, 0 /*angle*/, clrPointNames,
 					Auxi_Geometry.PointToPoint(ptM, m_angle - 3*Math.PI/4, shiftLetters),
-					TextBasis.Center);
+					TextBasis.M);
 			}
 		} // Draw()
 
@@ -1225,54 +1359,54 @@ namespace UserDrivenApplications
 			{
 				rectBounds = RectangleF.Union(rectBounds,
 					Auxi_Geometry.RectangleAroundPoints(
-						Auxi_Geometry.TextGeometry(sztLetter, 0 /*angle*/,
+						Auxi_Geometry.StringsRectangle_SpecialPoints(sztLetter, 0 /*angle*/,
 						Auxi_Geometry.PointToPoint(ptA, m_angle + Math.PI/2, shiftLetters),
-						TextBasis.Center)));
+						TextBasis.M)));
 			}
 
 			if(bShow_nameB == true)
 			{
 				rectBounds = RectangleF.Union(rectBounds,
 					Auxi_Geometry.RectangleAroundPoints(
-						Auxi_Geometry.TextGeometry(sztLetter, 0 /*angle*/,
+						Auxi_Geometry.StringsRectangle_SpecialPoints(sztLetter, 0 /*angle*/,
 						Auxi_Geometry.PointToPoint(ptB, m_angle - Math.PI/2, shiftLetters),
-						TextBasis.Center)));
+						TextBasis.M)));
 			}
 
 			if(bShow_nameC == true)
 			{
 				rectBounds = RectangleF.Union(rectBounds,
 					Auxi_Geometry.RectangleAroundPoints(
-						Auxi_Geometry.TextGeometry(sztLetter, 0 /*angle*/,
+						Auxi_Geometry.StringsRectangle_SpecialPoints(sztLetter, 0 /*angle*/,
 						Auxi_Geometry.PointToPoint(ptC, m_angle - Math.PI/2, shiftLetters),
-						TextBasis.Center)));
+						TextBasis.M)));
 			}
 
 			if(bShow_nameD == true)
 			{
 				rectBounds = RectangleF.Union(rectBounds,
 					Auxi_Geometry.RectangleAroundPoints(
-						Auxi_Geometry.TextGeometry(sztLetter, 0 /*angle*/,
+						Auxi_Geometry.StringsRectangle_SpecialPoints(sztLetter, 0 /*angle*/,
 						Auxi_Geometry.PointToPoint(ptD, m_angle + Math.PI/2, shiftLetters),
-						TextBasis.Center)));
+						TextBasis.M)));
 			}
 
 			if(bShow_nameE == true)
 			{
 				rectBounds = RectangleF.Union(rectBounds,
 					Auxi_Geometry.RectangleAroundPoints(
-						Auxi_Geometry.TextGeometry(sztLetter, 0 /*angle*/,
+						Auxi_Geometry.StringsRectangle_SpecialPoints(sztLetter, 0 /*angle*/,
 						Auxi_Geometry.PointToPoint(ptE, m_angle - Math.PI/2, shiftLetters),
-						TextBasis.Center)));
+						TextBasis.M)));
 			}
 
 			if(bShow_nameM == true)
 			{
 				rectBounds = RectangleF.Union(rectBounds,
 					Auxi_Geometry.RectangleAroundPoints(
-						Auxi_Geometry.TextGeometry(sztLetter, 0 /*angle*/,
+						Auxi_Geometry.StringsRectangle_SpecialPoints(sztLetter, 0 /*angle*/,
 						Auxi_Geometry.PointToPoint(ptM, m_angle - 3*Math.PI/4, shiftLetters),
-						TextBasis.Center)));
+						TextBasis.M)));
 			}
 
 			return rectBounds;
@@ -1335,7 +1469,7 @@ namespace UserDrivenApplications
 			cns[Node_Body] = new CoverNode(Node_Body, Corners);
 
 			// assembling all
-			cover = new Cover(cns);
+			cover = new Cover(BackNodes(cns));
 
 			// cursors are changed depend on current direction of the axis
 			if(HorizontalAxis == true)
@@ -1505,6 +1639,17 @@ namespace UserDrivenApplications
 			if(catcher == MouseButtons.Left)
 			{
 
+				if(iNode == Node_Point_D || iNode == Node_Point_E)
+				{
+					// the chord D-E of a curved back face follows the mouse along the axis
+					BackSagitta = Auxi_Geometry.Distance(BackVertex, ptMouse) *
+						Math.Cos(Auxi_Geometry.Angle(BackVertex, ptMouse) - m_angle);
+
+					CalcMainPoints();
+
+					bStatus = true;
+				} // ends of a curved back face
+				else
 				if(iNode == Node_Point_A || iNode == Node_Point_B)
 				{
 					PointF ptTarget = Auxi_Geometry.Segment_NearestPoint(ptMouse, ptEndIn, ptEndOut);
@@ -1664,6 +1809,11 @@ namespace UserDrivenApplications
 			},
 			RegistryValueKind.MultiString);
 
+			if(BackFaceValues != null)
+			{
+				regkey.SetValue(nameMain + "Back_" + strAdd, BackFaceValues, RegistryValueKind.MultiString);
+			}
+
 			}
 			catch
 			{
@@ -1682,6 +1832,16 @@ namespace UserDrivenApplications
 		/// </returns>
 		public static Lens_PlanoConcave FromRegistry(Form frm, Mover mvr, RegistryKey regkey, String strAdd)
 		{
+			return FromRegistry(frm, mvr, regkey, strAdd,
+				(pt, rCurve, diameter, angleDeg, clr) => new Lens_PlanoConcave(frm, mvr, pt, rCurve, diameter, angleDeg, clr));
+		} // FromRegistry()
+
+		/// <summary>
+		/// Restoring a lens of this or a derived type, which the given constructor makes
+		/// </summary>
+		protected static T FromRegistry<T>(Form frm, Mover mvr, RegistryKey regkey, String strAdd,
+			Func<PointF, double, double, double, Color, T> create) where T : Lens_PlanoConcave
+		{
 			try
 			{
 
@@ -1698,8 +1858,8 @@ namespace UserDrivenApplications
 			{
 				// Entry 5 holds the angle in radians, but the constructor takes degrees, so it is
 				// converted back here; entries 1-2 are the point M and entries 6-9 the body color.
-				Lens_PlanoConcave ishow_result =
-					new Lens_PlanoConcave(frm, mvr,
+				T ishow_result =
+					create(
 						Auxi_Convert.ToPointF(strData, 1),
 						Convert.ToDouble(strData[3]),
 						Convert.ToDouble(strData[4]),
@@ -1741,6 +1901,13 @@ namespace UserDrivenApplications
 					ishow_result.Rotatable = Convert.ToBoolean(strData[41]);
 					ishow_result.Movable = Convert.ToBoolean(strData[42]);
 					ishow_result.TransparentForMover = Convert.ToBoolean(strData[43]);
+
+					// a curved back face of a derived lens
+					string[] strBack = (string[])regkey.GetValue(nameMain + "Back_" + strAdd);
+					if(strBack != null)
+					{
+						ishow_result.BackFaceValues = strBack;
+					}
 				} // 'master' has been created
 
 				return ishow_result;
