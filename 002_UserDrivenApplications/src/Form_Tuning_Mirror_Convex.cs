@@ -515,7 +515,7 @@ namespace UserDrivenApplications
                     0,
                     clrLettersInCells,
                     Auxi_Geometry.Middle(cellsNames.CellArea(i)),
-                    TextBasis.Center);
+                    TextBasis.M);
             } // for i
         } // void DrawCells_groupNames(Graphics grfx)
 
@@ -567,7 +567,7 @@ namespace UserDrivenApplications
                     0,
                     clrLettersInCells,
                     Auxi_Geometry.Middle( cellsMarks.CellArea ( i ) ),
-                    TextBasis.Center);
+                    TextBasis.M);
             } // for i
         } // void DrawCells_groupMarks(Graphics grfx)
 

@@ -55,7 +55,7 @@ namespace UserDrivenApplications
         private static int Node_Transp = 4;
         public static int Node_Body = 5;
 
-        private Form_Tuning_Mirror_Concave formTuning;
+        private Form formTuning;
 
         /// <summary>
         /// ptM: vertex of the reflective arc; angleDeg: direction of the axis from C to M. The radius
@@ -81,9 +81,9 @@ namespace UserDrivenApplications
             m_sagitta = m_rCurvature - Math.Sqrt(m_rCurvature * m_rCurvature - h * h);
             m_alpha = Math.Asin(Math.Min(1, h / m_rCurvature));
             Lens_PlanoConvex.ArcPoints(ptM, m_angle, m_rCurvature, m_diameter, out ptC, out ptH, out ptA, out ptB);
-            ptG = Auxi_Geometry.PointToPoint(ptC, Auxi_Geometry.Angle(ptC, ptA), m_rCurvature + m_thickness);
-            ptE = Auxi_Geometry.PointToPoint(ptC, Auxi_Geometry.Angle(ptC, ptB), m_rCurvature + m_thickness);
-            ptN = Auxi_Geometry.PointToPoint(ptM, m_angle, m_thickness);
+            ptG = Auxi_Geometry.PointToPoint(ptC, Auxi_Geometry.Angle(ptC, ptA), m_rCurvature + Back);
+            ptE = Auxi_Geometry.PointToPoint(ptC, Auxi_Geometry.Angle(ptC, ptB), m_rCurvature + Back);
+            ptN = Auxi_Geometry.PointToPoint(ptM, m_angle, Back);
             ptF = Auxi_Geometry.PointToPoint(ptM, m_angle + Math.PI, m_rCurvature / 2);
         }
 
@@ -98,6 +98,17 @@ namespace UserDrivenApplications
         {
             get { return m_thickness; }
         }
+
+        /// <summary>
+        /// Signed distance of the back arc from the reflective arc: Thickness away from C here; a
+        /// convex mirror has its body on the side of C.
+        /// </summary>
+        protected virtual double Back
+        {
+            get { return m_thickness; }
+        }
+
+        protected Form ParentForm { get { return m_form; } }
 
         public PointF Center { get { return ptC; } }
         public double RadiusReflective { get { return m_rCurvature; } }
@@ -147,7 +158,7 @@ namespace UserDrivenApplications
         {
             get
             {
-                PointF[] inner = ArcPoints(m_rCurvature, 40), outer = ArcPoints(m_rCurvature + m_thickness, 40);
+                PointF[] inner = ArcPoints(m_rCurvature, 40), outer = ArcPoints(m_rCurvature + Back, 40);
                 Array.Reverse(outer);
                 PointF[] pts = new PointF[inner.Length + outer.Length];
                 inner.CopyTo(pts, 0);
@@ -251,7 +262,7 @@ namespace UserDrivenApplications
         }
 
         /// <summary>Opens the tuning form, which sets TuningForm while it is open.</summary>
-        public void Modify(EventHandler onChanged, Point ptScreen)
+        public virtual void Modify(EventHandler onChanged, Point ptScreen)
         {
             if (formTuning == null)
             {
@@ -264,7 +275,7 @@ namespace UserDrivenApplications
             }
         }
 
-        public Form_Tuning_Mirror_Concave TuningForm
+        public Form TuningForm
         {
             get { return formTuning; }
             set { formTuning = value; }
@@ -323,13 +334,13 @@ namespace UserDrivenApplications
                 for (int i = Node_Point_A; i <= Node_End_BE; i++)
                     nodes[i] = new CoverNode(i);
             }
-            // the hollow in front of the reflective arc lets presses through to the objects below
-            nodes[Node_Transp] = new CoverNode(Node_Transp, ptC, m_rCurvature, Behaviour.Transparent);
-            PointF[] outer = ArcPoints(m_rCurvature + m_thickness, 12);
+            // the hollow inside the body lets presses through to the objects below
+            nodes[Node_Transp] = new CoverNode(Node_Transp, ptC, Math.Min(m_rCurvature, m_rCurvature + Back), Behaviour.Transparent);
+            PointF[] outer = ArcPoints(Math.Max(m_rCurvature, m_rCurvature + Back), 12);
             PointF[] body = new PointF[outer.Length + 2];
             outer.CopyTo(body, 0);
-            body[outer.Length] = ptB;
-            body[outer.Length + 1] = ptA;
+            body[outer.Length] = (Back > 0) ? ptB : ptE;
+            body[outer.Length + 1] = (Back > 0) ? ptA : ptG;
             nodes[Node_Body] = new CoverNode(Node_Body, body);
             cover = new Cover(nodes);
             bool bAxisHor = Math.Abs(Math.Cos(m_angle)) > 0.7;
@@ -419,13 +430,21 @@ namespace UserDrivenApplications
 
         public static Mirror_Concave FromRegistry(Form frm, Mover mvr, RegistryKey regkey, string strAdd)
         {
+            return FromRegistry(frm, mvr, regkey, strAdd,
+                                (pt, R, diameter, angleDeg, clr) => new Mirror_Concave(frm, mvr, pt, R, diameter, angleDeg, clr));
+        }
+
+        /// <summary>Restores a mirror of this or a derived type, which the given constructor makes.</summary>
+        protected static T FromRegistry<T>(Form frm, Mover mvr, RegistryKey regkey, string strAdd,
+                                           Func<PointF, double, double, double, Color, T> create) where T : Mirror_Concave
+        {
             try
             {
                 string[] vals = (string[])regkey.GetValue(nameMain + strAdd);
                 if (frm == null || mvr == null || vals == null || vals.Length != 40 || Convert.ToInt32(vals[0]) != 817)
                     return null;
-                Mirror_Concave mirror = new Mirror_Concave(frm, mvr, Auxi_Convert.ToPointF(vals, 1), Convert.ToDouble(vals[3]),
-                                                           Convert.ToDouble(vals[4]), Convert.ToDouble(vals[5]), Auxi_Convert.ToColor(vals, 6));
+                T mirror = create(Auxi_Convert.ToPointF(vals, 1), Convert.ToDouble(vals[3]),
+                                  Convert.ToDouble(vals[4]), Convert.ToDouble(vals[5]), Auxi_Convert.ToColor(vals, 6));
                 mirror.Color_ReflectiveSide = Auxi_Convert.ToColor(vals, 10);
                 mirror.Color_Axis = Auxi_Convert.ToColor(vals, 14);
                 mirror.Color_AuxiLines = Auxi_Convert.ToColor(vals, 18);
