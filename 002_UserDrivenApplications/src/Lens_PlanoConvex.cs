@@ -315,10 +315,30 @@ namespace UserDrivenApplications
             set { bRotatable = value; }
         }
 
+        /// <summary>Opens the tuning form, which sets TuningForm while it is open.</summary>
+        public void Modify(EventHandler onChanged, Point ptScreen)
+        {
+            if (formTuning == null)
+            {
+                Form_Tuning_Lens_PlanoConvex frm = new Form_Tuning_Lens_PlanoConvex(ptScreen);
+                frm.Owner = m_form;
+                frm.InitParams(this);
+                if (onChanged != null)
+                    frm.Changed += onChanged;
+                frm.Show();
+            }
+        }
+
         public Form_Tuning_Lens_PlanoConvex TuningForm
         {
             get { return formTuning; }
             set { formTuning = value; }
+        }
+
+        public void CloseTuningForm()
+        {
+            if (formTuning != null)
+                formTuning.Close();
         }
 
         private void StoreOwn()
