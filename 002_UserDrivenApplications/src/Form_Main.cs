@@ -23,7 +23,7 @@ namespace UserDrivenApplications
 		public Form_Main ()
 		{
 			Text = "User-driven applications";
-			ClientSize = new Size (300, 380);
+			ClientSize = new Size (300, 416);
 			panel.Dock = DockStyle.Fill;
 			panel.FlowDirection = FlowDirection.TopDown;
 			panel.Padding = new Padding (12);
@@ -37,6 +37,7 @@ namespace UserDrivenApplications
 			AddDemo ("Three connected buses", () => new Form_ConnectedBuses_Three ());
 			AddDemo ("Connected buses (summary)", () => new Form_ConnectedBuses_Summary ());
 			AddDemo ("Person with connected bus", () => new Form_PersonPlusBus ());
+			AddDemo ("Lenses and mirrors", () => new Form_LensesAndMirrors ());
 		}
 		// -------------------------------------------------        AddDemo
 		private void AddDemo (string text, Func<Form> create)
