@@ -24,6 +24,7 @@ namespace UserDrivenApplications.Tests
 			{ "Connected buses (summary)", typeof (Form_ConnectedBuses_Summary) },
 			{ "Person with connected bus", typeof (Form_PersonPlusBus) },
 			{ "Shapes", typeof (Form_Shapes) },
+			{ "Lenses and mirrors", typeof (Form_LensesAndMirrors) },
 		};
 
 		[Fact]
