@@ -8,7 +8,7 @@ namespace MoveGraphLibrary
 {
    #region Class Form_Tuning_ScaleLinearVer (built-in control)
    /// <summary>
-   /// To call the tuning panel which changes view and physical properties of <see cref="Scale_Linear"/>.
+   /// To call the tuning panel which changes view and physical properties of <see cref="Scale_Linear_Uni"/>.
    /// </summary>
    public class Form_Tuning_ScaleLinearVer : Form
    {
@@ -29,7 +29,7 @@ namespace MoveGraphLibrary
       /// </summary>
       private int m_version = 0816;                      // actual version of panel - for save/restore into/from registry
       private Point ptMouseInit;                         // screen coordinates for panel location
-      private Scale_Linear scaleSrc;                     // source linear vertical scale that is tuned from that panel
+      private Scale_Linear_Uni scaleSrc;                     // source linear vertical scale that is tuned from that panel
 
       /// <summary>
       /// The title colour of the outer groups, Values and Lines.
@@ -329,7 +329,7 @@ namespace MoveGraphLibrary
       /// </summary>
       /// <param name="scale_src">vertical linear scale</param>
       /// <param name="ptScreen">mouse location (screen coordinates), to be a general corner of the form</param>
-      public Form_Tuning_ScaleLinearVer(Scale_Linear scale_src, System.Drawing.Point ptScreen)
+      public Form_Tuning_ScaleLinearVer(Scale_Linear_Uni scale_src, System.Drawing.Point ptScreen)
       {
          // Must run first, because the TextBoxes read below and the context menus exist only after
          // it.
@@ -1140,7 +1140,7 @@ namespace MoveGraphLibrary
          // Keeps subticks at least MinimumDifferenceTicksSubticks shorter than ticks. Lowering the
          // value first keeps it within the maximum set next, and the maximum grows again when
          // ticks get longer.
-         int iSubmax = numLength_Ticks.Value - Scale_Linear.MinimumDifferenceTicksSubticks;
+         int iSubmax = numLength_Ticks.Value - Scale_Linear_Uni.MinimumDifferenceTicksSubticks;
          if (iSubmax < numLength_Subticks.Value)
          {
             numLength_Subticks.Value = iSubmax;
@@ -1257,15 +1257,15 @@ namespace MoveGraphLibrary
          {
             GraphicalObject goSource_down = mover.CaughtSource;
             int iNode = mover.CaughtNode;
-            if (goSource_down is Group_Uni)
-            {
-               groupPressed_Uni = goSource_down as Group_Uni;
-               groupPressed_Uni.Press(e.Location, e.Button, iNode);
-            }
-            else if (goSource_down is Group_UniAdv)
+            if (goSource_down is Group_UniAdv)
             {
                groupPressed_Adv = goSource_down as Group_UniAdv;
                groupPressed_Adv.Press(e.Location, e.Button, iNode);
+            }
+            else if (goSource_down is Group_Uni)
+            {
+               groupPressed_Uni = goSource_down as Group_Uni;
+               groupPressed_Uni.Press(e.Location, e.Button, iNode);
             }
             else if (goSource_down is Button_Uni)
             {
@@ -1474,15 +1474,15 @@ namespace MoveGraphLibrary
                   }
                   else 
                   {
-                     if (goSource_up is Group_Uni)
-                     {
-                        // works for all groups
-                        this.ContextMenuStrip = menuOnGroup_Uni;
-                     }
-                     else if (goSource_up is Group_UniAdv)
+                     if (goSource_up is Group_UniAdv)
                      {
                         // works for all advanced groups
                         this.ContextMenuStrip = menuOnGroup_UniAdv;
+                     }
+                     else if (goSource_up is Group_Uni)
+                     {
+                        // works for all groups
+                        this.ContextMenuStrip = menuOnGroup_Uni;
                      }
                      else if (goSource_up is CheckBox_Uni)
                      {

@@ -90,7 +90,7 @@ namespace MoveGraphLibrary
 		// Формы для настройки индивидуальных параметров отрезка линии
 		//
 		private Form_Tuning_ScaleLinearHor_Uni m_formHorParams = null;
-		private Form_Tuning_ScaleLinearVer_Uni m_formVerParams = null;
+		private Form m_formVerParams = null;
 
 		// Переменные, используемые для выполнения сдвига
 		//
@@ -1503,7 +1503,7 @@ namespace MoveGraphLibrary
 				m_formHorParams = value;
 			}
 		}
-		public Form_Tuning_ScaleLinearVer_Uni VerParamsForm
+		public Form VerParamsForm
 		{
 			get
 			{
