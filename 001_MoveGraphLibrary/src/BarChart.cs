@@ -34,7 +34,7 @@ namespace MoveGraphLibrary
 			m_values = values;
 			m_colors = new List<Color>(colors);
 			m_scaleText = new Scale_Text(frm, new PointF(rc.Left, rc.Bottom), rc.Width, LineDir.Hor, texts);
-			m_scaleNum = new Scale(frm, fMin, fMax, GridOrigin.ByMinLines, 4, false, false, rc, LineDir.Ver, 0, Side.W,
+			m_scaleNum = new Scale(frm, fMax, fMin, GridOrigin.ByMinLines, 4, false, false, rc, LineDir.Ver, 0, Side.W,
 			                       new Lining(TextBasis.E, -4, 0, 0));
 			DefineCover();
 		}

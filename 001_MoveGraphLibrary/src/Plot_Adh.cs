@@ -5,8 +5,7 @@ using System.Windows.Forms;
 namespace MoveGraphLibrary
 {
     /// <summary>
-    /// PlotsArea_Uni tuned by Form_Tuning_Plot. That form has no Changed event; the owner sees
-    /// the changes when it repaints.
+    /// PlotsArea_Uni tuned by Form_Tuning_Plot.
     /// </summary>
     public class Plot_Adh : PlotsArea_Uni
     {
@@ -22,7 +21,7 @@ namespace MoveGraphLibrary
             set { formTuning = value; }
         }
 
-        public void Modify(Point ptScreen)
+        public void Modify(EventHandler onChanged, Point ptScreen)
         {
             if (TuningForm == null)
             {
@@ -31,6 +30,8 @@ namespace MoveGraphLibrary
                 dlg.Owner = ParentForm;
                 dlg.InitParams(this);
                 TuningForm = dlg;
+                if (onChanged != null)
+                    dlg.Changed += onChanged;
                 dlg.Show();
             }
         }
