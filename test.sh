@@ -7,7 +7,8 @@ export MONO_IOMAP=all
 dotnet build UserDrivenApplications.slnx -c Release -nologo -v q || exit 1
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 out=$(mktemp)
-xvfb-run -a mono "$runner" tests/bin/Release/net48/UserDrivenApplications.Tests.dll -parallel none -noappdomain 2>&1 | tee "$out"
+# the tests' own home: a registry and file-dialog settings of their own, whatever runs of the program left in the user's
+HOME=$(mktemp -d) xvfb-run -a timeout 1200 mono "$runner" tests/bin/Release/net48/UserDrivenApplications.Tests.dll -parallel none -noappdomain 2>&1 | tee "$out"
 rc=${PIPESTATUS[0]}
 line=$(grep -E 'Total: [0-9]+' "$out" | tail -n 1)
 total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -237,21 +238,21 @@ namespace UserDrivenApplications.Tests
 			Timer timer = new Timer { Interval = 50 };
 			timer.Tick += (s, e) =>
 			{
-				foreach (Form f in Application.OpenForms)
+				Form f = Application.OpenForms.Cast<Form> ().LastOrDefault (form => form.Visible && form.Modal);	// the topmost dialog
+				if (f == null) return;
+				FieldInfo fiOwner = f.GetType ().GetField ("owner", BindingFlags.Instance | BindingFlags.NonPublic);
+				FileDialog dlg = (fiOwner == null) ? null : fiOwner.GetValue (f) as FileDialog;
+				if (dlg != null && !chosen)
 				{
-					if (!f.Visible || !f.Modal) continue;
-					FieldInfo fiOwner = f.GetType ().GetField ("owner", BindingFlags.Instance | BindingFlags.NonPublic);
-					FileDialog dlg = (fiOwner == null) ? null : fiOwner.GetValue (f) as FileDialog;
-					if (dlg != null && !chosen)
-					{
-						chosen = true;
-						BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-						((ComboBox) typeof (FileDialog).GetField ("fileNameComboBox", flags).GetValue (dlg)).Text = file;
-						((Button) typeof (FileDialog).GetField ("openSaveButton", flags).GetValue (dlg)).PerformClick ();
-					}
-					else { message = f.Text; f.Close (); }
-					return;
+					chosen = true;
+					BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+					// into the file's folder first: the folder the dialog last showed may be gone, and then it refuses any name
+					object view = typeof (FileDialog).GetField ("mwfFileView", flags).GetValue (dlg);
+					view.GetType ().GetMethod ("ChangeDirectory", new Type [] { typeof (object), typeof (string) }).Invoke (view, new object [] { null, System.IO.Path.GetDirectoryName (file) });
+					((ComboBox) typeof (FileDialog).GetField ("fileNameComboBox", flags).GetValue (dlg)).Text = file;
+					((Button) typeof (FileDialog).GetField ("openSaveButton", flags).GetValue (dlg)).PerformClick ();
 				}
+				else { message = message ?? f.Text; f.Close (); }
 			};
 			timer.Start ();
 			try { open (); }
