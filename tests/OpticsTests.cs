@@ -246,11 +246,9 @@ namespace UserDrivenApplications.Tests
 				{
 					chosen = true;
 					BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
-					// into the file's folder first: the folder the dialog last showed may be gone, and then it refuses any name
-					object view = typeof (FileDialog).GetField ("mwfFileView", flags).GetValue (dlg);
-					view.GetType ().GetMethod ("ChangeDirectory", new Type [] { typeof (object), typeof (string) }).Invoke (view, new object [] { null, System.IO.Path.GetDirectoryName (file) });
 					((ComboBox) typeof (FileDialog).GetField ("fileNameComboBox", flags).GetValue (dlg)).Text = file;
-					((Button) typeof (FileDialog).GetField ("openSaveButton", flags).GetValue (dlg)).PerformClick ();
+					Button btn = (Button) typeof (FileDialog).GetField ("openSaveButton", flags).GetValue (dlg);
+					f.BeginInvoke ((MethodInvoker) btn.PerformClick);		// after this tick: the timer ticks no more while a tick is running
 				}
 				else { message = message ?? f.Text; f.Close (); }
 			};
