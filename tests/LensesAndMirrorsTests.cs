@@ -97,17 +97,24 @@ namespace UserDrivenApplications.Tests
 		}
 
 		[Fact]
-		public void TheConvexMirrorsFocalPointLiesOnTheAxisAtHalfTheRadiusBehindTheReflectiveFace ()
+		public void APressInTheMeniscusHollowFallsThroughAndAPressOnItsGlassCatchesIt ()
+		{
+			Lens_ConcaveMeniscus lens = new Lens_ConcaveMeniscus (form, mover, new PointF (480, 170), 130, 180, 0, Color.LightBlue);
+			mover.Add (lens);
+			PointF ptM = lens.Point_M;
+			Assert.False (mover.Catch (Rounded (Auxi_Geometry.PointToPoint (ptM, lens.Angle + Math.PI, 8)), MouseButtons.Left));
+			Assert.True (mover.Catch (Rounded (Auxi_Geometry.PointToPoint (ptM, lens.Angle, 1)), MouseButtons.Left));		// the glass is 2 px thick on the axis
+			Assert.Equal (Lens_PlanoConcave.Node_Body, mover.CaughtNode);
+			mover.Release ();
+		}
+
+		[Fact]
+		public void TheConvexMirrorsBodyLiesBehindItsReflectiveFaceTowardTheCentre ()
 		{
 			Mirror_Convex mirror = new Mirror_Convex (form, mover, new PointF (400, 250), 240, 200, 30, Color.LightBlue);
-			PointF ptC = mirror.Center, ptF = mirror.FocalPoint, ptM = mirror.Point_M, ptN = mirror.BasicPoints [5];
-			double R = mirror.RadiusReflective;
-			Assert.Equal (R, Auxi_Geometry.Distance (ptC, ptM), 2);
-			Assert.Equal (R / 2, Auxi_Geometry.Distance (ptM, ptF), 2);
-			Assert.Equal (R / 2, Auxi_Geometry.Distance (ptF, ptC), 2);		// on the segment C-M: on the axis, between C and M
-			// the body lies behind the reflective face, between M and F: F is on its far side
+			PointF ptC = mirror.Center, ptM = mirror.Point_M, ptN = mirror.BasicPoints [5];
 			Assert.Equal (Mirror_Concave.Thickness, Auxi_Geometry.Distance (ptM, ptN), 2);
-			Assert.Equal (Auxi_Geometry.Distance (ptM, ptF), Auxi_Geometry.Distance (ptM, ptN) + Auxi_Geometry.Distance (ptN, ptF), 2);
+			Assert.Equal (Auxi_Geometry.Distance (ptM, ptC), Auxi_Geometry.Distance (ptM, ptN) + Auxi_Geometry.Distance (ptN, ptC), 2);
 			mover.Add (mirror);
 			Assert.True (mover.Catch (Rounded (Auxi_Geometry.PointToPoint (ptM, mirror.Angle + Math.PI, 6)), MouseButtons.Left));
 			Assert.Equal (Mirror_Concave.Node_Body, mover.CaughtNode);

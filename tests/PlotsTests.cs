@@ -41,5 +41,22 @@ namespace UserDrivenApplications.Tests
 			}
 			finally { FormDriver.DeleteKey (key); }
 		}
+
+		[Fact]
+		public void APlotsScaleDraggedThroughTheMoverMovesAcrossItsLine ()
+		{
+			Plot plot = new Plot (form, new RectangleF (150, 80, 300, 200));
+			plot.IntoMover (mover, 0);
+			Scale scale = plot.HorScales [0];
+			RectangleF rc = scale.Frame;
+			Point pt = Point.Round (new PointF (rc.X + rc.Width / 2, rc.Bottom - 2));
+			Assert.True (mover.Catch (pt, MouseButtons.Left));
+			Assert.Same (scale, mover.CaughtSource);
+			scale.Press (pt, MouseButtons.Left, mover.CaughtNode);
+			mover.Move (new Point (pt.X + 20, pt.Y + 30));
+			mover.Release ();
+			Assert.Equal (rc.Y + 30, scale.Frame.Y, 3);
+			Assert.Equal (rc.X, scale.Frame.X, 3);
+		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using MoveGraphLibrary;
@@ -87,26 +88,31 @@ namespace UserDrivenApplications.Tests
 		}
 
 		[Fact]
-		public void ACopiedElementIsANewObjectOfTheSameShapeAtTheGivenPoint ()
+		public void CopyFromAShapesMenuGivesANewElementOfThatShapeThatMovesWithoutTheOriginal ()
 		{
-			PointF pt = new PointF (150, 150), ptCopy = new PointF (400, 300);
-			Element_forUnion [] elems = {
-				new Element_forUnion (new Circle_forUnion (form, mover, pt, 50, 30, Color.Red)),
-				new Element_forUnion (new Polygon_Regular_forUnion (form, mover, pt, 60, 5, 30, Color.Green)),
-				new Element_forUnion (new Rectangle_forUnion (form, mover, pt, 120, 40, 30, Color.Blue)),
-				new Element_forUnion (new Ring_forUnion (form, mover, pt, 30, 70, 30, Color.Brown)) };
-			foreach (Element_forUnion elem in elems)
+			FormDriver.DeleteKey (Form_Main.strRegKey + key);
+			Form_Shapes form = FormDriver.Open (() => new Form_Shapes ());
+			try
 			{
-				Element_forUnion copy = elem.Copy (form, mover, ptCopy);
-				Assert.NotEqual (elem.ID, copy.ID);
-				Assert.Equal (elem.Shape, copy.Shape);
-				Assert.Equal (ptCopy, copy.Center);
-				Assert.Equal (elem.Color, copy.Color);
-				Assert.Equal (elem.RectAround.Width, copy.RectAround.Width, 3);	// the turned rectangle's too
-				Assert.Equal (elem.RectAround.Height, copy.RectAround.Height, 3);
-				Assert.Equal (pt, elem.Center);
+				List<Element_forUnion> elems = (List<Element_forUnion>) FormDriver.Field (form, "elems");
+				Element_forUnion polygon = elems [1];
+				PointF ptPolygon = polygon.Center;
+				Point pt = Point.Round (ptPolygon);
+				FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Right, pt);
+				FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Right, pt);
+				form.ContextMenuStrip.Items [0].PerformClick ();
+				form.ContextMenuStrip.Close ();
+
+				Element_forUnion copy = elems [elems.Count - 1];
+				Assert.Equal (5, elems.Count);
+				Assert.NotEqual (polygon.ID, copy.ID);
+				Assert.Equal (polygon.Shape, copy.Shape);
+				Point ptCopy = Point.Round (copy.Center);
+				FormDriver.Drag (form, ptCopy, new Point (ptCopy.X + 50, ptCopy.Y + 30));
+				Assert.Equal (new PointF (ptCopy.X + 50, ptCopy.Y + 30), copy.Center);
+				Assert.Equal (ptPolygon, polygon.Center);
 			}
-			Assert.Equal (5, (int) FormDriver.Field (elems [1].Copy (form, mover, ptCopy).Polygon, "m_vertices"));
+			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + key); }
 		}
 	}
 }

@@ -31,7 +31,6 @@ namespace MoveGraphLibrary
 			FormBorderStyle = FormBorderStyle.FixedToolWindow;
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.Manual;
-			Location = ptScreen;
 			AutoSize = true;
 			AutoSizeMode = AutoSizeMode.GrowAndShrink;
 
@@ -52,6 +51,7 @@ namespace MoveGraphLibrary
 			checkBorder = AddCheck ("Show border", trackbar.ShowAreaBorder, ref y);
 			AddButton ("Color of border", ClickBorderColor, ref y);
 			AddButton ("Font of comments", ClickCommentsFont, ref y);
+			Location = Auxi_Common.FormPosition (this, ptScreen, SystemInformation.PrimaryMonitorSize.Width * 3 / 4, SystemInformation.PrimaryMonitorSize.Height * 3 / 4, 0);
 
 			bInit = false;
 		}

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 namespace MoveGraphLibrary
 {
 	/// <summary>
-	/// A titled frame drawn like a GroupBox that can be moved and, when it has a RectRange,
-	/// resized within that range. After each change it calls the delegate that places the real
-	/// controls inside it.
+	/// A titled frame drawn like a GroupBox in the rectangle its form gives it. It can be moved and,
+	/// when it has a RectRange, resized by the user within that range. After each change it calls
+	/// the delegate that places the real controls inside it.
 	/// </summary>
 	public class GroupBoxMR : GraphicalObject
 	{
@@ -31,9 +31,6 @@ namespace MoveGraphLibrary
 			title = strTitle;
 			onMove = move;
 			rc = rect;
-			if (range != null)
-				rc.Size = new Size(Math.Min(Math.Max(rc.Width, (int)range.MinWidth), (int)range.MaxWidth),
-				                   Math.Min(Math.Max(rc.Height, (int)range.MinHeight), (int)range.MaxHeight));
 		}
 
 		public Rectangle RectAround { get { return rc; } }

@@ -7,7 +7,8 @@ using Microsoft.Win32;
 namespace MoveGraphLibrary
 {
 	/// <summary>
-	/// Numeric scale of a plot: a Scale_Numbers tied to the plot area without a mover of its own.
+	/// Numeric scale of a plot: a Scale_Numbers tied to the plot area, made without a mover; it
+	/// drags by the Mover that IntoMover puts it into.
 	/// Its numbers hang on their ticks by a Lining (basis point plus x/y shift plus angle in
 	/// degrees); the lining shift is kept as angle and distance to the basis, as in Scale_Numbers.
 	/// Its tuning forms are Form_HorScaleParams and Form_Tuning_VerScale.
@@ -81,6 +82,12 @@ namespace MoveGraphLibrary
 				res.ID = src.ID;
 			}
 			return res;
+		}
+
+		public new void IntoMover(Mover mvr, int iPos)
+		{
+			Supervisor = mvr;
+			base.IntoMover(mvr, iPos);
 		}
 
 		/// <summary>The title of a scale is its first comment, on one line; null without comments.</summary>

@@ -35,6 +35,9 @@ namespace MoveGraphLibrary
         //Объект, рисующий сущность
         private Mover m_supervisor = null;
 
+        // A scale made without a mover (a plot's Scale) is given the one that it is put into.
+        protected Mover Supervisor { set { m_supervisor = value; } }
+
         //Версия
         private int m_version = 801;
 

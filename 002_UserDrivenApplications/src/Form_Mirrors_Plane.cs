@@ -1012,20 +1012,26 @@ namespace UserDrivenApplications {
     // The stored view moves to the subkey of its new name; the name keeps the order Save As keeps.
     private void Click_miRename_View(object sender, System.EventArgs e) {
       Form_Functions_RenameView dlg = new Form_Functions_RenameView(m_viewNames, CurrentViewNameOrder());
-      if (DialogResult.OK != dlg.ShowDialog() || dlg.NameOrder < 0) return;
-      string strOld = m_viewNames[dlg.NameOrder], strKey = Form_Main.strRegKey + strAddRegKey_forViews;
-      using (Microsoft.Win32.RegistryKey rkOld = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(strKey + strOld),
-        rkNew = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(strKey + dlg.NameDefined))
-        if (rkOld != null) foreach (string v in rkOld.GetValueNames()) rkNew.SetValue(v, rkOld.GetValue(v), rkOld.GetValueKind(v));
-      // Registry keys ignore case, so a name that changes only its case keeps its key.
-      if (!string.Equals(strOld, dlg.NameDefined, StringComparison.OrdinalIgnoreCase))
-        Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(strKey + strOld, false);
-      m_viewNames.RemoveAt(dlg.NameOrder);
-      int iNameInList = m_viewNames.BinarySearch(dlg.NameDefined);
-      m_viewNames.Insert(iNameInList < 0 ? ~iNameInList : iNameInList, dlg.NameDefined);
-      if (strOld == strCurViewName) {
-        strCurViewName = dlg.NameDefined;
-        UpdateTitle();
+      if (DialogResult.OK == dlg.ShowDialog() && dlg.NameOrder >= 0) {
+        string strOld = m_viewNames[dlg.NameOrder];
+        string strKey = Form_Main.strRegKey + strAddRegKey_forViews;
+        using (Microsoft.Win32.RegistryKey rkOld = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(strKey + strOld),
+               rkNew = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(strKey + dlg.NameDefined)) {
+          if (rkOld != null) {
+            foreach (string v in rkOld.GetValueNames())
+              rkNew.SetValue(v, rkOld.GetValue(v), rkOld.GetValueKind(v));
+          }
+        }
+        // Registry keys ignore case, so a name that changes only its case keeps its key.
+        if (!string.Equals(strOld, dlg.NameDefined, StringComparison.OrdinalIgnoreCase))
+          Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(strKey + strOld, false);
+        m_viewNames.RemoveAt(dlg.NameOrder);
+        int iNameInList = m_viewNames.BinarySearch(dlg.NameDefined);
+        m_viewNames.Insert(iNameInList < 0 ? ~iNameInList : iNameInList, dlg.NameDefined);
+        if (strOld == strCurViewName) {
+          strCurViewName = dlg.NameDefined;
+          UpdateTitle();
+        }
       }
     }
     private void Click_miClear_View(object sender, System.EventArgs e) {

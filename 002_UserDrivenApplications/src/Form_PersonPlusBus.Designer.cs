@@ -443,7 +443,7 @@ namespace UserDrivenApplications
             if (form.ShowDialog()== DialogResult.OK)
             {
                 Person prsn = form.Sample;
-                people[0].Copy(prsn, true);
+                people[0].CopyView(prsn, true);
                 this.Invalidate();
             }
         }

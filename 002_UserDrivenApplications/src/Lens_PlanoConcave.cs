@@ -310,7 +310,7 @@ namespace UserDrivenApplications
 
 		/// <summary>
 		/// Cover nodes of this lens; a curved back face puts D and E ahead of the strips that end
-		/// at them, then the node of the face
+		/// at them, and the node of the face after the transparent node, so it does not shadow it
 		/// </summary>
 		private CoverNode[] BackNodes(CoverNode[] cns)
 		{
@@ -322,8 +322,9 @@ namespace UserDrivenApplications
 			CoverNode[] nodes = new CoverNode[cns.Length + 3];
 			nodes[0] = Reconfigurable ? new CoverNode(Node_Point_D, ptD, 4f) : new CoverNode(Node_Point_D);
 			nodes[1] = Reconfigurable ? new CoverNode(Node_Point_E, ptE, 4f) : new CoverNode(Node_Point_E);
-			nodes[2] = nodeFace;
-			cns.CopyTo(nodes, 3);
+			Array.Copy(cns, 0, nodes, 2, Node_Body);
+			nodes[Node_Body + 2] = nodeFace;
+			nodes[Node_Body + 3] = cns[Node_Body];
 			return nodes;
 		} // BackNodes()
 

@@ -73,6 +73,11 @@ namespace UserDrivenApplications
             }
         }
 
+        public void CopyView(Person src, bool bPlaces)
+        {
+            Copy(src, bPlaces);
+        }
+
         /// <summary>The border; its points are the corners, closed.</summary>
         public Bus Bus
         {

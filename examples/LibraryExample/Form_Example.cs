@@ -72,7 +72,7 @@ namespace LibraryExample
 
 			// ---------------------------------------------------        charts
 			chart = new BarChart(this, new RectangleF(70, 540, 250, 140), texts, values, 0, 5, colors);
-			chartAdh = new BarChart_Adh(this, new RectangleF(410, 540, 250, 140), texts, values, 0, 5, colors);
+			chartAdh = new BarChart_Adh(this, new RectangleF(410, 540, 250, 140), (string[]) texts.Clone(), (double[,]) values.Clone(), 0, 5, colors);
 			pie = new PieChart(this, new PointF(800, 610), 70, 0, new double[] { 1, 2, 3 }, new[] { "x", "y", "z" });
 			PointF ptC = new PointF(1070, 610);
 			rings = new RingSet(this, new List<RingArea> { new RingArea(this, ptC, 40, 70, 0, new double[] { 1, 2 }, new[] { "a", "b" }),
@@ -221,22 +221,22 @@ namespace LibraryExample
 			(go as Line_Infinite_Uni)?.Release();
 			if (e.Button == MouseButtons.Right && Auxi_Geometry.Distance(ptMouse_Down, e.Location) <= 3)
 			{
-				ContextMenuStrip menu = Menu(go, PointToScreen(e.Location));
+				ContextMenuStrip menu = ObjectMenu(go, PointToScreen(e.Location));
 				int iParent = mover.FoundByID(go.ParentID);
 				if (menu.Items.Count == 0 && iParent >= 0)
-					menu = Menu(mover[iParent].Source, PointToScreen(e.Location));
+					menu = ObjectMenu(mover[iParent].Source, PointToScreen(e.Location));
 				if (menu.Items.Count > 0)
 					menu.Show(this, e.Location);
 			}
 			Invalidate();
 		}
 
-		// -------------------------------------------------        Menu
+		// -------------------------------------------------        ObjectMenu
 		/// <summary>
 		/// The object's dialogs: its own opener where it has one, else the dialog made as its
 		/// constructor asks. Each dialog opens at the screen point.
 		/// </summary>
-		ContextMenuStrip Menu(GraphicalObject go, Point pt)
+		ContextMenuStrip ObjectMenu(GraphicalObject go, Point pt)
 		{
 			ContextMenuStrip menu = new ContextMenuStrip();
 			void Item(string text, Action open) { menu.Items.Add(text, null, (s, e) => open()); }
