@@ -443,9 +443,9 @@ namespace MoveGraphLibrary
         /// <param name="colors">Массив цветов</param>
         public void SetColors(List<Color> colors)
         {
-            // The given list must hold at least as many colours as there are sectors.
+            // A list shorter than the number of sectors is repeated across them.
             for (int i = 0; i < m_clrs.Count; i++)
-                this.m_clrs[i] = colors[i % m_clrs.Count];
+                this.m_clrs[i] = colors[i % colors.Count];
         }
 
         /// <summary>
