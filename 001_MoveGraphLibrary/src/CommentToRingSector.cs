@@ -31,8 +31,8 @@ namespace MoveGraphLibrary
 			: base(frm, Auxi_Geometry.PointByRingCoefficient(ringarea.Center, ringarea.InnerRadius, ringarea.OuterRadius, Auxi_Common.LimitedRadian(ringarea.SectorStartAngle(CheckedSectorNum(iSec, ringarea)) + angleToSec), coefToCenter), CheckedText(txt), fnt, angleDegree, clr)
 		{
 			ParentID = ringarea.ID;
-			// Negative coefficients and sector numbers are stored as their absolute values.
-			coef = Math.Abs(coefToCenter);
+			// Sector numbers are stored as their absolute values.
+			coef = coefToCenter;
 			iSector = Math.Abs(iSec);
 			ringareaParent = ringarea;
 			angleToSectorStart = Auxi_Common.LimitedRadian(angleToSec);
