@@ -892,10 +892,9 @@ namespace MoveGraphLibrary
 																		Auxi_IO.Read_Color( br ) ) ;
 					if ( cmt != null )
 					{
-						// Read only to step past the ID that IntoFile writes after the colour. The
-						// value is not assigned, but without this read every later field would
-						// come from the wrong offset.
-						br.ReadInt64 () ;
+						// Restores the ID that IntoFile writes after the colour. Without this read
+						// every later field would come from the wrong offset.
+						cmt.ID = br.ReadInt64 () ;
 						cmt.ParentID = br.ReadInt64 () ;
 						cmt.Alignment = (StringAlignment)br.ReadInt32 () ;
 

@@ -160,7 +160,7 @@ namespace MoveGraphLibrary
                     Comment_toRectangle_Uni cmnt = new Comment_toRectangle_Uni(frm, mvr, Auxi_IO.Read_RectangleF(br),
                                 Auxi_IO.Read_PointF(br), (TextBasis)br.ReadInt32(), br.ReadString(), Auxi_IO.Read_Font(br),
                                 br.ReadDouble(), Auxi_IO.Read_Color(br), Auxi_IO.Read_RectangleF(br));
-                    br.ReadInt64();     // the stored ID is skipped, as in Comment_Adh.FromFile
+                    br.ReadInt64();     // the stored ID is skipped
                     cmnt.ParentID = br.ReadInt64();
                     cmnt.Alignment = (StringAlignment)br.ReadInt32();
                     cmnt.Rotatable = br.ReadBoolean();
