@@ -263,8 +263,8 @@ namespace MoveGraphLibrary
             get { return m_resize; }
             set 
             {
-                // When analysis allows one axis, only None is accepted and any other value leaves
-                // m_resize as it was. Under None analysis nothing but None can be set.
+                // When analysis allows one axis, None is kept and any other value is replaced by
+                // that axis. Under None analysis nothing but None can be set.
                 switch (resizeByAnalysis)
                 {
                     case Resizing.Any:      // analysis: any resizing/movements are OK
@@ -274,6 +274,8 @@ namespace MoveGraphLibrary
                     case Resizing.WE:       // analysis: allow resizing/movement of in WE axis, NS - never
                         if (value == Resizing.None)
                             m_resize = Resizing.None;
+                        else
+                            m_resize = resizeByAnalysis;
                         break;
                     case Resizing.None:     // analysis: forbid any resizing/movements
                         m_resize = Resizing.None;
