@@ -758,7 +758,7 @@ namespace MoveGraphLibrary
                 // to half a sample above its inner bottom. Example: with dy = 200 and 5 sectors,
                 // the offsets are 0, 50, 100, 150 and 200.
                 rcSamples.Add(new RectSample(new PointF(xGroupCenter,
-						dy_top_min + dy * i / (iSectors - 1)),	// center
+						dy_top_min + dy * i / Math.Max(iSectors - 1, 1)),	// center
 						sizeSample.Width, sizeSample.Height,	// width and height
 						piechart.Colors[i],						// colors
 						piechart.SectorComments[i].Color,
@@ -790,7 +790,7 @@ namespace MoveGraphLibrary
 				// change location
                 rcSamples[i].Center = new PointF(
 					xGroupCenter,			// center
-					dy_top_min + dy * i / (iSectors - 1));
+					dy_top_min + dy * i / Math.Max(iSectors - 1, 1));
 			}
 			// invalidate the group area
 			this.Invalidate(rcGroup);
