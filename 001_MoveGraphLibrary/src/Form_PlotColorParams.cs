@@ -445,6 +445,9 @@ namespace MoveGraphLibrary {
         private void Click_miDeleteSample(object sender, EventArgs e) {
 	        if (iTouchedSample >= 0 && lineSamples.Count > Plot.MinLines) {
 		        lineSamples.RemoveAt(iTouchedSample);
+		        SamplesOrderAndLines();
+		        if (iTouchedSample < iLineWithTrio)
+			        iLineWithTrio--;
 		        // Keeps the selected index within the shortened list.
 		        iLineWithTrio = Math.Min(iLineWithTrio, lineSamples.Count - 1);
 		        RenewMover();
@@ -739,6 +742,8 @@ namespace MoveGraphLibrary {
 
         private void Click_miDefaultView(object sender, EventArgs e) {
 	        DefaultView();
+	        foreach (MarkedLine_VerSample vs in lineSamples)
+		        vs.Area = rrLineSamples.Rectangle;
 	        RenewMover();
         }
 
