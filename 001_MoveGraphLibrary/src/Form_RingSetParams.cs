@@ -456,7 +456,7 @@ namespace MoveGraphLibrary {
 			// Centres are spread evenly from top to btm. Example: top 30, btm 230 and 5 sectors
 			// give gap 200 and centres at 30, 80, 130, 180, 230.
 			rcSamples.Add(new RectSample(
-				new PointF(mx, top + gap*(i)/(cnt - 1)),
+				new PointF(mx, top + gap*(i)/Math.Max(cnt - 1, 1)),
 				sizeSample.Width, sizeSample.Height,
 				ring.Colors[i],
 				ring.Comments[i].Color, // цвет комментариев к секторам
@@ -485,7 +485,7 @@ namespace MoveGraphLibrary {
 			int cnt = ring.Sectors;
 
 			for(int i = 0; i < cnt; i++)
-				rcSamples[i].Center = new PointF(mx, top + gap*(i)/(cnt - 1));
+				rcSamples[i].Center = new PointF(mx, top + gap*(i)/Math.Max(cnt - 1, 1));
 			
 			Invalidate(Rectangle.Round(rcGrp)); // at picture resizing a background is erased
 		}
