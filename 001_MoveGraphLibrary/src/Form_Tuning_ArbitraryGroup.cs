@@ -1022,7 +1022,11 @@ namespace MoveGraphLibrary
           info = Info_Resizable.FromRegistry(this, mover, hklmAutomobile, "Info");
           // The font read at index 3 is checked only here, after the info area has been read.
           if (info == null || fntSelected == null)
+          {
+            if (fntSelected == null)
+              fntSelected = this.Font;
             return;
+          }
           // This keeps the default title font consistent with the restored font for any later
           // "Default view (group)".
           FontTitleDefault();
