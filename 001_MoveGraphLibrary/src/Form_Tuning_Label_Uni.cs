@@ -1168,15 +1168,16 @@ namespace MoveGraphLibrary
 					if (str != null && str.Length == 6 && Convert.ToInt32(str[0]) == m_version)
 					{
 						ClientSize = Auxi_Convert.ToSize(str, 1);
-						fntSelected							= Auxi_Convert.ToFont(str, 3);
+						Font fntRead						= Auxi_Convert.ToFont(str, 3);
+						fntSelected							= fntRead ?? fntSelected;
 
 						labelLocal							= Label_Uni.FromRegistry(this, mover, regKey, "labelLocal");
 						checkboxAdjustHeight = CheckBox_GR.FromRegistry(this, mover, regKey, "checkboxAdjustHeight");
 
 						// Every early return leaves bRestored false, so OnLoad rebuilds the whole
-						// default view. ClientSize and fntSelected keep the values read above.
+						// default view. ClientSize keeps the value read above, and fntSelected the font read above if there is one.
 						// DefaultView sets ClientSize again but keeps fntSelected.
-						if (fntSelected == null || labelLocal == null || checkboxAdjustHeight == null)
+						if (fntRead == null || labelLocal == null || checkboxAdjustHeight == null)
 						{
 							return;
 						}
