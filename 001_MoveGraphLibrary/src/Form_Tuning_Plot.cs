@@ -1694,6 +1694,8 @@ namespace MoveGraphLibrary
                                         new Delegate_DrawInRect(Auxi_Drawing.ButtonTop_Rainbow));
                         selectorStyle_VerGrid = LineStyleSelector.FromRegistry(this, mover, keyApp, "selectorStyle_VerGrid");
 
+                        if (checkboxShow_VerGrid == null || btnClr_VerGrid == null || selectorStyle_VerGrid == null) return;
+
                         groupVerGrid = Group_ArbitraryElements.FromRegistry(this, mover, keyApp, "groupVerGrid", 
                                     new Delegate_Bounds(ElemsArea_groupVerGrid), new Delegate_Draw(DrawElems_groupVerGrid), new Delegate_Move(SynchroMove_groupVerGrid), new Delegate_IntoMover(IntoMover_groupVerGrid));
                         if (groupVerGrid == null) return;
@@ -1703,6 +1705,8 @@ namespace MoveGraphLibrary
                         btnClr_HorGrid = Button_Drawing.FromRegistry(this, mover, keyApp, "btnClr_HorGrid", 
                                         new Delegate_DrawInRect(Auxi_Drawing.ButtonTop_Rainbow));
                         selectorStyle_HorGrid = LineStyleSelector.FromRegistry(this, mover, keyApp, "selectorStyle_HorGrid");
+
+                        if (checkboxShow_HorGrid == null || btnClr_HorGrid == null || selectorStyle_HorGrid == null) return;
 
                         groupHorGrid = Group_ArbitraryElements.FromRegistry(this, mover, keyApp, "groupHorGrid",
                                     new Delegate_Bounds(ElemsArea_groupHorGrid), new Delegate_Draw(DrawElems_groupHorGrid), new Delegate_Move(SynchroMove_groupHorGrid), new Delegate_IntoMover(IntoMover_groupHorGrid));
