@@ -967,9 +967,10 @@ namespace MoveGraphLibrary
             // Width and height are read from indexes 1 and 2; the font is read from indexes 3 to
             // 5.
             ClientSize = Auxi_Convert.ToSize(strsMain, 1);
-            fntSelected = Auxi_Convert.ToFont(strsMain, 3);
+            Font fntRead = Auxi_Convert.ToFont(strsMain, 3);
+            if (fntRead != null) fntSelected = fntRead;
             info = Info_Resizable.FromRegistry(this, mover, Key_Main, "Info");
-            if (fntSelected == null || info == null) return;
+            if (fntRead == null || info == null) return;
             FontTitleDefault();
             btnClr_Back = Button_Drawing_Uni.FromRegistry(this, mover, Key_Main, "btnClr_Back", Auxi_Drawing.ButtonTop_Rainbow);
             trackbar = Trackbar_Uni.FromRegistry(this, mover, Key_Main, "trackbar");
@@ -989,12 +990,14 @@ namespace MoveGraphLibrary
             checkboxVerGrid = CheckBox_Uni.FromRegistry(this, mover, Key_Main, "checkboxVerGrid");
             btnClr_VerGrid = Button_Drawing_Uni.FromRegistry(this, mover, Key_Main, "btnClr_VerGrid", Auxi_Drawing.ButtonTop_Rainbow);
             selectorStyle_VerGrid = LineStyleSelector_Uni.FromRegistry(this, mover, Key_Main, "selectorStyle_VerGrid");
+            if (checkboxVerGrid == null || btnClr_VerGrid == null || selectorStyle_VerGrid == null) return;
             groupVerGrid = Group_Uni.FromRegistry(this, mover, Key_Main, "groupVerGrid",
                                   ElemsArea_groupVerGrid, DrawElems_groupVerGrid, SynchroMove_groupVerGrid, FrameChanged_groupVerGrid, IntoMover_groupVerGrid);
             if (groupVerGrid == null) return;
             checkboxHorGrid = CheckBox_Uni.FromRegistry(this, mover, Key_Main, "checkboxHorGrid");
             btnClr_HorGrid = Button_Drawing_Uni.FromRegistry(this, mover, Key_Main, "btnClr_HorGrid", Auxi_Drawing.ButtonTop_Rainbow);
             selectorStyle_HorGrid = LineStyleSelector_Uni.FromRegistry(this, mover, Key_Main, "selectorStyle_HorGrid");
+            if (checkboxHorGrid == null || btnClr_HorGrid == null || selectorStyle_HorGrid == null) return;
             groupHorGrid = Group_Uni.FromRegistry(this, mover, Key_Main, "groupHorGrid",
                                   ElemsArea_groupHorGrid, DrawElems_groupHorGrid, SynchroMove_groupHorGrid, FrameChanged_groupHorGrid, IntoMover_groupHorGrid);
             if (groupHorGrid == null) return;
