@@ -1024,6 +1024,7 @@ namespace MoveGraphLibrary
                             {
                                 scaleSrc.ShowNumberRB = _b;
                             }
+                            EnableStatus_AllElements();
                             UpdateSourceForm();
                             this.Invalidate();
                         }
