@@ -1415,6 +1415,7 @@ namespace MoveGraphLibrary
                   {
                      scaleSrc.ShowNumberRB = bChecked;
                   }
+                  EnableStatus_AllElements();
                   UpdateSourceForm();
                   this.Invalidate();
                }
