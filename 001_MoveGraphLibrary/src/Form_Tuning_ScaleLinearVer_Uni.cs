@@ -1189,6 +1189,7 @@ namespace MoveGraphLibrary
                         {
                             this.scaleSrc.ShowNumberRB = flag;
                         }
+                        this.EnableStatus_AllElements();
                         this.UpdateSourceForm();
                         Invalidate();
                     }
