@@ -958,6 +958,8 @@ namespace MoveGraphLibrary
             {
                 DefaultView_groupText(ptGroup);
             }
+            // Control states are reloaded from the scale.
+            UpdateViewByScale();
             // New objects were created, so the mover is filled again.
             RenewMover();
         }
