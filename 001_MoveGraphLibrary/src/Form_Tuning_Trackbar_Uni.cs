@@ -1226,7 +1226,12 @@ namespace MoveGraphLibrary
                     // Entries 1–2 hold the client width and height, and entries 3–5 hold the font
                     // name, size and style, in the order SaveIntoRegistry writes them.
                     ClientSize = Auxi_Convert.ToSize( strMain, 1 );
-                    fntSelected = Auxi_Convert.ToFont( strMain, 3 );
+                    Font fntRestored = Auxi_Convert.ToFont( strMain, 3 );
+                    if ( fntRestored == null )
+                    {
+                        return;
+                    }
+                    fntSelected = fntRestored;
 
                     //Restoring Info
                     info = Info_Resizable.FromRegistry( this, mover, rk, "Info" );
