@@ -246,6 +246,7 @@ namespace MoveGraphLibrary
 			FrameChanged(FrameArea);
 			// Resets the title to the left edge of the new frame.
 			TitleShift = 0;
+			DefineCover();
 		}
 
 		public void ElementsLimitByFrame()
