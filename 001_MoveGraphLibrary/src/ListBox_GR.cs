@@ -696,8 +696,7 @@ namespace MoveGraphLibrary {
         public void IntoFile(BinaryWriter bw) {
             try {
                 // Unlike the registry layout, the item count and strings come before the version.
-                // FromFile rejects a count below 1, so a list saved with no items reads back as
-                // null.
+                // FromFile rejects a negative count; a list saved with no items reads back empty.
                 bw.Write(m_strs.Count);
                 for (int i = 0; i < m_strs.Count; i++) bw.Write(m_strs[i]);
                 bw.Write(m_version); Auxi_IO.Write_RectangleF(bw, MainElementArea);
@@ -717,7 +716,7 @@ namespace MoveGraphLibrary {
                                        where T : ListBox_GR {
             try {
                 int n = br.ReadInt32();
-                if (n < 1) return null;
+                if (n < 0) return null;
                 string[] txt = new string[n];
                 for (int i = 0; i < n; i++) txt[i] = br.ReadString();
                 int version = br.ReadInt32();
