@@ -2095,6 +2095,7 @@ namespace MoveGraphLibrary {
 			} else {
 				DefaultView_groupLines(ptLT);	// groupLines
 			}
+			UpdateViewByScale();
 			RenewMover();
 		}
 
