@@ -815,7 +815,7 @@ namespace MoveGraphLibrary
  public void SetValues(int min_val, int max_val, int cur_val, int click_change)
  //========================================================================
  {minVal = Math.Min(min_val,max_val);
-  maxVal = Math.Max(minVal+1,max_val);
+  maxVal = Math.Max(minVal+1,Math.Max(min_val,max_val));
   curVal = Math.Min(Math.Max(minVal,cur_val),maxVal);
   stepVal = Math.Max(1,Math.Min(Math.Abs(click_change),(maxVal - minVal)/2));
   SliderPosition();
@@ -1353,6 +1353,7 @@ namespace MoveGraphLibrary
            }
          Geometry();	
          SliderPosition();
+         DefineCover();
          AdjustCursorPosition(ptsCorner[ind]);
          bMove = true;
         }
