@@ -1245,10 +1245,10 @@ namespace MoveGraphLibrary
 			linedirAfter = (LineDirection == LineDir.Hor) ? LineDir.Ver : LineDir.Hor;
 			sideticksAfter = Auxi_Common.Rotate(sideTicks, rotation);
 
-			// The text shift turns with the line: (x, y) becomes (-y, x), so (4, -10) becomes (10,
-			// 4).
-			cxShiftAfter = -m_lining.YAnchorToLiningCenter;
-			cyShiftAfter = m_lining.XAnchorToLiningCenter;
+			// The text shift turns with the line: (x, y) becomes (-y, x) clockwise and (y, -x)
+			// counterclockwise, so (4, -10) becomes (10, 4) clockwise.
+			cxShiftAfter = (rotation == Rotation.Counterclock) ? m_lining.YAnchorToLiningCenter : -m_lining.YAnchorToLiningCenter;
+			cyShiftAfter = (rotation == Rotation.Counterclock) ? -m_lining.XAnchorToLiningCenter : m_lining.XAnchorToLiningCenter;
 			switch (rotation)
 			{
 				case Rotation.Clockwise:	// Turn to Right
