@@ -100,8 +100,8 @@ namespace MoveGraphLibrary
 			// source.
 			if(ID != src.ID)
 			{
-				Font = src.Font;
 				m_angle = src.Angle;
+				Font = src.Font;
 				m_color = src.Color;
 				brushBack.Color = src.BackColor;
 			}
@@ -380,6 +380,7 @@ namespace MoveGraphLibrary
 		public override void Move(int dx, int dy)
 		{
 			m_ptCenter += new Size(dx, dy);
+			DefineCover();
 		}
 		public override bool MoveNode(int iNode, int dx, int dy, Point ptMouse, MouseButtons catcher)
 		{
