@@ -204,8 +204,9 @@ namespace MoveGraphLibrary
 
 		public override void Move(int cx, int cy)
 		{
-			// Move shifts only the apex and does not rebuild the grab areas.
+			// Move shifts the apex and rebuilds the grab areas.
 			ptfUpper=ptfUpper + new Size(cx,cy);
+			DefineCover();
 		}
 		
 		public override bool MoveNode(int iNode, int dx, int dy,
