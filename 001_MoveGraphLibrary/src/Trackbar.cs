@@ -361,6 +361,7 @@ namespace MoveGraphLibrary
             m_slider.HeadSide = Auxi_Common.OppositeSide(m_slider.HeadSide);
             CalcAreas();
             InformRelatedElements();
+            DefineCover();
             switch (m_slider.HeadSide)
             {
                 case Side.N:
