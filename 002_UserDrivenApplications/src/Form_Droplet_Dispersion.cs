@@ -645,6 +645,10 @@ namespace UserDrivenApplications
         pts.Add(ptOut);
         listRays.Subitem(0, jCol, "  ");
         listRays.Subitem(1, jCol, "  ");
+        listRays.Subitem(2, jCol, "  ");
+        listRays.Subitem(3, jCol, "  ");
+        listRays.Subitem(4, jCol, "  ");
+        listRays.Subitem(5, jCol, "  ");
       } else {
         // The distance from the center to the incoming ray is the impact parameter; dividing by
         // the radius gives a value from 0 (central hit) to 1 (grazing).
