@@ -72,6 +72,11 @@ namespace UserDrivenApplications
         {
             ClientSize = new Size(900, 650);
 
+            if (fntSelected == null)
+                fntSelected = Font;
+            if (penGrid == null)
+                penGrid = new Pen(Color.DarkGray);
+
             info = new Info_Resizable(this, mover, new PointF(20F, 20F), txtInfo, fntSelected);
             info.BackColor = Color.LightYellow;
 
