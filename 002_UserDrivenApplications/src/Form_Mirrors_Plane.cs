@@ -882,11 +882,22 @@ namespace UserDrivenApplications {
             }
             // The current objects are replaced only after all five have been read successfully;
             // before that, a failed read leaves the layout as it was.
+            Mirror_Plane mirOld = mirrorSample; MoveGraphLibrary.ListView_Uni lstRayOld = listRay;
+            Flashlight srcOld = m_source; MoveGraphLibrary.ListBox_Uni lstElemOld = listElements;
+            MoveGraphLibrary.PositionAdjustment_Uni posOld = m_positioning;
             mirrorSample = mirSample; listRay = lstRay; m_source = src;
             listElements = lstElem; m_positioning = posList;
-            m_group = MoveGraphLibrary.Group_Uni.FromFile(this, mover, br,
+            MoveGraphLibrary.Group_Uni grp = MoveGraphLibrary.Group_Uni.FromFile(this, mover, br,
               ElemsArea_group, DrawElems_group, SynchroMove_group,
               FrameChanged_group, IntoMover_group);
+            if (grp == null) {
+              mirrorSample = mirOld; listRay = lstRayOld; m_source = srcOld;
+              listElements = lstElemOld; m_positioning = posOld;
+              MessageBox.Show("Something wrong with this file",
+                "Problem on Reading", MessageBoxButtons.OK, MessageBoxIcon.Information);
+              return;
+            }
+            m_group = grp;
 
             List<Mirror_Plane> lstMirors = new List<Mirror_Plane>();
             // Mirrors that fail to read are dropped, so fewer than n may remain.
@@ -982,6 +993,9 @@ namespace UserDrivenApplications {
         // A negative order means no view was chosen in the dialog.
         if (i >= 0) {
           RestoreView(m_viewNames[i]);
+          if (mirrorSample == null) { SetMirrorSample(); mirrorSample.ShowName = bShowNames; }
+          if (listRay == null || m_source == null || listElements == null || m_positioning == null ||
+            m_group == null || m_mirrors.Count == 0) DefaultView();
           strCurViewName = m_viewNames[i];
           UpdateTitle();
           listElements.SelectedIndex = 0;
@@ -1519,17 +1533,18 @@ namespace UserDrivenApplications {
           if (storedStates != null && storedStates.Length >= 25 &&
             Convert.ToInt32(storedStates[0]) >= m_version) {
             ClientSize = MoveGraphLibrary.Auxi_Convert.ToSize(storedStates, 1);
-            fntSelected = MoveGraphLibrary.Auxi_Convert.ToFont(storedStates, 3);
-            penRay = MoveGraphLibrary.Auxi_Convert.ToPen(storedStates, 6);
+            Font fnt = MoveGraphLibrary.Auxi_Convert.ToFont(storedStates, 3);
+            Pen pRay = MoveGraphLibrary.Auxi_Convert.ToPen(storedStates, 6);
             bShowGrid = Convert.ToBoolean(storedStates[12]);
-            penGrid = MoveGraphLibrary.Auxi_Convert.ToPen(storedStates, 13);
+            Pen pGrid = MoveGraphLibrary.Auxi_Convert.ToPen(storedStates, 13);
             bShowNames = Convert.ToBoolean(storedStates[19]);
             bRotatableMirrors = Convert.ToBoolean(storedStates[20]);
             bDirectionMarks = Convert.ToBoolean(storedStates[21]);
             // The modulo keeps a restored letter index inside strAlphabet.
             iNew = Convert.ToInt32(storedStates[22]) % MoveGraphLibrary.Auxi_Common.strAlphabet.Length;
             // Each early return leaves bRestored false, so OnLoad() falls back to DefaultView().
-            if (fntSelected == null || penRay == null || penGrid == null) return;
+            if (fnt == null || pRay == null || pGrid == null) return;
+            fntSelected = fnt; penRay = pRay; penGrid = pGrid;
 
             // Пытаемся восстановить параметры объектов последней конфигурации
             // Если какая-то проблема - то отдается дефолтный вид
