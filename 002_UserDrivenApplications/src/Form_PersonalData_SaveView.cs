@@ -378,7 +378,7 @@ namespace UserDrivenApplications
                 ccNewName.Font = fntSelected;
                 btnSave.Font = fntSelected;
 
-                this.Invalidate();
+                RenewMover();
             }
         }
 
