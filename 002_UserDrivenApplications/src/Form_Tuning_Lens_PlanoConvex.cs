@@ -336,7 +336,8 @@ namespace UserDrivenApplications
 
       // The filled area covers only the full grid; cell highlights and letters are drawn only for
       // the MinCellsInView cells, so the fifth letter maps to index 4 below.
-      RectangleF rect = new RectangleF(pt.X, pt.Y, nColumns * m_sizeCell, nRows * m_sizeCell);
+      float sizeCell = cellsNames.CellWidth;
+      RectangleF rect = new RectangleF(pt.X, pt.Y, nColumns * sizeCell, nRows * sizeCell);
       grfx.FillRectangle(brushCell_Unselected, rect);
 
       if (elemSrc.ShowName_A)
@@ -371,12 +372,12 @@ namespace UserDrivenApplications
       // Lines start at index 1 so the left and top edges are left to the 3D border drawn next.
       for (int nRax = 1; nRax <= nColumns; nRax++)
         {
-        x = pt.X + nRax * m_sizeCell;
+        x = pt.X + nRax * sizeCell;
         grfx.DrawLine(penAuxi, x, rect.Top, x, rect.Bottom);
         }
       for (int nRay = 1; nRay <= nRows; nRay++)
         {
-        y = pt.Y + nRay * m_sizeCell;
+        y = pt.Y + nRay * sizeCell;
         grfx.DrawLine(penAuxi, rect.Left, y, rect.Right, y);
         }
 
@@ -399,7 +400,8 @@ namespace UserDrivenApplications
       int nColumns = this.cellsMarks.Columns;
       int nTotal = this.cellsMarks.MinCellsInView;
 
-      RectangleF rect = new RectangleF(pt.X, pt.Y, nColumns * m_sizeCell, nRows * m_sizeCell);
+      float sizeCell = cellsMarks.CellWidth;
+      RectangleF rect = new RectangleF(pt.X, pt.Y, nColumns * sizeCell, nRows * sizeCell);
       grfx.FillRectangle(brushCell_Unselected, rect);
 
       if (elemSrc.ShowMark_A)
@@ -432,12 +434,12 @@ namespace UserDrivenApplications
       float x, y;
       for (int nRax = 1; nRax <= nColumns; nRax++)
         {
-        x = pt.X + nRax * m_sizeCell;
+        x = pt.X + nRax * sizeCell;
         grfx.DrawLine(penAuxi, x, rect.Top, x, rect.Bottom);
         }
       for (int nRay = 1; nRay <= nRows; nRay++)
         {
-        y = pt.Y + nRay * m_sizeCell;
+        y = pt.Y + nRay * sizeCell;
         grfx.DrawLine(penAuxi, rect.Left, y, rect.Right, y);
         }
 
