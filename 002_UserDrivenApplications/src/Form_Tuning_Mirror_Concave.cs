@@ -432,7 +432,8 @@ namespace UserDrivenApplications
 
             // Unlike the rectangle passed at creation, this one has no extra 2. It covers the
             // cells exactly, so the background fill stays inside the border.
-            RectangleF rectAroundCells = new RectangleF(ptLocation.X, ptLocation.Y, nColumns * this.m_sizeCell, nRows * this.m_sizeCell);
+            float sizeCell = this.cellsNames.CellWidth;
+            RectangleF rectAroundCells = new RectangleF(ptLocation.X, ptLocation.Y, nColumns * sizeCell, nRows * sizeCell);
 
             // Painting behind the letters:
             grfx.FillRectangle(this.brushCell_Unselected, rectAroundCells);
@@ -465,13 +466,13 @@ namespace UserDrivenApplications
             // outer edge. The left and top edges come from the 3D border drawn next.
             for (int jClmn = 1 ; jClmn <= nColumns ; jClmn++)
             {
-                x = ptLocation.X + jClmn * this.m_sizeCell;
+                x = ptLocation.X + jClmn * sizeCell;
                 grfx.DrawLine(this.penAuxi, x, rectAroundCells.Top, x, rectAroundCells.Bottom);
             }//for jClmn
 
             for (int iRow = 1 ; iRow <= nRows ; iRow++)
             {
-                y = ptLocation.Y + iRow * this.m_sizeCell;
+                y = ptLocation.Y + iRow * sizeCell;
                 grfx.DrawLine(this.penAuxi, rectAroundCells.Left, y, rectAroundCells.Right, y);
             }//for iRow
 
@@ -491,7 +492,8 @@ namespace UserDrivenApplications
             // and at most MinCellsInView letters are printed.
             int nRows = this.cellsMarks.Rows, nColumns = this.cellsMarks.Columns, nMinCellsInView = this.cellsMarks.MinCellsInView;
 
-            RectangleF rectAroundCells = new RectangleF(ptLocation.X, ptLocation.Y, nColumns * this.m_sizeCell, nRows * this.m_sizeCell);
+            float sizeCell = this.cellsMarks.CellWidth;
+            RectangleF rectAroundCells = new RectangleF(ptLocation.X, ptLocation.Y, nColumns * sizeCell, nRows * sizeCell);
 
             // Painting behind the letters:
             grfx.FillRectangle(this.brushCell_Unselected, rectAroundCells);
@@ -517,13 +519,13 @@ namespace UserDrivenApplications
             float x, y;
             for (int jClmn = 1 ; jClmn <= nColumns ; jClmn++)
             {
-                x = ptLocation.X + jClmn * this.m_sizeCell;
+                x = ptLocation.X + jClmn * sizeCell;
                 grfx.DrawLine(this.penAuxi, x, rectAroundCells.Top, x, rectAroundCells.Bottom);
             }//for jClmn
 
             for (int iRow = 1 ; iRow <= nRows ; iRow++)
             {
-                y = ptLocation.Y + iRow * this.m_sizeCell;
+                y = ptLocation.Y + iRow * sizeCell;
                 grfx.DrawLine(this.penAuxi, rectAroundCells.Left, y, rectAroundCells.Right, y);
             }//for iRow
 
