@@ -590,9 +590,8 @@ namespace UserDrivenApplications
             get { return lens_R.SymmetricWithPairedLens; }
             set
                 {
-                // The assigned value is ignored. Every assignment flips the current state, so
-                // writing true to a lens that is already symmetric turns it asymmetric.
-                bool bBothChange = !lens_R.SymmetricWithPairedLens;
+                // Both halves take the assigned value.
+                bool bBothChange = value;
                 lens_R.SymmetricWithPairedLens = bBothChange;
                 lens_L.SymmetricWithPairedLens = bBothChange;
                 // On switching to symmetric, the left half takes the right half's thickness so
