@@ -1034,12 +1034,12 @@ namespace UserDrivenApplications
                         if (Convert.ToInt32(array[0]) == 817)
                             {
                             ClientSize = Auxi_Convert.ToSize(array, 1);
-                            fntSelected = Auxi_Convert.ToFont(array, 3);
-                            penRay = Auxi_Convert.ToPen(array, 6);
+                            fntSelected = Auxi_Convert.ToFont(array, 3) ?? fntSelected;
+                            penRay = Auxi_Convert.ToPen(array, 6) ?? penRay;
                             bDirectionMarks = Convert.ToBoolean(array[12]);
-                            penRayImaginable = Auxi_Convert.ToPen(array, 13);
+                            penRayImaginable = Auxi_Convert.ToPen(array, 13) ?? penRayImaginable;
                             bShowGrid = Convert.ToBoolean(array[19]);
-                            penGrid = Auxi_Convert.ToPen(array, 20);
+                            penGrid = Auxi_Convert.ToPen(array, 20) ?? penGrid;
 
                             // I wish you to care about each next line
                             info = Info_Resizable.FromRegistry(this, mover, rk, "Info");
