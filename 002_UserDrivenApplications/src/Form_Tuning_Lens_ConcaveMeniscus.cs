@@ -416,9 +416,10 @@ namespace UserDrivenApplications
       // Only this many cells are labelled, so the letter index never goes past the five entries of
       // strNames while at least five cells are in view.
       int szCells = cellsNames.MinCellsInView;
+      float sizeCell = cellsNames.CellWidth;
 
-      RectangleF arCells = new RectangleF(ptLocationCells.X, ptLocationCells.Y,  columns * m_sizeCell,
-                                          rows * m_sizeCell);
+      RectangleF arCells = new RectangleF(ptLocationCells.X, ptLocationCells.Y,  columns * sizeCell,
+                                          rows * sizeCell);
       grfx.FillRectangle(brushCell_Unselected, arCells);
 
       // Cell indices 0 to 4 follow the order of strNames: A, B, D, E, M; ChangeShownNames uses the
@@ -441,13 +442,13 @@ namespace UserDrivenApplications
       float x, y;
       for (int i = 1; i <= columns; i++)
       {
-        x = ptLocationCells.X + i * m_sizeCell;
+        x = ptLocationCells.X + i * sizeCell;
         grfx.DrawLine(penAuxi, x, arCells.Top, x, arCells.Bottom);
       }
 
       for (int i = 1; i <= rows; i++)
       {
-        y = ptLocationCells.Y + i * m_sizeCell;
+        y = ptLocationCells.Y + i * sizeCell;
         grfx.DrawLine(penAuxi, arCells.Left, y, arCells.Right, y);
       }
       // The border is drawn after the grid lines so it stays on top of them.
@@ -494,9 +495,10 @@ namespace UserDrivenApplications
       int rows = cellsMarks.Rows;
       int columns = cellsMarks.Columns;
       int szCells = cellsMarks.MinCellsInView;
+      float sizeCell = cellsMarks.CellWidth;
 
-      RectangleF arCells = new RectangleF(ptLocationCells.X, ptLocationCells.Y,  columns * m_sizeCell,
-                                          rows * m_sizeCell);
+      RectangleF arCells = new RectangleF(ptLocationCells.X, ptLocationCells.Y,  columns * sizeCell,
+                                          rows * sizeCell);
       grfx.FillRectangle(brushCell_Unselected, arCells);
 
       // Cell indices 0 to 4 follow the order of strMarks and match the cases in ChangeShownMarks.
@@ -518,13 +520,13 @@ namespace UserDrivenApplications
       float x, y;
       for (int i = 1; i <= columns; i++)
       {
-        x = ptLocationCells.X + i * m_sizeCell;
+        x = ptLocationCells.X + i * sizeCell;
         grfx.DrawLine(penAuxi, x, arCells.Top, x, arCells.Bottom);
       }
 
       for (int i = 1; i <= rows; i++)
       {
-        y = ptLocationCells.Y + i * m_sizeCell;
+        y = ptLocationCells.Y + i * sizeCell;
         grfx.DrawLine(penAuxi, arCells.Left, y, arCells.Right, y);
       }
       ControlPaint.DrawBorder3D(grfx, Rectangle.Round(cellsMarks.Area), Border3DStyle.Sunken);

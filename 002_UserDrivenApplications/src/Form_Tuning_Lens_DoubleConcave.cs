@@ -531,10 +531,11 @@ namespace UserDrivenApplications
 			int rows = cellsNames.Rows;
 			int columns = cellsNames.Columns;
 			int min = cellsNames.MinCellsInView;
+			float sizeCell = cellsNames.CellWidth;
 
 			RectangleF rectGrid = new RectangleF( ptLT.X, ptLT.Y,
-												  columns * m_sizeCell,
-												  rows * m_sizeCell );
+												  columns * sizeCell,
+												  rows * sizeCell );
 			grfx.FillRectangle( brushCell_Unselected, rectGrid );
 
 			// The cell order 0 to 4 follows strNames: A, B, D, E, M. The same order is used in
@@ -558,12 +559,12 @@ namespace UserDrivenApplications
 			// Grid lines are drawn after the fills, so selected cells do not cover them.
 			for( int i = 1; i <= columns; i++ )
 			{
-				x = ptLT.X + i * m_sizeCell;
+				x = ptLT.X + i * sizeCell;
 				grfx.DrawLine( penAuxi, x, rectGrid.Top, x, rectGrid.Bottom );
 			}
 			for( int i = 1; i <= rows; i++ )
 			{
-				y = ptLT.Y + i * m_sizeCell;
+				y = ptLT.Y + i * sizeCell;
 				grfx.DrawLine( penAuxi, rectGrid.Left, y, rectGrid.Right, y );
 			}
 
@@ -584,10 +585,11 @@ namespace UserDrivenApplications
 			int rows = cellsMarks.Rows;
 			int columns = cellsMarks.Columns;
 			int min = cellsMarks.MinCellsInView;
+			float sizeCell = cellsMarks.CellWidth;
 
 			RectangleF rectGrid = new RectangleF( ptLT.X, ptLT.Y,
-												  columns * m_sizeCell,
-												  rows * m_sizeCell );
+												  columns * sizeCell,
+												  rows * sizeCell );
 			grfx.FillRectangle( brushCell_Unselected, rectGrid );
 
 			// The cell order 0 to 4 follows strMarks and must match ChangeShownMarks.
@@ -609,12 +611,12 @@ namespace UserDrivenApplications
 			float x, y;
 			for( int i = 1; i <= columns; i++ )
 			{
-				x = ptLT.X + i * m_sizeCell;
+				x = ptLT.X + i * sizeCell;
 				grfx.DrawLine( penAuxi, x, rectGrid.Top, x, rectGrid.Bottom );
 			}
 			for( int i = 1; i <= rows; i++ )
 			{
-				y = ptLT.Y + i * m_sizeCell;
+				y = ptLT.Y + i * sizeCell;
 				grfx.DrawLine( penAuxi, rectGrid.Left, y, rectGrid.Right, y );
 			}
 

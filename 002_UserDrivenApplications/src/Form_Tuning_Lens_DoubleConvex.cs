@@ -492,9 +492,10 @@ namespace UserDrivenApplications {
       int nRows = cellsNames.Rows;
       int nCols = cellsNames.Columns;
       int minCells = cellsNames.MinCellsInView;
+      float sizeCell = cellsNames.CellWidth;
 
       RectangleF cells = new RectangleF(ptLT.X, ptLT.Y, 
-        nCols * m_sizeCell, nRows * m_sizeCell);
+        nCols * sizeCell, nRows * sizeCell);
       grfx.FillRectangle(brushCell_Unselected, cells);
 
       // Cell indexes 0 to 4 follow the order of strNames: A, B, K, M, N.
@@ -508,11 +509,11 @@ namespace UserDrivenApplications {
       // Grid lines start at the first column boundary; the left and top edges are covered by the
       // 3D border drawn afterwards.
       for (int col = 1; col <= nCols; col++) { 
-        x_pos = ptLT.X + col * m_sizeCell; 
+        x_pos = ptLT.X + col * sizeCell; 
         grfx.DrawLine(penAuxi, x_pos, cells.Top, x_pos, cells.Bottom); 
       } 
       for (int row = 1; row <= nRows; row++) { 
-        y_pos = ptLT.Y + row * m_sizeCell; 
+        y_pos = ptLT.Y + row * sizeCell; 
         grfx.DrawLine(penAuxi, cells.Left, y_pos, cells.Right, y_pos); 
       } 
       ControlPaint.DrawBorder3D(grfx, Rectangle.Round(
@@ -531,9 +532,10 @@ namespace UserDrivenApplications {
       int nRows = cellsMarks.Rows;
       int nCols = cellsMarks.Columns;
       int minCells = cellsMarks.MinCellsInView;
+      float sizeCell = cellsMarks.CellWidth;
 
       RectangleF cells = new RectangleF(ptLT.X, ptLT.Y, 
-        nCols * m_sizeCell, nRows * m_sizeCell);
+        nCols * sizeCell, nRows * sizeCell);
       grfx.FillRectangle(brushCell_Unselected, cells);
 
       if (elemSrc.ShowMark_A) grfx.FillRectangle(brushCell_Selected, cellsMarks.CellArea(0)); 
@@ -544,11 +546,11 @@ namespace UserDrivenApplications {
       
       float x_pos, y_pos; 
       for (int col = 1; col <= nCols; col++) { 
-        x_pos = ptLT.X + col * m_sizeCell; 
+        x_pos = ptLT.X + col * sizeCell; 
         grfx.DrawLine(penAuxi, x_pos, cells.Top, x_pos, cells.Bottom); 
       } 
       for (int row = 1; row <= nRows; row++) { 
-        y_pos = ptLT.Y + row * m_sizeCell; 
+        y_pos = ptLT.Y + row * sizeCell; 
         grfx.DrawLine(penAuxi, cells.Left, y_pos, cells.Right, y_pos); 
       } 
       ControlPaint.DrawBorder3D(grfx, Rectangle.Round(

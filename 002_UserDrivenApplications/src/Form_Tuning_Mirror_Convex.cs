@@ -468,8 +468,9 @@ namespace UserDrivenApplications
             // Labels are drawn for MinCellsInView cells. That count must not exceed
             // strNames.Length, or indexing strNames throws.
             int nCells = cellsNames.MinCellsInView;
+            float sizeCell = cellsNames.CellWidth;
             RectangleF rectCells = new RectangleF(
-                ptLT.X, ptLT.Y, nCols * m_sizeCell, nRows * m_sizeCell);
+                ptLT.X, ptLT.Y, nCols * sizeCell, nRows * sizeCell);
 
             // The whole grid is painted as unselected first, and then each cell whose flag is set
             // is overpainted in green. Grid lines and letters come after, so they stay on top of
@@ -489,14 +490,14 @@ namespace UserDrivenApplications
             // below. The last line falls on the right and bottom edges of the grid.
             for (int c = 1; c <= nCols; c++)
             {
-                x1 = ptLT.X + c * m_sizeCell;
+                x1 = ptLT.X + c * sizeCell;
                 grfx.DrawLine(
                     penAuxi, x1, rectCells.Top, x1, rectCells.Bottom );
             } // for c
 
             for (int r = 1; r <= nRows; r++)
             {
-                y1 = ptLT.Y + r * m_sizeCell;
+                y1 = ptLT.Y + r * sizeCell;
                 grfx.DrawLine(
                     penAuxi, rectCells.Left, y1, rectCells.Right, y1 );
             } // for r
@@ -527,8 +528,9 @@ namespace UserDrivenApplications
             // Labels are drawn for MinCellsInView cells. That count must stay within
             // strMarks.Length.
             int nCells = cellsMarks.MinCellsInView;
+            float sizeCell = cellsMarks.CellWidth;
             RectangleF rectCells = new RectangleF(
-                ptLT.X, ptLT.Y, nCols * m_sizeCell, nRows * m_sizeCell);
+                ptLT.X, ptLT.Y, nCols * sizeCell, nRows * sizeCell);
 
             grfx.FillRectangle(brushCell_Unselected, rectCells);
             if (elemSrc.ShowMark_A) grfx.FillRectangle(brushCell_Selected, cellsMarks.CellArea(0));
@@ -541,14 +543,14 @@ namespace UserDrivenApplications
             float x1, y1;
             for (int c = 1; c <= nCols; c++)
             {
-                x1 = ptLT.X + c * m_sizeCell;
+                x1 = ptLT.X + c * sizeCell;
                 grfx.DrawLine(
                     penAuxi, x1, rectCells.Top, x1, rectCells.Bottom);
             } // for c
 
             for (int r = 1; r <= nRows; r++)
             {
-                y1 = ptLT.Y + r * m_sizeCell;
+                y1 = ptLT.Y + r * sizeCell;
                 grfx.DrawLine(
                     penAuxi, rectCells.Left, y1, rectCells.Right, y1);
             } // for r
