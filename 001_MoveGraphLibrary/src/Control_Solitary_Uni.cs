@@ -293,9 +293,8 @@ namespace MoveGraphLibrary
         {
             get { return m_resize; }
             set {
-                // Same narrowing as in the constructor. Under NS or WE only None is accepted, and
-                // any other value leaves m_resize unchanged, so once None is set it is not lifted
-                // back to NS or WE here.
+                // Same narrowing as in the constructor. Under NS or WE, None is kept and any other
+                // value is replaced by that axis.
                 switch (resizeByAnalysis)
                 {
                     case Resizing.Any:
@@ -306,6 +305,10 @@ namespace MoveGraphLibrary
                         if (value == Resizing.None)
                         {
                             m_resize = Resizing.None;
+                        }
+                        else
+                        {
+                            m_resize = resizeByAnalysis;
                         }
                         break;
                     case Resizing.None:
