@@ -556,7 +556,7 @@ namespace MoveGraphLibrary
 					if( strMain != null && strMain.Length == 6 && Convert.ToInt32(strMain[0]) == 801 )
 					{
 						// Init'jl Font:
-						m_fntAnchor = Auxi_Convert.ToFont( strMain, 3 );
+						m_fntAnchor = Auxi_Convert.ToFont( strMain, 3 ) ?? m_fntAnchor;
 						// Create resizable objects:
 						scText = SolitaryControl.FromRegistry( regKey, "scText", this.textboxComment );
 						info = Info_Resizable.FromRegistry( this, mover, regKey, "Info" );

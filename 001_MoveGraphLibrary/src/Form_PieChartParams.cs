@@ -1564,7 +1564,7 @@ namespace MoveGraphLibrary
 							btnHelp, new Delegate_NoParams(RenewMover));
 						if (scHelp == null || info == null)
 							return;
-						fntSelected = Auxi_Convert.ToFont(strSizes, 4);
+						fntSelected = Auxi_Convert.ToFont(strSizes, 4) ?? fntSelected;
 						RectangleF rcColorGroup = Auxi_Convert.ToRectangleF(strSizes, 7);
 						groupColors = new Group(this, rcColorGroup,
 							new RectRange(rcColorGroup.Width, rcColorGroup.Width, 170, 700), null,

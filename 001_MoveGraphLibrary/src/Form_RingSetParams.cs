@@ -1409,7 +1409,7 @@ namespace MoveGraphLibrary {
 					if(scHelp == null || info == null) return;
 					
 					// Mixed image elements
-					fntSelected = Auxi_Convert.ToFont(sva, 4);
+					fntSelected = Auxi_Convert.ToFont(sva, 4) ?? fntSelected;
 
 					// rcColorsGroup
 					RectangleF rcColorGroup = Auxi_Convert.ToRectangleF(sva, 7);

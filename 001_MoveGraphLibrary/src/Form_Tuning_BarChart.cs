@@ -1214,7 +1214,7 @@ namespace MoveGraphLibrary
 						// comes back null, bRestored stays false and DefaultView sets ClientSize
 						// again.
 						ClientSize = Auxi_Convert.ToSize(strsMain, 1);
-						fntSelected = Auxi_Convert.ToFont(strsMain, 3);
+						fntSelected = Auxi_Convert.ToFont(strsMain, 3) ?? fntSelected;
 						info = Info_Resizable.FromRegistry(this, mover, rk, "Info");
 						if (fntSelected != null && info != null)
 						{

@@ -1299,7 +1299,7 @@ namespace MoveGraphLibrary
                     // Entries 1 and 2 give the size and entries 3 to 5 the font, so these start
                     // indices depend on the order used in SaveIntoRegistry.
                     ClientSize = Auxi_Convert.ToSize( sVersionPlus, 1);
-                    fntSelected = Auxi_Convert.ToFont( sVersionPlus, 3);
+                    fntSelected = Auxi_Convert.ToFont( sVersionPlus, 3) ?? fntSelected;
 
                     // Each element is restored in turn, and any null result returns early with
                     // bRestored still false. OnLoad then calls DefaultView, which creates every

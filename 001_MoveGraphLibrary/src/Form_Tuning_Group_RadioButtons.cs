@@ -1063,7 +1063,7 @@ namespace MoveGraphLibrary
 
                     // Size comes from strings 1 and 2, and the font from strings 3 to 5.
                     ClientSize = Auxi_Convert.ToSize(ss, 1);
-                    fntSelected = Auxi_Convert.ToFont(ss, 3);
+                    fntSelected = Auxi_Convert.ToFont(ss, 3) ?? fntSelected;
 
                     info = Info_Resizable.FromRegistry(this, mover, key, "Info");
                     if(info == null || fntSelected == null) return;

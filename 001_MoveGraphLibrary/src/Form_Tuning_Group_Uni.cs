@@ -1021,7 +1021,7 @@ namespace MoveGraphLibrary
             return;
           // Strings 1 and 2 give the client size; strings 3 to 5 give the font.
           ClientSize = Auxi_Convert.ToSize(astr, 1);
-          fntSelected = Auxi_Convert.ToFont(astr, 3);
+          fntSelected = Auxi_Convert.ToFont(astr, 3) ?? fntSelected;
           // Info
           info = Info_Resizable.FromRegistry(this, mover, reg, "Info");
           if (info == null || fntSelected == null)

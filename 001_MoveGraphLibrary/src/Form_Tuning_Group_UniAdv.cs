@@ -1275,7 +1275,7 @@ namespace MoveGraphLibrary
                // touch btnLogo.
                this.ClientSize = Auxi_Convert.ToSize(strVal, 1);
 
-               fntSelected = Auxi_Convert.ToFont(strVal, 3);
+               fntSelected = Auxi_Convert.ToFont(strVal, 3) ?? fntSelected;
 
                info = Info_Resizable.FromRegistry(this, mover, rkey, "Info");
                if (info == null || fntSelected == null)

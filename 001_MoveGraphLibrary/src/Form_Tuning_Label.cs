@@ -1100,7 +1100,7 @@ namespace MoveGraphLibrary
                     if (arMain!=null && arMain.Length==6 && Convert.ToInt32(arMain[0])==m_version)
                     {
                         this.ClientSize= Auxi_Convert.ToSize(arMain, 1);
-                        fntSelected= Auxi_Convert.ToFont(arMain, 3);
+                        fntSelected= Auxi_Convert.ToFont(arMain, 3) ?? fntSelected;
                         info= Info_Resizable.FromRegistry(this, mover, pathKey, "Info");
                         checkboxAdjustHeight= CheckBox_GR.FromRegistry(this, mover, pathKey, "checkboxAdjustHeight");
                         // Any element that cannot be read stops the restore, leaving bRestored

@@ -1012,7 +1012,7 @@ namespace MoveGraphLibrary
                             // Width and height come from indices 1 and 2, and the font from
                             // indices 3 to 5, matching the save order.
                             ClientSize = Auxi_Convert.ToSize(strs, 1);
-                            fntSelected = Auxi_Convert.ToFont(strs, 3);
+                            fntSelected = Auxi_Convert.ToFont(strs, 3) ?? fntSelected;
                             numericLocal = NumericUpDown_Uni.FromRegistry(this, mover, rkDefaultView, "numericLocal");
                             // Each failed read returns early with bRestored still false, so OnLoad
                             // builds the default layout over whatever was read. A font already

@@ -1652,7 +1652,7 @@ namespace MoveGraphLibrary
                     if (astr != null && astr.Length == 6 && System.Convert.ToInt32(astr[0]) == 801)
                     {
                         ClientSize = Auxi_Convert.ToSize(astr, 1);
-                        fntSelected = Auxi_Convert.ToFont(astr, 3);
+                        fntSelected = Auxi_Convert.ToFont(astr, 3) ?? fntSelected;
 
                         info = Info_Resizable.FromRegistry(this, mover, keyApp, "Info");
 

@@ -1538,7 +1538,7 @@ namespace MoveGraphLibrary
                         // the width and height, and 3 to 5 are the font name, size and style.
                         ClientSize = Auxi_Convert.ToSize(strParams, 1);
 
-                        fntSelected = Auxi_Convert.ToFont(strParams, 3);
+                        fntSelected = Auxi_Convert.ToFont(strParams, 3) ?? fntSelected;
 
                         // Comment
                         info = Info_Resizable.FromRegistry(this, mover, RKey,

@@ -1266,7 +1266,7 @@ namespace MoveGraphLibrary
 						// Returning here leaves bRestored false, so OnLoad rebuilds the whole
 						// layout with DefaultView. The finally block still closes the key.
 						if (scHelp == null || info == null) return;
-						fntSelected = Auxi_Convert.ToFont(arrStr, 4); 
+						fntSelected = Auxi_Convert.ToFont(arrStr, 4) ?? fntSelected; 
 						groupNumbers = ElasticGroup.FromRegistry(this, rkTop, "GroupNumbers", ctrlsGroupNumbers);
 						groupLines = ElasticGroup.FromRegistry(this, rkTop, "GroupLines", ctrlsGroupLines);
 						groupComments = ElasticGroup.FromRegistry(this, rkTop, "GroupComments", ctrlsGroupComments);

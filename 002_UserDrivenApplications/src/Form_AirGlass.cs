@@ -671,13 +671,13 @@ namespace UserDrivenApplications {
           if (strsSerPars != null && strsSerPars.Length == 14 && Convert.ToInt32(strsSerPars[0]) == m_version)
           {
             ClientSize = Auxi_Convert.ToSize(strsSerPars, 1);
-            fntSelected = Auxi_Convert.ToFont(strsSerPars, 3);
+            fntSelected = Auxi_Convert.ToFont(strsSerPars, 3) ?? fntSelected;
             // Ray width is held within 1 to 2, the only widths the ray width menu offers.
             penRay.Width = Math.Min(Math.Max(1, Convert.ToSingle(strsSerPars[6])), 2);
             bShowGrid = Convert.ToBoolean(strsSerPars[7]);
             // Grid pen fields start at index 8, matching the order written in SaveIntoRegistry:
             // version 0, size 1-2, font 3-5, ray width 6, grid flag 7, pen 8-13.
-            penGrid = Auxi_Convert.ToPen(strsSerPars, 8);
+            penGrid = Auxi_Convert.ToPen(strsSerPars, 8) ?? penGrid;
 
             info = Info_Resizable.FromRegistry(this, mover, regKey, "Info");
             m_glass = GlassRect.FromRegistry(this, mover, regKey, "glass");

@@ -965,9 +965,9 @@ namespace UserDrivenApplications
           // the default view.
           if (arStr != null && arStr.Length == 13 && Convert.ToInt32(arStr[0]) == m_version) {
             ClientSize = Auxi_Convert.ToSize(arStr, 1);
-            fntSelected = Auxi_Convert.ToFont(arStr, 3);
+            fntSelected = Auxi_Convert.ToFont(arStr, 3) ?? fntSelected;
             bShowGrid = Convert.ToBoolean(arStr[6]);
-            penGrid = Auxi_Convert.ToPen(arStr, 7);
+            penGrid = Auxi_Convert.ToPen(arStr, 7) ?? penGrid;
 
             info = Info_Resizable.FromRegistry(this, mover, rk, "Info");
             m_circle = Circle_Unicolored.FromRegistry(this, mover, rk, "circle");

@@ -1008,7 +1008,7 @@ namespace UserDrivenApplications
 					}
 
 					ClientSize = Auxi_Convert.ToSize(strs, 1);
-					fntSelected = Auxi_Convert.ToFont(strs, 3);
+					fntSelected = Auxi_Convert.ToFont(strs, 3) ?? fntSelected;
 					//
 					m_line =
 						Polyline.FromRegistry(
