@@ -1617,6 +1617,11 @@ namespace MoveGraphLibrary
                             new Delegate_DrawInRect(Auxi_Drawing.ButtonTop_Rainbow));
                         selectorStyle_VerGrid = LineStyleSelector_Uni.FromRegistry(
                             this, mover, RKey, "selectorStyle_VerGrid");
+                        if (checkboxVerGrid == null ||
+                            btnClr_VerGrid == null || selectorStyle_VerGrid == null)
+                        {
+                            return;
+                        }
 
                         groupVerGrid = Group_Uni.FromRegistry(this, mover, RKey,
                             "groupVerGrid",
@@ -1638,6 +1643,11 @@ namespace MoveGraphLibrary
                             new Delegate_DrawInRect(Auxi_Drawing.ButtonTop_Rainbow));
                         selectorStyle_HorGrid = LineStyleSelector_Uni.FromRegistry(
                             this, mover, RKey, "selectorStyle_HorGrid");
+                        if (checkboxHorGrid == null ||
+                            btnClr_HorGrid == null || selectorStyle_HorGrid == null)
+                        {
+                            return;
+                        }
 
                         groupHorGrid = Group_Uni.FromRegistry(this, mover, RKey,
                             "groupHorGrid",
