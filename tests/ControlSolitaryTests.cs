@@ -34,6 +34,23 @@ namespace UserDrivenApplications.Tests
 		}
 
 		[Fact]
+		public void AControlResizedOnlyAcrossHasItsResizingTurnedOffAndOnAgain ()
+		{
+			FormDriver.DeleteKey (Form_Main.strRegKey + key);
+			Form_Control_Solitary form = FormDriver.Open (() => new Form_Control_Solitary ());
+			try
+			{
+				Control_Solitary_New csWE = (Control_Solitary_New) FormDriver.Field (form, "csWE");
+				Assert.Equal (Resizing.WE, csWE.ResizingFromMinMax);
+				csWE.Resizing = Resizing.None;
+				Assert.Equal (Resizing.None, csWE.Resizing);
+				csWE.Resizing = Resizing.Any;
+				Assert.Equal (Resizing.WE, csWE.Resizing);
+			}
+			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + key); }
+		}
+
+		[Fact]
 		public void AClickOnTheCoverButtonTogglesTheCoversAndADragDoesNot ()
 		{
 			Form_Control_Solitary form = FormDriver.Open (() => new Form_Control_Solitary ());

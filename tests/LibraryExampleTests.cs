@@ -24,6 +24,25 @@ namespace UserDrivenApplications.Tests
 		}
 
 		[Fact]
+		public void ThePieChartDialogOfAOneSectorChartPlacesItsSampleAndLetsItsColourGroupBeDragged ()
+		{
+			string key = Auxi_DLL_Internal.PathDefinedByExecutable () + "Form_PieChartParams";
+			FormDriver.DeleteKey (key);
+			PieChart pie = new PieChart (form, new PointF (300, 250), 70, 0, new double [] { 5 }, new [] { "all" });
+			Form_PieChartParams dlg = FormDriver.Open (() => new Form_PieChartParams (pie, "Pie", () => { }, new Point (100, 100)));
+			try
+			{
+				Group group = (Group) FormDriver.Field (dlg, "groupColors");
+				RectSample sample = ((List<RectSample>) FormDriver.Field (dlg, "rcSamples")) [0];
+				Assert.False (float.IsNaN (sample.Center.Y));
+				Point pt = Point.Round (new PointF (group.RectAround.Left + 8, group.RectAround.Top + 8));
+				FormDriver.Drag (dlg, pt, new Point (pt.X + 20, pt.Y + 10));
+				Assert.Equal (pt.X + 20 - 8, group.RectAround.Left, 0);
+			}
+			finally { dlg.Close (); FormDriver.DeleteKey (key); }
+		}
+
+		[Fact]
 		public void PlotAdhsTuningFormReportsAChangeToTheHandlerGivenToModify ()
 		{
 			string key = Auxi_DLL_Internal.PathDefinedByExecutable () + "Form_Tuning_Plot";

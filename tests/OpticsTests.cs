@@ -87,6 +87,12 @@ namespace UserDrivenApplications.Tests
 				}
 				Assert.True (DeviationDegrees ((List<PointF>) FormDriver.Field (form, "ptsRay_Blue"))
 							 > DeviationDegrees ((List<PointF>) FormDriver.Field (form, "ptsRay_Red")) + 0.5);
+
+				source.RaySource = new PointF (source.RaySource.X, circle.Center.Y - 2 * circle.Radius);	// now the ray misses the droplet
+				form.AllRoutes ();
+				List<string> cells = (List<string>) FormDriver.Field (FormDriver.Field (form, "listRays"), "m_cells");
+				for (int row = 0; row < 6; row++)
+					Assert.Equal ("", cells [row * 3 + 1].Trim ());		// the red ray's column keeps no value of the earlier hit
 			}
 			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + "Form_Droplet_Dispersion"); }
 		}
