@@ -233,7 +233,7 @@ namespace MoveGraphLibrary {
                 // Accepted only when both values exist, the main record has exactly 23 strings
                 // starting with 701, and the limit record has exactly 8. Anything else gives null.
                 // A non-numeric first string throws and is caught, which also gives null.
-                if ((form != null) && (sParams != null) && (sParams.Length == 23) && (Convert.ToInt32(sParams[0]) == ((int)701)) && (sParamsLimit != null) && (sParamsLimit.Length == 8)) {
+                if ((form != null) && (sParams != null) && (sParams.Length == 23) && (Convert.ToInt32(sParams[0]) == m_version) && (sParamsLimit != null) && (sParamsLimit.Length == 8)) {
                     // The limit record holds ParentRect in strings 0 to 3 and MovementArea in 4 to
                     // 7, the order IntoRegistry writes. The first rectangle is handed to the base
                     // reader as the wired rectangle.
@@ -280,7 +280,7 @@ namespace MoveGraphLibrary {
                 int iVersion = br.ReadInt32();
                 // The version is read before form is checked, so the four bytes are consumed in
                 // either case. A null result leaves the stream past the version.
-                if ((form == null) || (iVersion !=((int)701))) {    // previous or inappropriate version
+                if ((form == null) || (iVersion != m_version)) {    // previous or inappropriate version
                     return null;
                 }
                 // Any read failure from here on returns null, with the stream left wherever the
@@ -299,8 +299,8 @@ namespace MoveGraphLibrary {
         }
 
         /// <summary>
-        /// Must stay equal to the 701 literal tested in FromRegistry and FromFile, or saved objects
-        /// stop loading.
+        /// FromRegistry and FromFile accept only this version, so a change makes saved objects stop
+        /// loading.
         /// </summary>
         private const int m_version = 701;                  // current class version number
         /// <summary>

@@ -42,9 +42,9 @@ namespace MoveGraphLibrary
         /// These values are indices into the node array built in DefineCover, so they must stay 0,
         /// 1 and 2.
         /// </summary>
-        public static int Node_Circle = (int)0;
-        public static int Node_Text = (int)1;
-        public static int Node_Gap = (int)2;
+        public static int Node_Circle = 0;
+        public static int Node_Text = 1;
+        public static int Node_Gap = 2;
 
         #endregion	//	Data
 
