@@ -955,16 +955,16 @@ namespace MoveGraphLibrary
       string strCommonUserPath = Auxi_DLL_Internal.PathDefinedByExecutable();
       string strRegestryPath = strCommonUserPath + strAddRegKey;
 
-      RegistryKey hklmAutomobile = null;
+      RegistryKey regkey = null;
       try
       {
-        hklmAutomobile = Registry.CurrentUser.CreateSubKey(strRegestryPath);
-        if (hklmAutomobile != null)
+        regkey = Registry.CurrentUser.CreateSubKey(strRegestryPath);
+        if (regkey != null)
         {
           // Entry order is version, width, height, font name, size, style. RestoreFromRegistry
           // reads the size from index 1 and the font from index 3, so both sides must change
           // together.
-          hklmAutomobile.SetValue(nameMain, new string[]{
+          regkey.SetValue(nameMain, new string[]{
             m_version.ToString(),
             ClientSize.Width.ToString(),
             ClientSize.Height.ToString(),
@@ -974,28 +974,28 @@ namespace MoveGraphLibrary
 
           // These value names must match the names used in RestoreFromRegistry, or that element is
           // not found and the whole layout falls back to the default view.
-          info.IntoRegistry(hklmAutomobile, "Info");
-          groupBack.IntoRegistry(hklmAutomobile, "groupBack");
-          btnClr_Back.IntoRegistry(hklmAutomobile, "btnClr_Back");
-          trackbar.IntoRegistry(hklmAutomobile, "trackbar");
-          checkboxAsAround_Back.IntoRegistry(hklmAutomobile, "checkboxAsAround_Back");
-          groupFrame.IntoRegistry(hklmAutomobile, "groupFrame");
-          checkboxShowFrame.IntoRegistry(hklmAutomobile, "checkboxShowFrame");
-          btnClr_Frame.IntoRegistry(hklmAutomobile, "btnClr_Frame");
-          selectorFrameStyle.IntoRegistry(hklmAutomobile, "selectorFrameStyle");
-          comboFrameWidth.IntoRegistry(hklmAutomobile, "comboFrameWidth");
-          groupTitle.IntoRegistry(hklmAutomobile, "groupTitle");
-          btnClr_Title.IntoRegistry(hklmAutomobile, "btnClr_Title");
-          btnFont_Title.IntoRegistry(hklmAutomobile, "btnFont_Title");
+          info.IntoRegistry(regkey, "Info");
+          groupBack.IntoRegistry(regkey, "groupBack");
+          btnClr_Back.IntoRegistry(regkey, "btnClr_Back");
+          trackbar.IntoRegistry(regkey, "trackbar");
+          checkboxAsAround_Back.IntoRegistry(regkey, "checkboxAsAround_Back");
+          groupFrame.IntoRegistry(regkey, "groupFrame");
+          checkboxShowFrame.IntoRegistry(regkey, "checkboxShowFrame");
+          btnClr_Frame.IntoRegistry(regkey, "btnClr_Frame");
+          selectorFrameStyle.IntoRegistry(regkey, "selectorFrameStyle");
+          comboFrameWidth.IntoRegistry(regkey, "comboFrameWidth");
+          groupTitle.IntoRegistry(regkey, "groupTitle");
+          btnClr_Title.IntoRegistry(regkey, "btnClr_Title");
+          btnFont_Title.IntoRegistry(regkey, "btnFont_Title");
 
-          frameSetter.IntoRegistry(hklmAutomobile,"frameSetter");
+          frameSetter.IntoRegistry(regkey,"frameSetter");
         }
       }
       catch { }
       finally
       {
-        if (hklmAutomobile != null)
-          hklmAutomobile.Close();
+        if (regkey != null)
+          regkey.Close();
       }
     }
 
@@ -1004,13 +1004,13 @@ namespace MoveGraphLibrary
       string strCommonUserPath = Auxi_DLL_Internal.PathDefinedByExecutable();
       string strRegestryPath = strCommonUserPath + strAddRegKey;
 
-      RegistryKey hklmAutomobile = null;
+      RegistryKey regkey = null;
       try
       {
-        hklmAutomobile = Registry.CurrentUser.OpenSubKey(strRegestryPath);
-        if (hklmAutomobile != null)
+        regkey = Registry.CurrentUser.OpenSubKey(strRegestryPath);
+        if (regkey != null)
         {
-          string[] arSet = (string[])hklmAutomobile.GetValue(nameMain);
+          string[] arSet = (string[])regkey.GetValue(nameMain);
           // A stored layout is used only when the main value has exactly six entries and its
           // version is not older than m_version. Raising m_version therefore discards every layout
           // saved before, and OnLoad falls back to DefaultView.
@@ -1019,7 +1019,7 @@ namespace MoveGraphLibrary
           ClientSize = Auxi_Convert.ToSize(arSet, 1);
           fntSelected = Auxi_Convert.ToFont(arSet, 3);
 
-          info = Info_Resizable.FromRegistry(this, mover, hklmAutomobile, "Info");
+          info = Info_Resizable.FromRegistry(this, mover, regkey, "Info");
           // The font read at index 3 is checked only here, after the info area has been read.
           if (info == null || fntSelected == null)
           {
@@ -1031,39 +1031,39 @@ namespace MoveGraphLibrary
           // "Default view (group)".
           FontTitleDefault();
 
-          btnClr_Back = Button_Drawing.FromRegistry(this, mover, hklmAutomobile, "btnClr_Back", Auxi_Drawing.ButtonTop_Rainbow);
-          trackbar = Trackbar_GR.FromRegistry(this, mover, hklmAutomobile, "trackbar");
-          checkboxAsAround_Back = CheckBox_GR.FromRegistry(this, mover, hklmAutomobile, "checkboxAsAround_Back");
+          btnClr_Back = Button_Drawing.FromRegistry(this, mover, regkey, "btnClr_Back", Auxi_Drawing.ButtonTop_Rainbow);
+          trackbar = Trackbar_GR.FromRegistry(this, mover, regkey, "trackbar");
+          checkboxAsAround_Back = CheckBox_GR.FromRegistry(this, mover, regkey, "checkboxAsAround_Back");
           if (btnClr_Back == null || trackbar == null || checkboxAsAround_Back == null)
             return;
 
           // Each group is read only after its inner elements, because the group's callbacks (area,
           // draw, move, mover) use those element fields.
-          groupBack = Group_ArbitraryElements.FromRegistry(this, mover, hklmAutomobile, "groupBack", ElemsArea_groupBack, DrawElems_groupBack, SynchroMove_groupBack, IntoMover_groupBack);
+          groupBack = Group_ArbitraryElements.FromRegistry(this, mover, regkey, "groupBack", ElemsArea_groupBack, DrawElems_groupBack, SynchroMove_groupBack, IntoMover_groupBack);
           if (groupBack == null)
             return;
 
-          checkboxShowFrame = CheckBox_GR.FromRegistry(this, mover, hklmAutomobile, "checkboxShowFrame");
-          btnClr_Frame = Button_Drawing.FromRegistry(this, mover, hklmAutomobile, "btnClr_Frame", Auxi_Drawing.ButtonTop_Rainbow);
-          selectorFrameStyle = LineStyleSelector.FromRegistry(this, mover, hklmAutomobile, "selectorFrameStyle");
-          comboFrameWidth = ComboBox_DDList.FromRegistry(this, mover, hklmAutomobile, "comboFrameWidth");
+          checkboxShowFrame = CheckBox_GR.FromRegistry(this, mover, regkey, "checkboxShowFrame");
+          btnClr_Frame = Button_Drawing.FromRegistry(this, mover, regkey, "btnClr_Frame", Auxi_Drawing.ButtonTop_Rainbow);
+          selectorFrameStyle = LineStyleSelector.FromRegistry(this, mover, regkey, "selectorFrameStyle");
+          comboFrameWidth = ComboBox_DDList.FromRegistry(this, mover, regkey, "comboFrameWidth");
           if (checkboxShowFrame == null || btnClr_Frame == null || selectorFrameStyle == null || comboFrameWidth == null)
             return;
 
-          groupFrame = Group_ArbitraryElements.FromRegistry(this, mover, hklmAutomobile, "groupFrame", ElemsArea_groupFrame, DrawElems_groupFrame, SynchroMove_groupFrame, IntoMover_groupFrame);
+          groupFrame = Group_ArbitraryElements.FromRegistry(this, mover, regkey, "groupFrame", ElemsArea_groupFrame, DrawElems_groupFrame, SynchroMove_groupFrame, IntoMover_groupFrame);
           if (groupFrame == null)
             return;
 
-          btnClr_Title = Button_Drawing.FromRegistry(this, mover, hklmAutomobile, "btnClr_Title", Auxi_Drawing.ButtonTop_Rainbow);
-          btnFont_Title = Button_Drawing.FromRegistry(this, mover, hklmAutomobile, "btnFont_Title", Auxi_Drawing.ButtonTop_Letters);
+          btnClr_Title = Button_Drawing.FromRegistry(this, mover, regkey, "btnClr_Title", Auxi_Drawing.ButtonTop_Rainbow);
+          btnFont_Title = Button_Drawing.FromRegistry(this, mover, regkey, "btnFont_Title", Auxi_Drawing.ButtonTop_Letters);
           if (btnClr_Title == null || btnFont_Title == null)
             return;
         
-          groupTitle = Group_ArbitraryElements.FromRegistry(this, mover, hklmAutomobile, "groupTitle", ElemsArea_groupTitle, DrawElems_groupTitle, SynchroMove_groupTitle, IntoMover_groupTitle);
+          groupTitle = Group_ArbitraryElements.FromRegistry(this, mover, regkey, "groupTitle", ElemsArea_groupTitle, DrawElems_groupTitle, SynchroMove_groupTitle, IntoMover_groupTitle);
           if (groupTitle == null)
             return;
 
-          frameSetter = FrameSpaces_Uni.FromRegistry(this, mover, hklmAutomobile, "frameSetter");
+          frameSetter = FrameSpaces_Uni.FromRegistry(this, mover, regkey, "frameSetter");
           if (frameSetter == null)
             return;
 
@@ -1077,8 +1077,8 @@ namespace MoveGraphLibrary
       catch { }
       finally
       {
-        if (hklmAutomobile != null)
-          hklmAutomobile.Close();
+        if (regkey != null)
+          regkey.Close();
       }
     }
     #endregion

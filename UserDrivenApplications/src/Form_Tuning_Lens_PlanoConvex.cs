@@ -370,14 +370,14 @@ namespace UserDrivenApplications
 
       float x, y;
       // Lines start at index 1 so the left and top edges are left to the 3D border drawn next.
-      for (int nRax = 1; nRax <= nColumns; nRax++)
+      for (int iColumn = 1; iColumn <= nColumns; iColumn++)
         {
-        x = pt.X + nRax * sizeCell;
+        x = pt.X + iColumn * sizeCell;
         grfx.DrawLine(penAuxi, x, rect.Top, x, rect.Bottom);
         }
-      for (int nRay = 1; nRay <= nRows; nRay++)
+      for (int iRow = 1; iRow <= nRows; iRow++)
         {
-        y = pt.Y + nRay * sizeCell;
+        y = pt.Y + iRow * sizeCell;
         grfx.DrawLine(penAuxi, rect.Left, y, rect.Right, y);
         }
 
@@ -432,14 +432,14 @@ namespace UserDrivenApplications
 
 
       float x, y;
-      for (int nRax = 1; nRax <= nColumns; nRax++)
+      for (int iColumn = 1; iColumn <= nColumns; iColumn++)
         {
-        x = pt.X + nRax * sizeCell;
+        x = pt.X + iColumn * sizeCell;
         grfx.DrawLine(penAuxi, x, rect.Top, x, rect.Bottom);
         }
-      for (int nRay = 1; nRay <= nRows; nRay++)
+      for (int iRow = 1; iRow <= nRows; iRow++)
         {
-        y = pt.Y + nRay * sizeCell;
+        y = pt.Y + iRow * sizeCell;
         grfx.DrawLine(penAuxi, rect.Left, y, rect.Right, y);
         }
 
