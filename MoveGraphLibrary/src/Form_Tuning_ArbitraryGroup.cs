@@ -1017,16 +1017,13 @@ namespace MoveGraphLibrary
           if (arSet == null || arSet.Length != 6 || Convert.ToInt32(arSet[0]) < m_version)
             return;
           ClientSize = Auxi_Convert.ToSize(arSet, 1);
-          fntSelected = Auxi_Convert.ToFont(arSet, 3);
+          Font fntRead = Auxi_Convert.ToFont(arSet, 3);
+          fntSelected = fntRead ?? fntSelected;
 
           info = Info_Resizable.FromRegistry(this, mover, regkey, "Info");
           // The font read at index 3 is checked only here, after the info area has been read.
-          if (info == null || fntSelected == null)
-          {
-            if (fntSelected == null)
-              fntSelected = this.Font;
+          if (info == null || fntRead == null)
             return;
-          }
           // This keeps the default title font consistent with the restored font for any later
           // "Default view (group)".
           FontTitleDefault();

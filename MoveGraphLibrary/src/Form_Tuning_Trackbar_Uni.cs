@@ -1227,19 +1227,15 @@ namespace MoveGraphLibrary
                     // name, size and style, in the order SaveIntoRegistry writes them.
                     ClientSize = Auxi_Convert.ToSize( strMain, 1 );
                     Font fntRestored = Auxi_Convert.ToFont( strMain, 3 );
-                    if ( fntRestored == null )
-                    {
-                        return;
-                    }
-                    fntSelected = fntRestored;
 
                     //Restoring Info
                     info = Info_Resizable.FromRegistry( this, mover, rk, "Info" );
                     // A font that could not be rebuilt also abandons the restore.
-                    if (info == null || fntSelected == null )
+                    if (info == null || fntRestored == null )
                     {
                         return;
                     }
+                    fntSelected = fntRestored;
 
                     // The title font derives from fntSelected, so it is rebuilt once the restored
                     // font is known.
