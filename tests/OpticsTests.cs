@@ -116,6 +116,28 @@ namespace UserDrivenApplications.Tests
 			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + "Form_AirGlass"); }
 		}
 
+		[Fact]
+		public void TheListMenuModifiesAndResetsThePressedListAndNotTheRayTable ()
+		{
+			Form_AirGlass form = OpenAirGlass ();
+			try
+			{
+				ListView_GR listParams = (ListView_GR) FormDriver.Field (form, "listParams"), listRay = (ListView_GR) FormDriver.Field (form, "listRay");
+				RectangleF rc = listParams.MainElementArea;
+				Point pt = Point.Round (new PointF (rc.Left + rc.Width / 2, rc.Top + rc.Height / 2));
+				FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Right, pt);
+				FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Right, pt);
+				Call (form, "Click_miModify_ListView", form, EventArgs.Empty);
+				Assert.NotNull (FormDriver.Field (listParams, "formTuning"));
+				Assert.Null (FormDriver.Field (listRay, "formTuning"));
+
+				Call (form, "Click_miDefaultView_ListView", form, EventArgs.Empty);
+				Assert.NotSame (listParams, FormDriver.Field (form, "listParams"));		// rebuilt in its default view
+				Assert.Same (listRay, FormDriver.Field (form, "listRay"));
+			}
+			finally { form.Close (); FormDriver.DeleteKey (Form_Main.strRegKey + "Form_AirGlass"); }
+		}
+
 		static void Call (object obj, string method, params object [] args)		// the form's own method, private or not
 		{
 			obj.GetType ().GetMethod (method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke (obj, args);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -40,6 +41,40 @@ namespace UserDrivenApplications.Tests
 				Assert.Equal (new [] { 0.0, 250.0, 10.0, -10.0 }, new [] { back.ValueLeft, back.ValueRight, back.ValueTop, back.ValueBottom });
 			}
 			finally { FormDriver.DeleteKey (key); }
+		}
+
+		[Fact]
+		public void TheHorizontalScaleDialogEnablesItsValuesButtonsOnlyWhileSomeNumbersAreShown ()
+		{
+			PlotsArea_Uni area = new PlotsArea_Uni (form, mover, new RectangleF (70, 90, 250, 150));
+			area.HorScale.Modify (null, new Point (0, 0));
+			Form dlg = area.HorScale.HorParamsForm;
+			try
+			{
+				Button_Text_Uni btnFormat = (Button_Text_Uni) FormDriver.Field (dlg, "btnFormat");
+				void Click (CheckBox_Uni check)
+				{
+					Point pt = Point.Round (new PointF (check.MainElementArea.Left + 5, check.MainElementArea.Top + check.MainElementArea.Height / 2));
+					FormDriver.Mouse (dlg, "OnMouseDown", MouseButtons.Left, pt);
+					FormDriver.Mouse (dlg, "OnMouseUp", MouseButtons.Left, pt);
+				}
+				List<CheckBox_Uni> shown = new List<CheckBox_Uni> ();
+				foreach (string name in new [] { "checkboxShow_Left", "checkboxShow_Inner", "checkboxShow_Right" })
+				{
+					CheckBox_Uni check = (CheckBox_Uni) FormDriver.Field (dlg, name);
+					if (check.Checked) shown.Add (check);
+				}
+				Assert.NotEmpty (shown);
+				foreach (CheckBox_Uni check in shown)
+				{
+					Click (check);
+					Assert.False (check.Checked);
+					Assert.Equal (check != shown [shown.Count - 1], btnFormat.Enabled);		// off once no numbers are shown
+				}
+				Click (shown [0]);
+				Assert.True (btnFormat.Enabled);
+			}
+			finally { dlg.Close (); }
 		}
 
 		[Fact]
