@@ -55,8 +55,7 @@ namespace UserDrivenApplications.Tests
 				Bus busTo = (Bus) FormDriver.Field (form, "busTo");
 				List<PointF> before = new List<PointF> (busTo.Points);
 				Point pt = Point.Round (Auxi_Geometry.Middle (before [0], before [1]));
-				FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Left, pt);
-				FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Left, pt);
+				FormDriver.Click (form, pt);
 				Assert.Equal (before.Count + 1, busTo.Points.Count);
 				Assert.True (Auxi_Geometry.Distance_PointSegment (busTo.Points [1], before [0], before [1]) < 1.5);
 

@@ -57,8 +57,7 @@ namespace UserDrivenApplications.Tests
 			Button_Drawing btnCover = (Button_Drawing) FormDriver.Field (form, "btnCover");
 			bool bShow = (bool) FormDriver.Field (form, "bShowCovers");
 			Point pt = Point.Round (Auxi_Geometry.Middle (btnCover.MainElementArea));
-			FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Left, pt);
-			FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Left, pt);
+			FormDriver.Click (form, pt);
 			Assert.Equal (!bShow, (bool) FormDriver.Field (form, "bShowCovers"));
 
 			FormDriver.Drag (form, pt, new Point (pt.X + 30, pt.Y));

@@ -36,6 +36,12 @@ namespace UserDrivenApplications.Tests
 			mi.Invoke (form, new object [] { form, new MouseEventArgs (button, clicks, pt.X, pt.Y, 0) });
 		}
 
+		public static void Click (Form form, Point pt, MouseButtons button = MouseButtons.Left)
+		{
+			Mouse (form, "OnMouseDown", button, pt);
+			Mouse (form, "OnMouseUp", button, pt);
+		}
+
 		public static void Drag (Form form, Point ptFrom, Point ptTo, MouseButtons button = MouseButtons.Left)
 		{
 			Mouse (form, "OnMouseDown", button, ptFrom);

@@ -45,12 +45,6 @@ namespace UserDrivenApplications.Tests
 			Assert.Equal (RectangleF.FromLTRB (rc.Left - sp [0], rc.Top - sp [1], rc.Right + sp [2], rc.Bottom + sp [3]), group.FrameArea);
 		}
 
-		static void Click (Form form, Point pt)
-		{
-			FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Left, pt);
-			FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Left, pt);
-		}
-
 		static Point Row (ListBox_GR list, int i)
 		{
 			RectangleF rc = list.MainElementArea;
@@ -144,10 +138,10 @@ namespace UserDrivenApplications.Tests
 				Form_Tuning_Group_Uni tuning = grp.TuningForm;
 				Application.DoEvents ();
 
-				Click (tuning, Row ((ListBox_GR) FormDriver.Field (tuning, "listboxWidth"), 2));
+				FormDriver.Click (tuning, Row ((ListBox_GR) FormDriver.Field (tuning, "listboxWidth"), 2));
 				Assert.Equal (3f, grp.FrameLineWidth);
 				CheckBox_GR check = (CheckBox_GR) FormDriver.Field (tuning, "checkboxAsAround_Back");
-				Click (tuning, Point.Round (Auxi_Geometry.Middle (check.MainElementArea)));
+				FormDriver.Click (tuning, Point.Round (Auxi_Geometry.Middle (check.MainElementArea)));
 				Assert.True (grp.BackAsAround);
 				Assert.Equal (2, nChanged);
 				tuning.Close ();
@@ -173,7 +167,7 @@ namespace UserDrivenApplications.Tests
 				Application.DoEvents ();
 
 				Assert.Equal (ButtonBackType.Gradient, btn.BackType);
-				Click (tuning, Row ((ListBox_GR) FormDriver.Field (tuning, "listboxBackType"), 0));
+				FormDriver.Click (tuning, Row ((ListBox_GR) FormDriver.Field (tuning, "listboxBackType"), 0));
 				Assert.Equal (ButtonBackType.Unicolor, btn.BackType);
 				Assert.Equal (1, nChanged);
 				tuning.Close ();
@@ -199,7 +193,7 @@ namespace UserDrivenApplications.Tests
 				Application.DoEvents ();
 
 				RectangleF rc = ((Rectangle_SizeRange_Commented) FormDriver.Field (tuning, "rcAnchor")).MainElementArea;
-				Click (tuning, Point.Round (new PointF (rc.Left + rc.Width * 5 / 6, rc.Top + rc.Height * 5 / 6)));	// the lower right box
+				FormDriver.Click (tuning, Point.Round (new PointF (rc.Left + rc.Width * 5 / 6, rc.Top + rc.Height * 5 / 6)));	// the lower right box
 				Assert.Equal (TextBasis.SE, cmnt.TextBasis);
 				Assert.Equal (rcText, cmnt.RectAround);
 				Assert.Equal (rcText.Right, cmnt.AnchorPoint.X, 2);

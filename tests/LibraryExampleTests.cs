@@ -56,8 +56,7 @@ namespace UserDrivenApplications.Tests
 				Application.DoEvents ();
 				CheckBox_GR check = (CheckBox_GR) FormDriver.Field (tuning, "checkboxShow_Frame");
 				Point pt = Point.Round (Auxi_Geometry.Middle (check.MainElementArea));
-				FormDriver.Mouse (tuning, "OnMouseDown", MouseButtons.Left, pt);
-				FormDriver.Mouse (tuning, "OnMouseUp", MouseButtons.Left, pt);
+				FormDriver.Click (tuning, pt);
 				Assert.False (plot.ShowFrame);
 				Assert.Equal (1, nChanged);
 				tuning.Close ();

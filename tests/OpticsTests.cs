@@ -123,10 +123,7 @@ namespace UserDrivenApplications.Tests
 			try
 			{
 				ListView_GR listParams = (ListView_GR) FormDriver.Field (form, "listParams"), listRay = (ListView_GR) FormDriver.Field (form, "listRay");
-				RectangleF rc = listParams.MainElementArea;
-				Point pt = Point.Round (new PointF (rc.Left + rc.Width / 2, rc.Top + rc.Height / 2));
-				FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Right, pt);
-				FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Right, pt);
+				FormDriver.Click (form, Middle (listParams.MainElementArea), MouseButtons.Right);
 				Call (form, "Click_miModify_ListView", form, EventArgs.Empty);
 				Assert.NotNull (FormDriver.Field (listParams, "formTuning"));
 				Assert.Null (FormDriver.Field (listRay, "formTuning"));
@@ -289,12 +286,6 @@ namespace UserDrivenApplications.Tests
 
 		static Point Middle (RectangleF rc) { return Point.Round (new PointF (rc.Left + rc.Width / 2, rc.Top + rc.Height / 2)); }
 
-		static void Click (Form form, Point pt)
-		{
-			FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Left, pt);
-			FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Left, pt);
-		}
-
 		[Fact]
 		public void APlaneMirrorsViewIsSavedByNameSelectedAgainAfterAChangeAndItsNameDeleted ()
 		{
@@ -311,7 +302,7 @@ namespace UserDrivenApplications.Tests
 				Answering<Form_PersonalData_SaveView> (() => Call (form, "Click_miSaveAs_View", null, EventArgs.Empty), dlg =>
 				{
 					((TextBox) FormDriver.Field (dlg, "textboxNewName")).Text = "Dusk";
-					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnSave")).RectAround));
+					FormDriver.Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnSave")).RectAround));
 				});
 				Assert.Equal (new [] { "Dusk" }, names);
 				Assert.Contains ("Dusk", form.Text);
@@ -323,8 +314,8 @@ namespace UserDrivenApplications.Tests
 				Answering<Form_Functions_SelectView> (() => Call (form, "Click_miSelect_View", null, EventArgs.Empty), dlg =>
 				{
 					ListBox_GR list = (ListBox_GR) FormDriver.Field (dlg, "listboxViews");
-					Click (dlg, Point.Round (new PointF (list.Left + 10, list.TextTop + 4)));
-					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnShow")).RectAround));
+					FormDriver.Click (dlg, Point.Round (new PointF (list.Left + 10, list.TextTop + 4)));
+					FormDriver.Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnShow")).RectAround));
 				});
 				Assert.Equal (ptSaved, ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
 				Assert.Equal (ptSaved, ((List<PointF>) FormDriver.Field (form, "ptsRay")) [0]);
@@ -384,13 +375,13 @@ namespace UserDrivenApplications.Tests
 					Answering<Form_PersonalData_SaveView> (() => Call (form, "Click_miSaveAs_View", null, EventArgs.Empty), dlg =>
 					{
 						((TextBox) FormDriver.Field (dlg, "textboxNewName")).Text = saved [i];
-						Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnSave")).RectAround));
+						FormDriver.Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnSave")).RectAround));
 					});
 				}
 				Answering<Form_Functions_RenameView> (() => Call (form, "Click_miRename_View", null, EventArgs.Empty), dlg =>
 				{
 					((TextBox) FormDriver.Field (dlg, "textboxNewName")).Text = "Aurora";
-					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnRename")).RectAround));
+					FormDriver.Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnRename")).RectAround));
 				});
 				Assert.Equal (new [] { "Aurora", "Dawn" }, names);
 				Assert.Contains ("Aurora", form.Text);
@@ -400,8 +391,8 @@ namespace UserDrivenApplications.Tests
 				Answering<Form_Functions_SelectView> (() => Call (form, "Click_miSelect_View", null, EventArgs.Empty), dlg =>
 				{
 					ListBox_GR list = (ListBox_GR) FormDriver.Field (dlg, "listboxViews");
-					Click (dlg, Point.Round (new PointF (list.Left + 10, list.TextTop + 4)));
-					Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnShow")).RectAround));
+					FormDriver.Click (dlg, Point.Round (new PointF (list.Left + 10, list.TextTop + 4)));
+					FormDriver.Click (dlg, Middle (((Button_GR) FormDriver.Field (dlg, "btnShow")).RectAround));
 				});
 				Assert.Equal (pts [1], ((Flashlight) FormDriver.Field (form, "m_source")).RaySource);
 				Assert.Contains ("Aurora", form.Text);

@@ -52,12 +52,6 @@ namespace UserDrivenApplications.Tests
 			try
 			{
 				Button_Text_Uni btnFormat = (Button_Text_Uni) FormDriver.Field (dlg, "btnFormat");
-				void Click (CheckBox_Uni check)
-				{
-					Point pt = Point.Round (new PointF (check.MainElementArea.Left + 5, check.MainElementArea.Top + check.MainElementArea.Height / 2));
-					FormDriver.Mouse (dlg, "OnMouseDown", MouseButtons.Left, pt);
-					FormDriver.Mouse (dlg, "OnMouseUp", MouseButtons.Left, pt);
-				}
 				List<CheckBox_Uni> shown = new List<CheckBox_Uni> ();
 				foreach (string name in new [] { "checkboxShow_Left", "checkboxShow_Inner", "checkboxShow_Right" })
 				{
@@ -67,11 +61,11 @@ namespace UserDrivenApplications.Tests
 				Assert.NotEmpty (shown);
 				foreach (CheckBox_Uni check in shown)
 				{
-					Click (check);
+					FormDriver.Click (dlg, Point.Round (Auxi_Geometry.Middle (check.MainElementArea)));
 					Assert.False (check.Checked);
 					Assert.Equal (check != shown [shown.Count - 1], btnFormat.Enabled);		// off once no numbers are shown
 				}
-				Click (shown [0]);
+				FormDriver.Click (dlg, Point.Round (Auxi_Geometry.Middle (shown [0].MainElementArea)));
 				Assert.True (btnFormat.Enabled);
 			}
 			finally { dlg.Close (); }

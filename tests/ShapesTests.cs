@@ -30,8 +30,7 @@ namespace UserDrivenApplications.Tests
 				bool bSelected = sketch.Selected;
 				Rectangle rc = sketch.RectAround;
 				Point ptSquare = new Point (rc.Right - 11, rc.Top + 11);
-				FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Left, ptSquare);
-				FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Left, ptSquare);
+				FormDriver.Click (form, ptSquare);
 				Assert.Equal (!bSelected, sketch.Selected);
 				FormDriver.Drag (form, new Point (rc.Left + 3, rc.Bottom - 3), new Point (rc.Left + 43, rc.Bottom + 47));
 				form.Close ();
@@ -98,8 +97,7 @@ namespace UserDrivenApplications.Tests
 				Element_forUnion polygon = elems [1];
 				PointF ptPolygon = polygon.Center;
 				Point pt = Point.Round (ptPolygon);
-				FormDriver.Mouse (form, "OnMouseDown", MouseButtons.Right, pt);
-				FormDriver.Mouse (form, "OnMouseUp", MouseButtons.Right, pt);
+				FormDriver.Click (form, pt, MouseButtons.Right);
 				form.ContextMenuStrip.Items [0].PerformClick ();
 				form.ContextMenuStrip.Close ();
 
